@@ -1,0 +1,251 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+[System.Serializable]
+public class TimeSlots
+{
+    public int currentMinSlotInHours;
+    public int currentMaxSlotInHours;
+
+    public TimeSlots(int minTime, int intMaxTIme)
+    {
+
+        currentMinSlotInHours = minTime;
+        currentMaxSlotInHours = intMaxTIme;
+    }
+}
+[System.Serializable]
+public class DailyRewardSystem
+{
+    public int CurrentRewardSlotIndex { get; set; }
+    public DateTime userLastLogin;
+    public List<TimeSlots> TimeSlots = new List<TimeSlots>();
+    public List<Boolean> isRewardForDayClaimed = new List<bool>();
+
+}
+
+namespace Nordatia
+{
+    public abstract class DailyRewardController : MonoBehaviour
+    {
+        public DRS_State myDrsState;
+        public abstract string getDRS_Name();
+        public DailyRewardSystem DRS { get; set; }
+        public virtual void Awake()
+        {
+            LoadDRS();
+        }
+
+        void FirstTimeUserLogin()
+        {
+
+            FileStream mFs = File.Open(Application.persistentDataPath + getDRS_Name(), FileMode.OpenOrCreate);
+            BinaryFormatter mBf = new BinaryFormatter();
+            DailyRewardSystem x = new DailyRewardSystem();
+
+            if (myDrsState == DRS_State.Hours)
+            {
+                x.TimeSlots.Add(new TimeSlots(24, 48));
+                x.TimeSlots.Add(new TimeSlots(48, 72));
+                x.TimeSlots.Add(new TimeSlots(72, 96));
+                x.TimeSlots.Add(new TimeSlots(96, 120));
+                x.TimeSlots.Add(new TimeSlots(120, 144));
+                x.userLastLogin = DateTime.Today;
+            }
+            else //minutes
+            {
+                x.TimeSlots.Add(new TimeSlots(360, 719));
+                x.userLastLogin = DateTime.Now;
+
+
+            }
+            x.isRewardForDayClaimed.Add(false);
+            x.isRewardForDayClaimed.Add(false);
+            x.isRewardForDayClaimed.Add(false);
+            x.isRewardForDayClaimed.Add(false);
+            x.isRewardForDayClaimed.Add(false);
+            x.isRewardForDayClaimed.Add(false);
+
+            mBf.Serialize(mFs, x);
+            mFs.Close();
+            DRS = x;
+        }
+
+
+        public DailyRewardSystem LoadDRS()
+        {
+            if (DRS == null)
+            {
+                if (!File.Exists(Application.persistentDataPath + getDRS_Name()))//make new one
+                {
+                    FirstTimeUserLogin();
+
+                }
+                else
+                {
+                    FileStream mFs = File.Open(Application.persistentDataPath + getDRS_Name(), FileMode.OpenOrCreate);
+                    BinaryFormatter mBf = new BinaryFormatter();
+                    DRS = (DailyRewardSystem)mBf.Deserialize(mFs);
+                    mFs.Close();
+                }
+                return DRS;
+
+            }
+            else
+                return DRS;
+
+        }
+        public void UpdateDRS(DailyRewardSystem ds)
+        {
+
+            FileStream mFs = File.Open(Application.persistentDataPath + getDRS_Name(), FileMode.OpenOrCreate);
+            BinaryFormatter mBf = new BinaryFormatter();
+            mBf.Serialize(mFs, ds);
+            mFs.Close();
+            DRS = ds;
+        }
+
+        DRS_Messanger CreateMessage(DRS_State state, bool status, int dayno)
+        {
+            DRS_Messanger bs = new DRS_Messanger();
+            bs.Day_number = dayno;
+            bs.status = status;
+            bs.state = state;
+
+            return bs;
+        }
+        public void CheckStatusInHours()
+        {
+
+            var newTime = DateTime.Now - LoadDRS().userLastLogin;
+            if (newTime.TotalHours >= LoadDRS().TimeSlots[LoadDRS().CurrentRewardSlotIndex].currentMinSlotInHours
+                && newTime.TotalHours <= LoadDRS().TimeSlots[LoadDRS().CurrentRewardSlotIndex].currentMaxSlotInHours)
+            {
+                //RESET AFTER 5 DAYS BY CHECKING SLOT VALUE MAX
+
+                if (LoadDRS().CurrentRewardSlotIndex < LoadDRS().TimeSlots.Count - 1)
+                {
+                    //now its safe to update day reward
+                    //IT MEANS EVERTHING IS OKIIII !
+                    DRS_Messanger obj = CreateMessage(DRS_State.Hours, true, LoadDRS().CurrentRewardSlotIndex);
+                    DailyRewardOccured(obj);
+                    if (LoadDRS().CurrentRewardSlotIndex == LoadDRS().TimeSlots.Count - 1)
+                    {
+                        LoadDRS().userLastLogin = DateTime.Today;
+                        LoadDRS().CurrentRewardSlotIndex = 0;
+                    }
+                    else
+                        LoadDRS().CurrentRewardSlotIndex = LoadDRS().CurrentRewardSlotIndex + 1;
+                    UpdateDRS(LoadDRS());
+
+                }
+                else
+                {
+                    LoadDRS().userLastLogin = DateTime.Today;
+                    LoadDRS().CurrentRewardSlotIndex = 0;
+                    UpdateDRS(LoadDRS());
+                    for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
+                    {
+                        LoadDRS().isRewardForDayClaimed[i] = false;
+                    }
+
+                }
+                return;
+            }
+            else if (newTime.TotalHours < LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
+            {
+                double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalHours;
+                TimeSpan result1 = TimeSpan.FromHours(time3);
+                string str = result1.Hours + ":" + result1.Minutes + ":" + result1.Seconds;
+                DRS_Messanger obj = CreateMessage(DRS_State.Hours, false, LoadDRS().CurrentRewardSlotIndex);
+                obj.timeRemain = newTime;
+                DailyRewardOccured(obj);
+
+
+            }
+            else if (newTime.TotalHours > LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
+            {
+                DRS_Messanger obj = CreateMessage(DRS_State.Hours, false, -1);
+                DailyRewardOccured(obj);
+                //RESET IF USER OUT OF REACH 
+                LoadDRS().userLastLogin = DateTime.Today;
+                LoadDRS().CurrentRewardSlotIndex = 0;
+                UpdateDRS(LoadDRS());
+                for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
+                {
+                    LoadDRS().isRewardForDayClaimed[i] = false;
+                }
+            }
+        }
+        public void CheckStatusInMinutes()
+        {
+
+            var newTime = DateTime.Now - LoadDRS().userLastLogin;
+            if (newTime.TotalMinutes >= LoadDRS().TimeSlots[LoadDRS().CurrentRewardSlotIndex].currentMinSlotInHours
+                && newTime.TotalMinutes <= LoadDRS().TimeSlots[LoadDRS().CurrentRewardSlotIndex].currentMaxSlotInHours)
+            {
+                //RESET AFTER 5 DAYS BY CHECKING SLOT VALUE MAX
+
+                if (LoadDRS().CurrentRewardSlotIndex < LoadDRS().TimeSlots.Count - 1)
+                {
+                    //now its safe to update day reward
+                    //IT MEANS EVERTHING IS OKIIII !
+                    DRS_Messanger obj = CreateMessage(DRS_State.Minutes, true, LoadDRS().CurrentRewardSlotIndex);
+                    DailyRewardOccured(obj);
+                    if (LoadDRS().CurrentRewardSlotIndex == LoadDRS().TimeSlots.Count - 1)
+                    {
+                        LoadDRS().userLastLogin = DateTime.Now;
+                        LoadDRS().CurrentRewardSlotIndex = 0;
+                    }
+                    else
+                        LoadDRS().CurrentRewardSlotIndex = LoadDRS().CurrentRewardSlotIndex + 1;
+                    UpdateDRS(LoadDRS());
+
+                }
+                else
+                {
+                    LoadDRS().userLastLogin = DateTime.Now;
+                    LoadDRS().CurrentRewardSlotIndex = 0;
+                    UpdateDRS(LoadDRS());
+                    for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
+                    {
+                        LoadDRS().isRewardForDayClaimed[i] = false;
+                    }
+
+                }
+                return;
+            }
+            else if (newTime.TotalMinutes <= LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
+            {
+                double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalMinutes;
+                TimeSpan result1 = TimeSpan.FromMinutes(time3);
+                string str = result1.Minutes + ":" + result1.Seconds;
+                DRS_Messanger obj = CreateMessage(DRS_State.Minutes, false, LoadDRS().CurrentRewardSlotIndex);
+                obj.timeRemain = newTime;
+                DailyRewardOccured(obj);
+
+
+            }
+            else if (newTime.TotalMinutes > LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
+            {
+                DRS_Messanger obj = CreateMessage(DRS_State.Minutes, false, -1);
+                DailyRewardOccured(obj);
+                //RESET IF USER OUT OF REACH 
+                LoadDRS().userLastLogin = DateTime.Now;
+                LoadDRS().CurrentRewardSlotIndex = 0;
+                UpdateDRS(LoadDRS());
+                for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
+                {
+                    LoadDRS().isRewardForDayClaimed[i] = false;
+                }
+            }
+        }
+        public abstract void DailyRewardOccured(DRS_Messanger drsMsg);
+        public abstract void Update();
+
+
+    }
+}

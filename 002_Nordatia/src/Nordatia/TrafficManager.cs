@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Nordatia
+{
+    /// <summary>
+    /// Component with no members; adding it to an object has no effect.
+    /// </summary>
+    public class TrafficManager : MonoBehaviour
+    {
+    }
+}

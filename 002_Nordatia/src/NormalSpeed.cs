@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic; Start and Update are empty.
+/// </summary>
+public class NormalSpeed : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+    {
+
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+		
+	}
+}
