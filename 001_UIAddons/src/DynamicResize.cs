@@ -73,10 +73,10 @@ namespace UIAddons
                 delay -= Time.fixedDeltaTime;
                 return;
             }
-            // A timer of 0 means idle. The end actions run only once currentTime has gone past the
+            // A timer of 0 means idle. The end actions run once currentTime has reached the
             // timer.
             if (timer == 0f || currentTime >= timer) {
-                if (currentTime > timer) {
+                if (timer != 0f) {
 
                     // Resetting to 0 keeps later frames idle until StartResize is called again.
                     timer = 0f;

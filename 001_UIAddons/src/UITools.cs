@@ -657,7 +657,7 @@ namespace UIAddons
                 initUIData[i].y = uiChild.localPosition.y;
             }
 
-            ResizeUIElementAbsolute(uiParent, newWidth, newHeight, delay);
+            ResizeUIElementAbsolute(uiParent, newWidth, newHeight, delay: delay);
 
             // Sizes and positions were captured before the parent changed. Re-applying them here
             // keeps each child's size and local position as it was.

@@ -468,6 +468,7 @@ namespace Nordatia
                     AdsUIUpdator.adsUiUpdator.UpdateBones();
                     GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source, "Bones", 2, "Ads", adsRewardToGive.ToString());
                     break;
+                case AdsRewardChecker.Low_Bones_Msg:
                 case AdsRewardChecker.Bones_From_GamePlay:
                     SaveDataController.saveDataPersistent.totalBones += 2;
                     SaveDataController.SaveData(SaveDataController.saveDataPersistent);

@@ -105,7 +105,7 @@ namespace Nordatia {
 
 			shadow.SetActive(true);
 
-			if (carName == CarName.truck) {
+			if (carName == CarName.bus) {
 				distanceDespawnAfter = -70;
 			} else {
 				distanceDespawnAfter = -50;
@@ -176,7 +176,7 @@ namespace Nordatia {
             } else if (carName == CarName.nano) {
                 myChild.localPosition = new Vector3(myChild.localPosition.x, -2.52f, -3.26f);
 
-            } else if (carName == CarName.truck) {
+            } else if (carName == CarName.bus) {
                 myChild.localPosition = new Vector3(myChild.localPosition.x, -4.82f, -16.04f);
 
             } else if (carName == CarName.DrivingGirl) {
@@ -604,7 +604,7 @@ namespace Nordatia {
 			canGOToNewLane = false;
 
 			distanceBetWeenLane = lane2;
-            if (carName != CarName.truck) {
+            if (carName != CarName.bus) {
                 tempAn = 10f;
 
             } else {
@@ -618,7 +618,7 @@ namespace Nordatia {
 				targetYAngle = -tempAn;
 				myNewLane = 0;
 				toMoveLeft = true;
-                if (carName != CarName.truck) {
+                if (carName != CarName.bus) {
                     checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(-1, 7f), Segment.FixedUpdate);
                 } else {
                     checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(-1, 14f), Segment.FixedUpdate);
@@ -634,7 +634,7 @@ namespace Nordatia {
 					targetYAngle = tempAn;
 					toMoveLeft = false;
 					myNewLane = 1;
-                    if (carName != CarName.truck) {
+                    if (carName != CarName.bus) {
                         checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(1, 7f), Segment.FixedUpdate);
                     } else {
                         checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(1, 14f), Segment.FixedUpdate);
@@ -647,7 +647,7 @@ namespace Nordatia {
 					targetYAngle = -tempAn;
 					myNewLane = 1;
 					toMoveLeft = true;
-                    if (carName != CarName.truck) {
+                    if (carName != CarName.bus) {
                         checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(-1, 7f), Segment.FixedUpdate);
                     } else {
                         checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(-1, 14f), Segment.FixedUpdate);
@@ -661,7 +661,7 @@ namespace Nordatia {
 				targetYAngle = tempAn;
 				myNewLane = 2;
 				toMoveLeft = false;
-                if (carName != CarName.truck) {
+                if (carName != CarName.bus) {
                     checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(1, 7f), Segment.FixedUpdate);
                 } else {
                     checkRoutineRayCast = Timing.RunCoroutine(checkIfIcanBeTrue(1, 7f), Segment.FixedUpdate);

@@ -24,7 +24,8 @@ public class HelicopterController : MonoBehaviour {
         Intro,
         GamePlay,
         Exit,
-        Empty
+        Empty,
+        Null
     }
     /// <summary>
     /// Blends into the helicopter mixer snapshot over 1 second and back to normal over 0.5 seconds.

@@ -41,6 +41,7 @@ namespace Nordatia
         {
             // The chosen level is saved before the gate check, so a blocked level 8 press still
             // stores it.
+            SaveDataController.GetSaveData().selectedLevel = currentLevel;
             SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.GetCurrentLevelNumber, currentLevel);
             
             if(LevelNumber==8)

@@ -15,6 +15,12 @@ namespace Nordatia
             return monoBehaviour.StartCoroutine(InvokeImpl(action, time));
         }
 
+        public static void SetEmissionRate(this ParticleSystem particleSystem, float rate)
+        {
+            ParticleSystem.EmissionModule emission = particleSystem.emission;
+            emission.rateOverTime = rate;
+        }
+
         static IEnumerator InvokeImpl(System.Action action, float time)
         {
             yield return new WaitForSeconds(time);

@@ -34,6 +34,18 @@ namespace Nordatia
 
         }
 
+        void OnEnable()
+        {
+            DailyRewardAdaptor.DailyRewardOccuredEvn += DailyRewardController_DailyRewardOccured1;
+            DailyRewardAdaptor.dailyRewardAdaptor.isDRSBoxOpen = true;
+        }
+
+        void OnDisable()
+        {
+            DailyRewardAdaptor.DailyRewardOccuredEvn -= DailyRewardController_DailyRewardOccured1;
+            DailyRewardAdaptor.dailyRewardAdaptor.isDRSBoxOpen = false;
+        }
+
         /// <summary>
         /// Event to get current status of days
         /// </summary>
@@ -126,7 +138,7 @@ namespace Nordatia
 
                 myText.color = myColor;
 
-                if (drsState == DRS_State.HOURS)
+                if (drsState == DRS_State.Hours)
                 {
 
 
@@ -292,7 +304,7 @@ namespace Nordatia
             // calls.
             DailyRewardAdaptor.dailyRewardAdaptor.DRS.isRewardForDayClaimed[(int)thisDay] = true;
 
-            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(DRS: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
+            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(ds: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
 
             // The amount logged must match the amount added above, or the analytics totals drift
             // from the player's balance.
@@ -314,7 +326,7 @@ namespace Nordatia
 
             DailyRewardAdaptor.dailyRewardAdaptor.DRS.isRewardForDayClaimed[(int)thisDay] = true;
 
-            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(DRS: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
+            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(ds: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
 
             GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source,
                                                                        "Coins",
@@ -334,7 +346,7 @@ namespace Nordatia
             UIHandler.uiHandler.SetCoinsAndBones(SaveDataController.saveDataPersistent);
             DailyRewardAdaptor.dailyRewardAdaptor.DRS.isRewardForDayClaimed[(int)thisDay] = true;
 
-            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(DRS: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
+            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(ds: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
 
             GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source,
                                                                        "Coins",
@@ -356,7 +368,7 @@ namespace Nordatia
 
             DailyRewardAdaptor.dailyRewardAdaptor.DRS.isRewardForDayClaimed[(int)thisDay] = true;
 
-            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(DRS: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
+            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(ds: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
 
             GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source,
                                                                         "Bones",
@@ -376,7 +388,7 @@ namespace Nordatia
 
             DailyRewardAdaptor.dailyRewardAdaptor.DRS.isRewardForDayClaimed[(int)thisDay] = true;
 
-            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(DRS: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
+            DailyRewardAdaptor.dailyRewardAdaptor.UpdateDRS(ds: DailyRewardAdaptor.dailyRewardAdaptor.DRS);
 
             // Each currency is logged as its own resource event, so day 5 sends two.
             GameAnalyticsSDK.GameAnalytics.NewResourceEvent(GameAnalyticsSDK.GAResourceFlowType.Source,
@@ -395,7 +407,7 @@ namespace Nordatia
         }
         void RewardForDay6()
         {
-
+            RewardForDay5();
         }
 
 

@@ -118,7 +118,7 @@ namespace Nordatia
 			// The bike choice is read in Awake, so PlayerController.playerController must already
 			// exist and have its bike set; any bike other than the first two gets
 			// BlackBullTransfoemer.
-			if (PlayerController.playerController.myBikeName == BikeName.cheetaBike)
+			if (PlayerController.playerController.myBikeName == BikeName.mainBike)
 			{
 				transformanble = gameObject.AddComponent<MainBoyTransform>();
 

@@ -95,7 +95,7 @@ namespace Nordatia
 				startTransformCollision = false;
 
 				if (value && myBikeName != BikeName.bull) {
-					if (myBikeName == BikeName.pitchBike) {
+					if (myBikeName == BikeName.mainBike) {
 						senseorValue = 115;
 						Invoke ("startCollisionOfTransform", 0.7f);
 					} else {
@@ -540,7 +540,7 @@ namespace Nordatia
 				particleRefs.steelBarsHit.SetActive (true);
 				isHittingSteelBars = true;
 				if (position.x > 0) {
-					if (myBikeName == BikeName.pitchBike) {
+					if (myBikeName == BikeName.mainBike) {
 						particleRefs.steelBarsHitTrans.localPosition = new Vector3 (1.27f, particleRefs.steelBarsHitTrans.localPosition.y, particleRefs.steelBarsHitTrans.localPosition.z);
 						particleRefs.steelBarsHitTrans.localRotation = Quaternion.Euler (0, 0, 0);
 					} else if (myBikeName == BikeName.bull) {
@@ -552,7 +552,7 @@ namespace Nordatia
 					}
 				
 				} else {
-					if (myBikeName == BikeName.pitchBike) {
+					if (myBikeName == BikeName.mainBike) {
 						particleRefs.steelBarsHitTrans.localPosition = new Vector3 (-1.27f, particleRefs.steelBarsHitTrans.localPosition.y, particleRefs.steelBarsHitTrans.localPosition.z);
 						particleRefs.steelBarsHitTrans.localRotation = Quaternion.Euler (0, 180, 0);
 					} else if (myBikeName == BikeName.bull) {
@@ -612,7 +612,7 @@ namespace Nordatia
 				CarController car =  hit1.transform.GetComponentInParent<CarController>();
 				if (car != null &&isTransformerGoing) {
 					if (myBikeName == BikeName.bull) {
-						if(car.carName==CarName.supra) {
+						if(car.carName==CarName.bmw) {
 							Timing.RunCoroutine(
 								Transformer.instance.transformanble.Crash()
 							);
@@ -690,7 +690,7 @@ namespace Nordatia
 		float senseorValue;
 		void isRedTransThenRotate()
 		{
-			if (isTransformerGoing && myBikeName == BikeName.pitchBike) {
+			if (isTransformerGoing && myBikeName == BikeName.mainBike) {
 				if (xposition < -0.05f) {
 					if (futureTurnLeft == 0) {
 						futureTurnLeft = 1;
@@ -848,7 +848,7 @@ namespace Nordatia
 			bikeRIgidBOdy.isKinematic = false;
 			// dogOut was cleared a few lines above, so the second velocity branch never runs here.
 			if (!dogOut) {
-				if (myBikeName == BikeName.pitchBike) {
+				if (myBikeName == BikeName.mainBike) {
 					bikeRIgidBOdy.velocity = new Vector3 (myRIgid.velocity.x * 2, 10, getspeed () / 1.4f);
 				} else if (myBikeName == BikeName.bull) {
 					bikeRIgidBOdy.velocity = new Vector3 (myRIgid.velocity.x * 2, 20, getspeed () / 2);
@@ -857,7 +857,7 @@ namespace Nordatia
 					bikeRIgidBOdy.velocity = new Vector3 (myRIgid.velocity.x * 2, 10, getspeed ());
 				}
 			} else {
-				if (myBikeName == BikeName.pitchBike) {
+				if (myBikeName == BikeName.mainBike) {
 					bikeRIgidBOdy.velocity = new Vector3 (myRIgid.velocity.x * 5, 5, getspeed () / 1.4f);
 				} else if (myBikeName == BikeName.bull) {
 					bikeRIgidBOdy.velocity = new Vector3 (myRIgid.velocity.x * 2, 20, getspeed () / 2);
@@ -987,7 +987,7 @@ namespace Nordatia
 
 
 					// The transformed bull crashes into a supra instead of destroying it.
-					if (myBikeName == BikeName.bull && car.carName==CarName.supra) {
+					if (myBikeName == BikeName.bull && car.carName==CarName.bmw) {
 						Timing.RunCoroutine(
 							Transformer.instance.transformanble.Crash()
 						);

@@ -1,0 +1,6 @@
+// Stand-in for the MFExplosionPostFX screen-distortion effect: a plain component (no effect is drawn).
+using UnityEngine;
+
+public class MFExplosionPostFX : MonoBehaviour
+{
+}
