@@ -23,6 +23,8 @@ namespace Host
                 try { Commands.Run(line); }
                 catch (Exception e) { Console.WriteLine("error: " + e); return 1; }
             }
+            // The end of the input closes the app, as quitting it would on a device.
+            HostLoop.Quit();
             return 0;
         }
 

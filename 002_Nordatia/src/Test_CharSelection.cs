@@ -223,11 +223,13 @@ public class Test_CharSelection : MonoBehaviour
     {
         disableStreet.text = "Die";
         PlayerPrefs.SetInt("isStreetCollider", 1);
+        Nordatia.SaveDataController.SetPlayerPrefValue("isStreetCollider", 1);
     }
     public void DisableStreetLights()
     {
         disableStreet.text = "Crash";
         PlayerPrefs.SetInt("isStreetCollider", 0);
+        Nordatia.SaveDataController.SetPlayerPrefValue("isStreetCollider", 0);
     }
 
     public void StreetLightOnOff()

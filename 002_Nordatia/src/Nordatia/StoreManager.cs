@@ -90,7 +90,7 @@ namespace Nordatia
             GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, PlayerPrefStorage.CoinsStr, price, PlayerPrefStorage.SpentStr, itemId);
             SaveDataController.SetPlayerPrefValue(lockKey, 0);
             messageText.text = bikeName + " unlocked";
-            updateCoinnAndBones();
+            PersistentUI.persistentUI.UpdateCoins();
         }
     }
 }

@@ -79,14 +79,15 @@ namespace Nordatia
             numberOfTimesUseCrashed = 0;
             yield return new WaitForSeconds(2f);
 
-            // NearMissCalculator makes the button usable once enough near misses are banked.
-            while (!UIManager.uiManager.TransformerBtn.interactable)
+            // NearMissCalculator makes the button usable once enough near misses are banked (and
+            // locks it again as soon as the transformer starts).
+            while (!UIManager.uiManager.TransformerBtn.interactable && !isStep1Complete)
             {
                 // A marked car in a side lane, spawned only when the last one is nearly level.
                 int lane = RandomNumber.provideRnd(0, 2) == 0 ? 0 : 2;
                 Transform car = TrafficRedefined.trafficRedefined.SpawnCars(lane, 285, true);
                 while (car != null && car.position.z - PlayerController.playerController.myTransform.position.z > 50
-                    && !UIManager.uiManager.TransformerBtn.interactable)
+                    && !UIManager.uiManager.TransformerBtn.interactable && !isStep1Complete)
                 {
                     yield return null;
                 }

@@ -1,0 +1,319 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Host;
+using Nordatia;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 6, one test a job: the host's menu and store scenes (ScenesMenu) run on the loop, driven by clicks.
+public class MenuTests
+{
+    /// <summary>
+    /// A start of the app on a data folder (a new one unless given): the loop and the game's statics as a new
+    /// process has them, the host's scenes registered, the splash loaded, then the menu and map.
+    /// </summary>
+    static string Start(string folder = null, Action<SaveData> before = null)
+    {
+        HostLoop.Reset();
+        HostLoop.DataFolder = folder ?? Path.Combine(Path.GetTempPath(), "nordatia-tests", "menu-" + Guid.NewGuid().ToString("N"));
+        SaveDataController.saveDataPersistent = null;
+        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
+        foreach (Type t in typeof(PersistentUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
+                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
+        if (before != null)
+        {
+            before(SaveDataController.GetSaveData());
+            SaveDataController.SaveData(SaveDataController.GetSaveData());
+        }
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        HostLoop.Run(0.5f);
+        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+        return HostLoop.DataFolder;
+    }
+
+    static GameObject Find(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+    }
+
+    static void Click(string name, float wait = 0f)
+    {
+        GameObject go = Find(name);
+        Assert.True(go != null && HostLoop.Click(go), "no active button " + name);
+        HostLoop.Step();
+        HostLoop.Run(wait);
+    }
+
+    static string Text(string name)
+    {
+        Graphic g = Find(name).GetComponent<Graphic>();
+        return g is TMP_Text t ? t.text : ((Text)g).text;
+    }
+
+    static bool Shown(string name) { return Find(name) != null; }
+
+    static SaveData Save { get { return SaveDataController.GetSaveData(); } }
+
+    static void Won(SaveData save, int levels)
+    {
+        for (int n = 1; n <= levels + 1; n++)
+        {
+            LevelSavedProperties l = SaveDataController.GetGivenLevelData(n);
+            l.isLevelLocked = false;
+            l.isLevelWon = n <= levels;
+            l.StarsEarned = n <= levels ? 2 : 0;
+            save.SetLevelProperties(n, l);
+        }
+        save.selectedLevel = levels + 1;
+    }
+
+    [Fact]
+    public void SplashLeadsToTheMapWhoseOpenButtonStartsItsLevelAndWhichShowsTheResult()
+    {
+        Start();
+        Assert.True(Shown("Menu") && Shown("StoreManager"));
+        Assert.True(Find("Level_1").GetComponent<Button>().interactable);
+        Assert.False(Find("Level_2").GetComponent<Button>().interactable);
+        Assert.False(Shown("L2Wins"));
+        Click("Level_2");
+        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+
+        Click("Level_1");
+        Assert.Equal(ScenesPlay.Name, SceneManager.GetActiveScene().name);
+        Assert.Equal(1, Save.selectedLevel);
+
+        // The result a won level leaves in the save, then back to the map.
+        Won(Save, 1);
+        SceneManager.LoadScene(1);
+        HostLoop.Run(0.2f);
+        Assert.Equal("2 of 3 stars", Text("L1Stars"));
+        Assert.True(Find("Level_2").GetComponent<Button>().interactable);
+        Assert.Equal("0", Text("L2Wins"));
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void ProgressIsSavedAndLoadedOnTheNextStart()
+    {
+        string folder = Start();
+        Click("FreeBox");
+        Click("CoinsReward0", 0.1f);
+        Click("Settings");
+        Click("Traffic");
+        Assert.Equal(1500, Save.totalCoins);
+
+        Start(folder);
+        Assert.Equal(1500, Save.totalCoins);
+        Assert.Equal("1500", Text("Coins"));
+        Assert.Equal(1, SaveDataController.GetPlayPrefValue("Coins_Reward_0"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isActivateTraffic"));
+        Assert.True(File.Exists(Path.Combine(folder, "Saves", "PlayerStats.gd")));
+    }
+
+    [Fact]
+    public void DailyRewardShowsTheDaysAndPaysAClaimableDayOnce()
+    {
+        Start();
+        // The player comes back the next day: the first slot is 24..48 hours after the day of the last login.
+        DailyRewardAdaptor drs = DailyRewardAdaptor.dailyRewardAdaptor;
+        drs.DRS.userLastLogin = DateTime.Today.AddDays(-1);
+        drs.DRS.CurrentRewardSlotIndex = 0;
+        drs.CheckStatusInHours();
+        Click("Daily", 0.1f);
+        Assert.Equal("Claim!", Text("Day1Text"));
+        Assert.Matches(@"^\d+:\d+:\d+$", Text("Day2Text"));
+
+        Click("Day1");
+        Assert.Equal(250, Save.totalCoins);
+        Assert.Equal("Claimed", Text("Day1Text"));
+        Assert.True(drs.DRS.isRewardForDayClaimed[0]);
+        Click("Day1", 0.1f);
+        Assert.Equal(250, Save.totalCoins);
+
+        Click("DoubleReward", 0.1f);
+        Assert.Equal(500, Save.totalCoins);
+        Assert.False(Shown("DrsDoublerPanel"));
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void FreeBoxAndMapAdsPayWhatGiveRewardGivesAndInterstitialsShowAtTheirPoints()
+    {
+        StringWriter log = new StringWriter();
+        Func<int> interstitials = () => log.ToString().Split('\n').Count(l => l.StartsWith("Appodeal: interstitial shown"));
+        HostLoop.Output = log;
+        try
+        {
+            // Online, with level 1 won: an interstitial at the start of the app.
+            Start(before: save => { Won(save, 7); HostLoop.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork; });
+            Assert.Equal(1, interstitials());
+            // Level 7 won and no bones: the low-bones notice shows on the map; its ad pays 2 bones.
+            Assert.True(Shown("LowBonesMapPanel"));
+            Click("LowBonesAd", 0.1f);
+            Click("LowBonesClose");
+            Assert.Equal(2, Save.totalBones);
+            Click("MapInstaBones", 0.1f);
+            Assert.Equal(4, Save.totalBones);
+            Assert.Equal("4", Text("InstaBones"));
+
+            Click("FreeBox");
+            foreach (int c in new[] { 1500, 1000, 950, 1100, 1050 })
+            {
+                int was = Save.totalCoins;
+                Click("CoinsReward0", 0.1f);
+                Assert.Equal(was + c, Save.totalCoins);
+            }
+            Assert.False(Find("CoinsReward0").GetComponent<Button>().interactable);
+            Click("CoinsReward2", 0.1f);
+            Click("CoinsReward2", 0.1f);
+            Click("BonesReward1", 0.1f);
+            Assert.Equal(5600 + 2000 + 1000, Save.totalCoins);
+            Assert.Equal(4 + 2, Save.totalBones);
+            Assert.Equal(Save.totalCoins.ToString(), Text("FreeBoxCoins"));
+            Assert.Equal(Save.totalCoins.ToString(), Text("Coins"));
+            Assert.Equal(10, log.ToString().Split('\n').Count(l => l.StartsWith("Appodeal: rewarded video shown")));
+
+            // Back from the store, and a level button.
+            Click("CloseFreeBox");
+            Click("Store");
+            Click("CloseStore");
+            Assert.Equal(2, interstitials());
+            Click("Level_2");
+            Assert.Equal(3, interstitials());
+            Assert.Empty(HostLoop.Errors);
+        }
+        finally { HostLoop.Output = Console.Out; }
+    }
+
+    [Fact]
+    public void SkipTakesCoinsAndWinsTheLevelOrRefusesWhenShort()
+    {
+        Start(before: save => save.totalCoins = 40000);
+        Click("Skip");
+        Assert.Equal("It will cost 30000 coins to skip level", Text("SkipCost"));
+        Click("SkipYes");
+        LevelSavedProperties level1 = SaveDataController.GetGivenLevelData(1);
+        Assert.True(level1.isLevelWon);
+        Assert.Equal(3, level1.StarsEarned);
+        Assert.False(SaveDataController.GetGivenLevelData(2).isLevelLocked);
+        Assert.Equal(2, Save.selectedLevel);
+        Assert.Equal(40000 - 30000 + 1000, Save.totalCoins);
+        Assert.Equal("11000", Text("Coins"));
+
+        Click("Skip");
+        Assert.True(Shown("SkipNoCoinsPanel"));
+        Assert.False(SaveDataController.GetGivenLevelData(2).isLevelWon);
+        Assert.Equal(11000, Save.totalCoins);
+    }
+
+    [Fact]
+    public void StoreChoosesCharacterAndColourAndSellsBikesWithTheAdDiscount()
+    {
+        Start(before: save => save.totalCoins = 40000);
+        Click("Store");
+        Assert.Equal("45000c", Text("KtmPrice"));
+        Click("ShowZara", 1.2f);
+        Assert.Equal(Find("ZaraView").transform.position, StoreCamera.storeCamera.transform.position);
+
+        Click("BuyKtm");
+        Assert.Equal("You need 5000 more coins to unlock Zara with Firebird bike", Text("StoreMessage"));
+        Click("KtmDiscountAd", 0.1f);
+        Click("KtmDiscountAd", 0.1f);
+        Assert.Equal(36000, Save.KTM_PRICE);
+        Click("BuyKtm");
+        Assert.Equal(0, SaveDataController.GetPlayPrefValue(PlayerPrefStorage.isKTMLocked));
+        Assert.Equal(4000, Save.totalCoins);
+        Assert.Equal("Select", Text("KtmPrice"));
+
+        Click("ChangeGirl");
+        Click("SelectGirl");
+        Assert.Equal(4, SaveDataController.GetPlayPrefValue(PlayerPrefStorage.ChoosePlayer));
+        Click("ChangeBoy");
+        Assert.True(Find("BoyBlack").GetComponent<Image>().enabled);
+        Click("SelectBoy");
+        Assert.Equal(0, SaveDataController.GetPlayPrefValue(PlayerPrefStorage.ChoosePlayer));
+        Click("CloseStore");
+        Assert.False(Shown("StorePanel"));
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void SettingsSwitchSoundDayNightAndTheGameplayToggles()
+    {
+        Start();
+        Click("Settings", 0.1f);
+        Assert.Equal("Night", Text("DayNightLabel"));
+        Click("SoundOn");
+        Assert.Equal(1, SaveDataController.GetPlayPrefValue(PlayerPrefStorage.OverallVolume));
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.True(Shown("SoundOff"));
+        Click("SoundOff");
+        Assert.Equal(1f, AudioListener.volume);
+
+        Click("DayNight");
+        Assert.Equal("Day", Text("DayNightLabel"));
+        Assert.Equal(0f, PlayerPrefs.GetFloat("isNight"));
+        foreach (string toggle in new[] { "Traffic", "StreetLight", "Packages", "Story" }) Click(toggle);
+        Assert.Equal(1, PlayerPrefs.GetInt("isActivateTraffic"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isStreetLight"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isMultiPackage"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isShowStory"));
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void PlayTimeCarriesAcrossStartsAndSignInFailsToTheLocalSave()
+    {
+        string folder = Start();
+        Click("LoginReward");
+        Assert.True(Shown("SignInFailedPanel"));
+        Assert.Equal("Sign in failed", Text("SignInText"));
+        HostLoop.Run(5f);
+        HostLoop.Quit();
+        double first = Save.totalGameTime;
+        Assert.InRange(first, 5.0, 6.0);
+
+        Start(folder);
+        Assert.InRange(TotalGameTime.totalGameTime.TotalGamePlayTime, first, first + 1.0);
+        HostLoop.Focus(false);
+        Assert.True(Save.totalGameTime > first);
+    }
+
+    [Fact]
+    public void DebugPanelsSetTheTestRiderSpeedsSwitchesAndLoadMusic()
+    {
+        Start();
+        Click("Debug");
+        Click("NextPlayer");
+        Click("NextPlayer");
+        Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefStorage.CurrentPlayerChoosen));
+        Assert.True(Shown("TestBlackBoy") && !Shown("TestBoy"));
+        Click("Speed");
+        Assert.Equal(1f, PlayerPrefs.GetFloat("speedVarValue"));
+        Click("MinSpeed");
+        Assert.Equal(10f, PlayerPrefs.GetFloat("pSpeedMin"));
+        Assert.Equal("10", Text("MinSpeedText"));
+        Click("StreetCollider");
+        Assert.Equal("Die", Text("StreetColliderText"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isStreetCollider"));
+        Click("Dog");
+        Click("Heli");
+        Assert.Equal(1, PlayerPrefs.GetInt("isDog"));
+        Assert.Equal(1, PlayerPrefs.GetInt("isHeli"));
+
+        Click("Download", 0.1f);
+        Assert.Equal("Loaded", Text("DownloadStatus"));
+        Assert.NotNull(LoadAudioFromLink.musicTrack);
+        Find("Link").GetComponent<TMP_InputField>().text = "not a link";
+        Click("Download", 0.1f);
+        Assert.Equal("Not working", Text("DownloadStatus"));
+    }
+}
