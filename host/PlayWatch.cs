@@ -45,11 +45,27 @@ namespace Host
             Console.WriteLine("  level " + lm.GetCurrentLevelNumber() + ": rider z " + (int)at.z + " x " + at.x.ToString("0.0") + " speed " + (int)pc.mSpeed
                 + ", " + (int)lm.getTimeOfGamePlay() + " s left, near misses " + LevelStatsCounter.levelStatsCounter.NearMissCounter
                 + (lm.isGameWon() ? ", won" : lm.isGameOver() ? ", lost" : ""));
+            GameOverStamp stamp = UnityEngine.Object.FindObjectOfType<GameOverStamp>();
+            if (stamp != null && stamp.gameObject.activeInHierarchy) Console.WriteLine("  game over stamp: " + stamp.gameOverStamp.sprite?.name);
             var roads = RoadSPawnner.roadSPawnner.ActiveRoads.Select(r => r.myTransform.position.z - at.z).OrderBy(z => z).ToList();
             if (roads.Count > 0) Console.WriteLine("  road: " + roads.Count + " pieces from " + (int)roads[0] + " to " + (int)roads[roads.Count - 1] + " ahead");
             var cars = UnityEngine.Object.FindObjectsOfType<CarController>().Where(c => c.gameObject.activeInHierarchy)
                 .OrderBy(c => c.myChild.position.z).Select(c => c.carName + "@" + (int)(c.myChild.position.z - at.z) + "/" + c.myChild.position.x.ToString("0"));
             Console.WriteLine("  traffic (name@ahead/x): " + string.Join(" ", cars));
+            string features = (pc.isTransformerGoing ? " transformer" : "") + (pc.shieldGOing ? " shield" : "") + (pc.isReverse ? " reverse-controls" : "")
+                + (TrafficRedefined.trafficRedefined.clearLane >= 0 ? " lane-" + TrafficRedefined.trafficRedefined.clearLane + "-cleared" : "");
+            HelicopterController heli = HelicopterController.Helicopter;
+            if (heli != null && heli.gameObject.activeInHierarchy) features += " helicopter:" + heli.myState + "@lane" + heli.currentHeliLane;
+            DogStarter dog = DogStarter.dogStarter;
+            if (dog != null && dog.gameObject.activeInHierarchy) features += " dog:" + dog.dc.myDogState + "@" + (int)(dog.myTransform.position.z - at.z);
+            int lights = StreetLightManager.streetLightManager.allActiveStreetLights.Count;
+            int statics = UnityEngine.Object.FindObjectsOfType<StaticObject>().Count(s => s.gameObject.activeInHierarchy);
+            Nordatia.UIManager ui = Nordatia.UIManager.uiManager;
+            if (ui.activateSlider.activeInHierarchy && ui.activeSlider != null && ui.activeSlider.gameObject.activeInHierarchy)
+                features += " throw-slider:" + ui.activeSlider.name + "=" + ui.activeSlider.value.ToString("0.00");
+            var buttons = UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().Where(b => b.isActiveAndEnabled && b.IsInteractable()).Select(b => b.name);
+            Console.WriteLine("  buttons: " + string.Join(" ", buttons.OrderBy(n => n, StringComparer.Ordinal)));
+            Console.WriteLine("  street lights " + lights + ", obstacles " + statics + (features.Length > 0 ? ", on:" + features : ""));
         }
 
         /// <summary>The `state` command: the save's totals, each level's record and the prefs the game keeps.</summary>
@@ -58,13 +74,17 @@ namespace Host
             PrintLevel();
             SaveData save = SaveDataController.GetSaveData();
             Console.WriteLine("  coins " + save.totalCoins + ", bones " + save.totalBones + ", score " + save.totalScore + ", selected level " + save.selectedLevel);
+            var locked = new System.Collections.Generic.List<int>();
             foreach (var kv in save.GetLevelPropDictionary().OrderBy(kv => kv.Key))
             {
                 LevelSavedProperties l = kv.Value;
+                if (l.isLevelLocked && !l.isLevelWon) { locked.Add(kv.Key + 1); continue; }
                 Console.WriteLine("  level " + (kv.Key + 1) + ": " + (l.isLevelWon ? "won, " + l.StarsEarned + " stars" : "not won") + (l.isLevelLocked ? ", locked" : ", open"));
             }
-            if (save.PlayPrefSaveData != null && save.PlayPrefSaveData.Count > 0)
-                Console.WriteLine("  prefs: " + string.Join(", ", save.PlayPrefSaveData.OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + "=" + kv.Value)));
+            if (locked.Count > 0) Console.WriteLine("  locked levels: " + string.Join(" ", locked));
+            // The game's own prefs (SaveDataController's store) that hold something.
+            if (save.PlayPrefSaveData != null)
+                Console.WriteLine("  prefs: " + string.Join(", ", save.PlayPrefSaveData.Where(kv => kv.Value != 0).OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + "=" + kv.Value)));
             if (PlayerPrefs.HasKey("isNight")) Console.WriteLine("  PlayerPrefs isNight=" + PlayerPrefs.GetFloat("isNight"));
             foreach (string key in new[] { "isActivateTraffic", "isStreetLight", "isShowStory", "isMultiPackage" })
                 if (PlayerPrefs.HasKey(key)) Console.WriteLine("  PlayerPrefs " + key + "=" + PlayerPrefs.GetInt(key));

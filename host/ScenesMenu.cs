@@ -281,7 +281,8 @@ namespace Host
         {
             GameObject map = Go("Map");
             int count = LevelCount();
-            for (int n = 1; n <= count; n++) LevelButton(n, map.transform);
+            TypeWritingEffect story = BuildStory(menu);
+            for (int n = 1; n <= count; n++) LevelButton(n, map.transform, story);
 
             // The package render of the selected level, opened from the home button.
             GameObject home = Ui("HomeButton", menu.root);
@@ -299,7 +300,32 @@ namespace Host
             Btn("RenderClose", popup.transform, () => { inOut.ExitRender(); popup.SetActive(false); });
         }
 
-        static void LevelButton(int n, Transform map)
+        static LevelStarsSetter storySetter;
+
+        /// <summary>
+        /// The story pages (TypeWritingEffect over Resources "Story/Sheet1"), opened by a level button while the settings
+        /// "Story" toggle is on (PlayerPrefs isShowStory 1): Next types the next page, Skip shows the page at once, and
+        /// Play, shown after the last page, loads the level. The code names this panel nowhere; this is where it fits.
+        /// </summary>
+        static TypeWritingEffect BuildStory(Menu menu)
+        {
+            GameObject panel = Ui("StoryPanel", menu.root, false);
+            TypeWritingEffect story = Add<TypeWritingEffect>(panel);
+            story.myStory = Resources.Load<Sheet1>("Story/Sheet1");
+            story.txtComponenet = Tmp("StoryText", panel.transform);
+            story.myAudioSOurce = Add<AudioSource>(panel);
+            story.myAudioSOurce.clip = AudioClip.Create("typing", 44100, 1, 44100, false);
+            story.nextButton = Btn("StoryNext", panel.transform, story.StartNextPara).gameObject;
+            Btn("StorySkip", panel.transform, story.doCancelEverything);
+            story.PlayButton = Btn("StoryPlay", panel.transform, () =>
+            {
+                panel.SetActive(false);
+                storySetter.loadLevel(storySetter.LevelNumber);
+            }).gameObject;
+            return story;
+        }
+
+        static void LevelButton(int n, Transform map, TypeWritingEffect story)
         {
             GameObject go = Ui("Level_" + n, map);
             go.transform.localPosition = new Vector3(0, ButtonSpacing * (n - 1), 0);
@@ -349,7 +375,14 @@ namespace Host
             button.onClick.AddListener(() =>
             {
                 AdsMonentization.adsMonetization.RunInstrialOrSKippableOnMap();
-                setter.loadLevel(n);
+                if (PlayerPrefs.GetInt("isShowStory") == 1)
+                {
+                    // The pages are those of the selected level (TypeWritingEffect.OnEnable reads it).
+                    SaveDataController.GetSaveData().selectedLevel = n;
+                    storySetter = setter;
+                    story.gameObject.SetActive(true);
+                }
+                else setter.loadLevel(n);
             });
         }
 

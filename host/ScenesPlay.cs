@@ -50,6 +50,8 @@ namespace Host
             GameObject level = Go("Level");
             // The scene's debug override of the level; host start option NORDATIA_LEVEL=N sets it (a tester's build).
             Add<TestScript>(level).whichLevelToLoad = int.TryParse(Environment.GetEnvironmentVariable("NORDATIA_LEVEL"), out int forced) ? forced : -1;
+            // Host start option NORDATIA_SEED=N: each level start draws the same random numbers (traffic, helicopter lanes).
+            if (int.TryParse(Environment.GetEnvironmentVariable("NORDATIA_SEED"), out int seed)) UnityEngine.Random.InitState(seed);
             LevelManager lm = Add<LevelManager>(level);
             Add<LevelStatsCounter>(level);
             Add<NearMissCalculator>(level);
@@ -369,6 +371,8 @@ namespace Host
                 Body(root, true);
                 Add<MeshRenderer>(root);
                 GameObject light = Go("StreetLight", root.transform, HazardLayer);
+                // A tall post: its head (StreetLight's collider, local z up) stands at the transformer's flight height 31.5.
+                light.transform.localScale = new Vector3(1, 1, 3.35f);
                 Add<MeshRenderer>(light);
                 Box(light, Vector3.zero, Vector3.one, true);
                 Body(light, true);
@@ -438,7 +442,10 @@ namespace Host
             GameObject heli = new GameObject("Helicopter_parent");
             HelicopterController hc = Add<HelicopterController>(heli);
             hc.myState = HelicopterController.HelicopterStates.Empty;
-            hc.yPos = 8; hc.zPos = 25;
+            // zPos: ThrowSimulation's arc flies at 1.5·sqrt(d·g/2), g = 3·mSpeed (150..700), d = the distance at the throw;
+            // it outruns the rider only when the helicopter is more than about mSpeed/3.4 ahead, and from about 100 it
+            // reaches it in about one game second (the slow-motion second) at the usual speeds.
+            hc.yPos = 8; hc.zPos = 100;
             hc.myRIgid = Body(heli, true);
             hc.myAudioSOurce = Audio(heli, "rotor");
             hc.normalSnap = new AudioMixerSnapshot { name = "normal" };

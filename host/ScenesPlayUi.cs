@@ -75,7 +75,6 @@ namespace Host
             ui.end_reduce_timer = Img("EndReduceTimer", p);
             ui.lowSpeedMsg = Ui("LowSpeed", p, false);
             Btn("PauseBtn", p, lm.GamePause);
-            Btn("BackBtn", p, lm.OnBackPressed);
 
             ui.PowerUpsParent = Ui("PowerUpsParent", p);
             Transform pu = ui.PowerUpsParent.transform;
@@ -178,6 +177,8 @@ namespace Host
             ui.skipOver = Btn("SkipLevelBtn", over.transform, ui.SKipLevelLogic).gameObject;
             ui.gameOvr_plustwoBones = Btn("OverPlusTwoBones", over.transform, ui.GetPlusTwoBonesGamePlay).gameObject;
 
+            // The device's back key (LevelManager also reads Escape), usable over every panel.
+            Btn("BackBtn", c, lm.OnBackPressed);
             ui.LoadingPanel = Ui("LoadingPanel", c, false);
             ui.LoadingBar = Sld("LoadingBar", ui.LoadingPanel.transform);
             ui.tutorialScreen = new TutorialsScreen

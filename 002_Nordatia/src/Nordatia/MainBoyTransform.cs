@@ -53,13 +53,17 @@ namespace Nordatia
 
             parentTrans.bikeObject.SetActive(false);
             parentTrans.bikeTransformObject.SetActive(true);
-            // The old parent and local pose are saved here so ReverseSetup can put the model back;
-            // calling BasicSetup twice without ReverseSetup would overwrite them with the flying
-            // pose.
-            parentTrans.resetTransform = parentTrans.playerModel.parent;
+            // The old parent and local pose are saved here so ReverseSetup can put the model back.
+            // A tutorial retry (CrashingTuts) calls BasicSetup again without ReverseSetup, with the
+            // model still on the transform rig: the bike pose saved by the first call is kept, or the
+            // model would stay on the rig that ReverseSetup deactivates.
+            if (parentTrans.playerModel.parent != parentTrans.setPlayerModelOn)
+            {
+                parentTrans.resetTransform = parentTrans.playerModel.parent;
 
-            playerLastPosition = parentTrans.playerModel.localPosition;
-            playerLastRotation = parentTrans.playerModel.localRotation;
+                playerLastPosition = parentTrans.playerModel.localPosition;
+                playerLastRotation = parentTrans.playerModel.localRotation;
+            }
 
             parentTrans.playerModel.parent = parentTrans.setPlayerModelOn;
             

@@ -26,6 +26,9 @@ namespace Nordatia
 
         public void TransformerCrash()
         {
+            // KTM and bull crashes repeat every frame of contact: one line per crash.
+            if (sfxSource == null || sfxSource.clip != transformerCrashClip || !sfxSource.isPlaying)
+                Debug.Log("Transformer crashed");
             PlayClip(transformerCrashClip);
         }
 

@@ -91,16 +91,20 @@ namespace Nordatia
             isPowerUpGoing = true;
             if (isTransformer)
                 LevelStatsCounter.levelStatsCounter.powerUpCounter++;
+            Debug.Log(isTransformer ? "Transformer started (" + PlayerController.playerController.myBikeName + ")"
+                : "Lane clear started (lane " + TrafficRedefined.trafficRedefined.clearLane + ")");
             UpdateUI();
         }
 
         public void ReduceTransformer()
         {
+            Debug.Log("Transformer done, " + nearMissesForTransformer + " near misses spent");
             Spend(nearMissesForTransformer);
         }
 
         public void ReduceNEarMiss()
         {
+            Debug.Log("Lane clear done, " + nearMissesForClearLane + " near misses spent");
             Spend(nearMissesForClearLane);
         }
 

@@ -29,7 +29,9 @@ namespace Nordatia{
         {
             maxTime--;
             TrafficRedefined.trafficRedefined.canStartStaticPattern = true;
-            while (!TrafficRedefined.trafficRedefined.canStartStaticPattern)
+            // Waits until traffic has spawned the wave (SpawnStaticObjects clears the flag), so
+            // each round gives one wave.
+            while (TrafficRedefined.trafficRedefined.canStartStaticPattern)
             {
                 yield return Timing.WaitForSeconds(1f);
             }
@@ -41,7 +43,8 @@ namespace Nordatia{
                 yield return Timing.WaitForSeconds(1f);
             }
 
-            while (!PlayerController.playerController.isTransformerGoing)
+            // The next round waits while the transformer runs, as HelicopterFeature's loop does.
+            while (PlayerController.playerController.isTransformerGoing)
             {
                 yield return Timing.WaitForSeconds(1f);
             }
