@@ -42,7 +42,7 @@ namespace Host
             PlayerController pc = PlayerController.playerController;
             if (lm == null || pc == null) return;
             Vector3 at = pc.myTransform.position;
-            Console.WriteLine("  level " + lm.GetCurrentLevelNumber() + ": rider z " + (int)at.z + " x " + at.x.ToString("0.0") + " speed " + (int)pc.mSpeed
+            Console.WriteLine("  level " + lm.GetCurrentLevelNumber() + ": rider z " + (int)at.z + " x " + at.x.ToString("0.0") + (at.y > 3f ? " y " + (int)at.y : "") + " speed " + (int)pc.mSpeed
                 + ", " + (int)lm.getTimeOfGamePlay() + " s left, near misses " + LevelStatsCounter.levelStatsCounter.NearMissCounter
                 + (lm.isGameWon() ? ", won" : lm.isGameOver() ? ", lost" : ""));
             GameOverStamp stamp = UnityEngine.Object.FindObjectOfType<GameOverStamp>();
@@ -50,10 +50,11 @@ namespace Host
             var roads = RoadSPawnner.roadSPawnner.ActiveRoads.Select(r => r.myTransform.position.z - at.z).OrderBy(z => z).ToList();
             if (roads.Count > 0) Console.WriteLine("  road: " + roads.Count + " pieces from " + (int)roads[0] + " to " + (int)roads[roads.Count - 1] + " ahead");
             var cars = UnityEngine.Object.FindObjectsOfType<CarController>().Where(c => c.gameObject.activeInHierarchy)
-                .OrderBy(c => c.myChild.position.z).Select(c => c.carName + "@" + (int)(c.myChild.position.z - at.z) + "/" + c.myChild.position.x.ToString("0"));
+                .OrderBy(c => c.myChild.position.z).Select(c => c.carName + (c.GetComponent<DrivingGirl>() != null && c.GetComponent<DrivingGirl>().isDrivingGirlGoneCrazy ? "(crazy)" : "") + "@" + (int)(c.myChild.position.z - at.z) + "/" + c.myChild.position.x.ToString("0"));
             Console.WriteLine("  traffic (name@ahead/x): " + string.Join(" ", cars));
             string features = (pc.isTransformerGoing ? " transformer" : "") + (pc.shieldGOing ? " shield" : "") + (pc.isReverse ? " reverse-controls" : "")
-                + (TrafficRedefined.trafficRedefined.clearLane >= 0 ? " lane-" + TrafficRedefined.trafficRedefined.clearLane + "-cleared" : "");
+                + (TrafficRedefined.trafficRedefined.clearLane >= 0 ? " lane-" + TrafficRedefined.trafficRedefined.clearLane + "-cleared("
+                    + UnityEngine.Object.FindObjectsOfType<OneLaneClearController>().Count(m => m.gameObject.activeInHierarchy) + " markers)" : "");
             HelicopterController heli = HelicopterController.Helicopter;
             if (heli != null && heli.gameObject.activeInHierarchy) features += " helicopter:" + heli.myState + "@lane" + heli.currentHeliLane;
             DogStarter dog = DogStarter.dogStarter;
@@ -73,7 +74,8 @@ namespace Host
         {
             PrintLevel();
             SaveData save = SaveDataController.GetSaveData();
-            Console.WriteLine("  coins " + save.totalCoins + ", bones " + save.totalBones + ", score " + save.totalScore + ", selected level " + save.selectedLevel);
+            Console.WriteLine("  coins " + save.totalCoins + ", bones " + save.totalBones + ", score " + save.totalScore + ", selected level " + save.selectedLevel
+                + ", play time " + (int)save.totalGameTime + " s saved" + (TotalGameTime.totalGameTime != null ? ", " + (int)TotalGameTime.totalGameTime.TotalGamePlayTime + " s now" : ""));
             var locked = new System.Collections.Generic.List<int>();
             foreach (var kv in save.GetLevelPropDictionary().OrderBy(kv => kv.Key))
             {

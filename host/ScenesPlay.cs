@@ -58,6 +58,7 @@ namespace Host
             Add<StreetLightManager>(level);
             Add<GameInput>(level);
             Add<BikefeatureManager>(level);
+            Add<FeatureWatch>(level);
             AudioSource starsAudio = Add<AudioSource>(Go("StarsSound"));
             StarsSOund stars = Add<StarsSOund>(starsAudio.gameObject);
             stars.myAudioSource = starsAudio; stars.stars1Audio = Clip("stars");
@@ -312,6 +313,14 @@ namespace Host
                 // What her "start" clip fires: the skid, then the swerve into another lane.
                 HostLoop.AddAnimationEvent(dg.DGAnim, "start", "SpawnSkid", 0.3f);
                 HostLoop.AddAnimationEvent(dg.DGAnim, "start", "DrivingGirlGoneCrazy", 0.3f);
+                // An armed girl's idle clip holds her in her lane (setAttributes puts her body at x 0).
+                string[] idles = { "left_idle", "middle_idle", "right_idle" };
+                for (int lane = 0; lane < 3; lane++)
+                {
+                    DrivingGirlIdle idle = ScriptableObject.CreateInstance<DrivingGirlIdle>();
+                    idle.x = 7f * (lane - 1);
+                    //MUT
+                }
             }
             return root;
         }

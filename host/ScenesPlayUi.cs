@@ -241,7 +241,7 @@ namespace Host
             main.Step2UIObj = Panel("MainTutsStep2", h.mainTuts.transform, null);
             main.Step3UIObj = Panel("MainTutsStep3", h.mainTuts.transform, null);
             h.transformerTuts = Ui("TransformerTutorial", c, false);
-            h.dgTuts = Ui("DGTutorial", c, false);
+            h.dgTuts = Ui("DGTutorialPanel", c, false);
 
             h.dogTuts = Ui("DogTutorial", c, false);
             DogTutsUI dog = Add<DogTutsUI>(h.dogTuts);

@@ -128,6 +128,8 @@ namespace Nordatia {
     		myAudioSource.clip = dogIdle;
     		isBoneThrowClicked = false;
     		ifNotFirstDOne = false;
+    		// The pooled dog comes back for the level's next chase: a bite is forgotten as in ResetDog.
+    		playerBite = false;
     		zAway = parmanantZ;
     		timerZ = 0;
     		tempTimerx = 0;

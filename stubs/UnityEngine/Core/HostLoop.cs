@@ -384,6 +384,9 @@ namespace UnityEngine
                 if (!more)
                 {
                     c.stack.RemoveAt(c.stack.Count - 1);
+                    // As in Unity, a yielded CustomYieldInstruction costs at least a frame, even when
+                    // keepWaiting is false at once (a loop on WaitForSecondsRealtime(0) waits a frame a turn).
+                    if (c.stack.Count > 0 && top is CustomYieldInstruction && c.frame == FrameCount) return;
                     if (c.stack.Count > 0) continue;
                     End(c);
                     Coroutine w = c.waiter;

@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Host;
+using Nordatia;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 4, one test a job: the gameplay scene the host builds (ScenesPlay) runs on the loop (issue 5: HeliTests, PowerTests...).
+public class PlayTests
+{
+    /// <summary>A level started on its own data folder (as from the map), with a fixed random seed.</summary>
+    static void Play(int level, int choosePlayer = 0)
+    {
+        HostLoop.Reset();
+        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "play-" + Guid.NewGuid().ToString("N"));
+        SaveDataController.saveDataPersistent = null;
+        HeliSlider.startUpDown = false;
+        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
+        foreach (Type t in typeof(LevelManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
+                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
+        UnityEngine.Random.InitState(level);
+        SaveDataController.GetSaveData().selectedLevel = level;
+        SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.ChoosePlayer, choosePlayer);
+        Scenes.Register();
+        SceneManager.LoadScene(ScenesPlay.Name);
+        HostLoop.Run(0.1f);
+        Assert.Equal(level, Lm.GetCurrentLevelNumber());
+    }
+
+    static LevelManager Lm { get { return LevelManager.levelManager; } }
+    static PlayerController Pc { get { return PlayerController.playerController; } }
+    static UIManager Ui { get { return UIManager.uiManager; } }
+
+    static GameObject Find(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
+    }
+
+    static void Click(string name)
+    {
+        GameObject go = Find(name);
+        Assert.True(go != null && HostLoop.Click(go), "no active button " + name);
+        HostLoop.Step();
+    }
+
+    /// <summary>Steers to x (between lanes 1 and 2 at 3.7: cars pass on both sides, near but clear).</summary>
+    static void SteerTo(float x)
+    {
+        HostLoop.Tilt = Math.Sign(x - Pc.myTransform.position.x) * 0.1f;
+        HostLoop.RunUntil(() => Math.Abs(Pc.myTransform.position.x - x) < 0.2f, 3f);
+        HostLoop.Tilt = 0f;
+    }
+
+    static bool Until(Func<bool> condition, float seconds) { return HostLoop.RunUntil(condition, seconds); }
+
+    // ------------------------------------------------------------------ issue 4
+    [Fact]
+    public void RideThrottleBrakeSteerAndTheHud()
+    {
+        Play(2);
+        Assert.Equal(160f, Pc.mSpeed);
+        HostLoop.Touch = true;
+        HostLoop.Run(3f);
+        Assert.Equal(310f, Pc.mSpeed);
+        HostLoop.Touch = false;
+        HostLoop.Run(1f);
+        Assert.InRange(Pc.mSpeed, 200f, 240f);
+        HostLoop.Run(1f);
+        Assert.Equal(Pc.mSpeedMin, Pc.mSpeed);
+        float x = Pc.myTransform.position.x;
+        HostLoop.Tilt = 0.2f;
+        HostLoop.Run(0.2f);
+        HostLoop.Tilt = 0f;
+        Assert.True(Pc.myTransform.position.x > x + 3f);
+        HostLoop.Run(0.2f);
+        Assert.Equal(((int)Pc.mSpeed).ToString(), Ui.brkActImgTxtTM.text);
+        Assert.InRange(int.Parse(Ui.scoreBoardTM.text), (int)Pc.score - 20, (int)Pc.score);
+        Assert.True(Pc.score > 500f);
+        Assert.Equal(((int)Lm.getTimeOfGamePlay()).ToString(), Ui.gamePlayTimerTM.text);
+        Assert.InRange(Lm.getTimeOfGamePlay(), 38f, 39f);
+    }
+
+    [Fact]
+    public void RoadPiecesAreLaidAheadAndTrafficWavesComeDriveChangeLanesAndGo()
+    {
+        // Level 9 reaches the medium difficulty, whose waves have lane changers (easy ones seldom do).
+        Play(9);
+        SteerTo(3.7f);
+        HostLoop.Touch = true;
+        var cars = new System.Collections.Generic.HashSet<CarController>();
+        bool laneChange = false;
+        for (int i = 0; i < 2000; i++)
+        {
+            HostLoop.Step();
+            foreach (CarController c in UnityEngine.Object.FindObjectsOfType<CarController>())
+            {
+                cars.Add(c);
+                laneChange |= c.iAmChangingLane;
+            }
+        }
+        float z = Pc.myTransform.position.z;
+        Assert.True(z > 3000f, "rider at z " + z);
+        var roads = RoadSPawnner.roadSPawnner.ActiveRoads;
+        Assert.InRange(roads.Count, 6, 10);
+        Assert.All(roads, r => Assert.True(r.myTransform.position.z > z - 260f));
+        Assert.Contains(roads, r => r.myTransform.position.z + r.end > z + 500f);
+        Assert.True(cars.Count >= 6, "cars spawned: " + cars.Count);
+        Assert.True(laneChange);
+        // Passed cars went back to their pools: the live ones are ahead (or just behind).
+        Assert.All(UnityEngine.Object.FindObjectsOfType<CarController>(), c => Assert.True(c.myTransform.position.z > z - 80f));
+        Assert.True(cars.Count(c => !c.gameObject.activeSelf) > 0);
+    }
+
+    [Fact]
+    public void ACarHitCrashesTheRiderWhoRespawnsInPlace()
+    {
+        Play(2);
+        HostLoop.Run(1.5f);
+        TrafficRedefined.trafficRedefined.SpawnCars(1, 40f);
+        Assert.True(Until(() => Lm.IsPlayerCrash, 2f));
+        float crashZ = Pc.myTransform.position.z;
+        Assert.False(Lm.isGameOver());
+        Assert.True(Until(() => !Lm.IsPlayerCrash, 4f));
+        Assert.InRange(Pc.myTransform.position.z, crashZ - 20f, crashZ + 1f);
+        Assert.Equal(Pc.mSpeedMin, Pc.mSpeed);
+        HostLoop.Run(1f);
+        Assert.True(Pc.myTransform.position.z > crashZ + 100f);
+    }
+
+    [Fact]
+    public void TimeRunningOutEndsTheHelicopterLevelWithTheTimesUpStamp()
+    {
+        Play(11);
+        SteerTo(3.7f);
+        Assert.True(Until(() => Lm.isGameOver(), 120f));
+        Assert.Equal(LevelManager.GameOverTypes.TimesUp, Lm.gameOverTypes);
+        HostLoop.Run(2.5f);
+        Assert.True(Lm.gameOverPanel.activeInHierarchy);
+        Assert.Equal("stamp_times_up", Lm.gameOverPanel.GetComponent<GameOverStamp>().gameOverStamp.sprite.name);
+        Assert.Equal(1, SaveDataController.GetPlayPrefValue("Retries_Level_11"));
+    }
+
+    [Fact]
+    public void NearMissesAreCountedAndShown()
+    {
+        Play(2);
+        SteerTo(3.7f);
+        HostLoop.Touch = true;
+        Assert.True(Until(() => LevelStatsCounter.levelStatsCounter.NearMissCounter >= 3, 30f));
+        Assert.Equal(LevelStatsCounter.levelStatsCounter.NearMissCounter.ToString(), Ui.nearMissTextTM.text);
+        Assert.Equal(NearMissCalculator.nearMissCalculator.NearMisCacl, LevelStatsCounter.levelStatsCounter.NearMissCounter);
+    }
+
+    [Fact]
+    public void TheMiniMissionIsSetUpShownAndJudged()
+    {
+        Play(2);
+        Assert.Contains("near misses", Ui.MiniObjectiveTextTM.text);
+        SteerTo(3.7f);
+        HostLoop.Touch = true;
+        Assert.True(Until(() => LevelStatsCounter.levelStatsCounter.NearMissCounter >= 5, 40f));
+        HostLoop.Run(1f);
+        Assert.Contains("succesfully", Ui.MiniObjectiveTextTM.text);
+        Assert.True(Until(() => Lm.isGameWon(), 60f));
+        // Mission done and the level's time at high speed: all three stars.
+        Assert.Equal(3, LevelStatsCounter.levelStatsCounter.starsEarned);
+    }
+
+    [Fact]
+    public void PauseResumeAndBack()
+    {
+        Play(2);
+        Click("PauseBtn");
+        Assert.True(Lm.isGamePause);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Ui.gamePausePanel.activeInHierarchy);
+        float left = Lm.getTimeOfGamePlay(), z = Pc.myTransform.position.z;
+        HostLoop.Run(2f);
+        Assert.Equal(left, Lm.getTimeOfGamePlay());
+        Assert.Equal(z, Pc.myTransform.position.z);
+        Click("ResumeBtn");
+        Assert.False(Lm.isGamePause);
+        Assert.False(Ui.gamePausePanel.activeInHierarchy);
+        HostLoop.Run(1f);
+        Assert.True(Lm.getTimeOfGamePlay() < left);
+        Click("BackBtn");
+        Assert.True(Lm.isGamePause);
+        Click("BackBtn");
+        Assert.False(Lm.isGamePause);
+        Click("PauseBtn");
+        Click("PauseHomeBtn");
+        HostLoop.Step();
+        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void AWonLevelShowsTheResultsSavesThemUnlocksTheNextAndReturnsToTheMap()
+    {
+        Play(2);
+        SteerTo(3.7f);
+        HostLoop.Touch = true;
+        Assert.True(Until(() => Lm.isGameWon(), 60f));
+        HostLoop.Touch = false;
+        LevelStatsCounter stats = LevelStatsCounter.levelStatsCounter;
+        Assert.True(stats.currentCoinsEarned > 0 && stats.starsEarned > 0);
+        SaveData save = SaveDataController.GetSaveData();
+        Assert.Equal(stats.currentCoinsEarned, save.totalCoins);
+        Assert.True(SaveDataController.GetGivenLevelData(2).isLevelWon);
+        Assert.Equal(stats.starsEarned, SaveDataController.GetGivenLevelData(2).StarsEarned);
+        Assert.False(SaveDataController.GetGivenLevelData(3).isLevelLocked);
+        Assert.Equal(3, save.selectedLevel);
+        // The results count up, then the footer with the home button becomes usable.
+        Assert.True(Until(() => Lm.gameWonStats.footerPanel.interactable, 10f));
+        Assert.True(Ui.GameWon.activeInHierarchy);
+        Assert.Equal(PlayerPrefStorage.TotalCoinsTxt + (stats.currentCoinsEarned), Lm.gameWonStats.totalCoinsTxt.text);
+        Assert.Contains("Near Misses : " + stats.NearMissCounter, Lm.gameWonStats.nearMissesTxt.text);
+        Click("WonHomeBtn");
+        HostLoop.Step();
+        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+    }
+}
