@@ -319,7 +319,7 @@ namespace Host
                 {
                     DrivingGirlIdle idle = ScriptableObject.CreateInstance<DrivingGirlIdle>();
                     idle.x = 7f * (lane - 1);
-                    //MUT
+                    HostLoop.AddStateBehaviour(dg.DGAnim, idles[lane], idle);
                 }
             }
             return root;

@@ -189,6 +189,10 @@ public class RulesTests
         Assert.Equal(3, SaveDataController.GetGivenLevelData(2).StarsEarned);
         Assert.Equal(1, Save.totalBones);
         Assert.Equal(2, Pref("Wins_Level_2"));
+        coins = Save.totalCoins;
+        SaveDataController.saveDataPersistent = null;   // the result is in the save file
+        Assert.Equal(coins, Save.totalCoins);
+        Assert.Equal(1, Save.totalBones);
         Assert.Empty(HostLoop.Errors);
     }
 
@@ -200,7 +204,7 @@ public class RulesTests
         NearMissCalculator nm = NearMissCalculator.nearMissCalculator;
         Nordatia.UIManager ui = Nordatia.UIManager.uiManager;
         Func<string> buttons = () => (ui.ClearLaneBtn.interactable ? "L" : "-") + (ui.TransformerBtn.interactable ? "T" : "-");
-        foreach (var (n, shown) in new[] { (4, "--"), (5, "L-"), (9, "L-"), (10, "LT"), (12, "LT") })
+        foreach (var (n, shown) in new[] { (4, "--"), (5, "L-"), (9, "L-"), (10, "LT"), (15, "LT") })
         {
             nm.NearMisCacl = n;
             nm.UpdateUI();
@@ -211,14 +215,13 @@ public class RulesTests
         Assert.Equal("--", buttons());
         Assert.Equal(used + 1, LevelStatsCounter.levelStatsCounter.powerUpCounter);
         nm.ReduceTransformer();
-        Assert.Equal(2, nm.NearMisCacl);
+        Assert.Equal(5, nm.NearMisCacl);
+        Assert.Equal("L-", buttons());
+        nm.UpdateCtr(false);   // the lane clear counts itself
         Assert.Equal("--", buttons());
-        nm.NearMisCacl = 7;
-        nm.UpdateCtr(false);
         Assert.Equal(used + 1, LevelStatsCounter.levelStatsCounter.powerUpCounter);
         nm.ReduceNEarMiss();
-        Assert.Equal(2, nm.NearMisCacl);
-        nm.ReduceNEarMiss();
+        nm.ReduceTransformer();   // never below none
         Assert.Equal(0, nm.NearMisCacl);
     }
 
