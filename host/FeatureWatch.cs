@@ -11,7 +11,7 @@ namespace Host
     public class FeatureWatch : MonoBehaviour
     {
         readonly HashSet<StaticObject> obstacles = new HashSet<StaticObject>();
-        readonly Dictionary<DrivingGirl, string> girls = new Dictionary<DrivingGirl, string>();
+        readonly Dictionary<DrivingGirl, (bool crazy, int lane, bool skid)> girls = new Dictionary<DrivingGirl, (bool crazy, int lane, bool skid)>();
         readonly HashSet<CarController> wrecked = new HashSet<CarController>();
         bool crash, reverse;
 
@@ -47,15 +47,18 @@ namespace Host
             foreach (DrivingGirl girl in lm.DGList.Where(g => g != null))
             {
                 CarController car = girl.GetComponent<CarController>();
-                string state = (girl.isDrivingGirlGoneCrazy ? "crazy" : "armed") + " in lane " + car.myLane;
-                crazy |= girl.isDrivingGirlGoneCrazy;
-                if (girls.TryGetValue(girl, out string was) && was == state) continue;
-                girls[girl] = state;
+                (bool crazy, int lane, bool skid) st = (girl.isDrivingGirlGoneCrazy, car.myLane, girl.drivingGirlSkid.SkidMark.activeSelf);
+                crazy |= st.crazy;
                 string ahead = ", " + (int)(car.myChild.position.z - at.z) + " ahead";
-                if (was == null) Log("driving girl " + state + ahead);
-                else if (!was.StartsWith("crazy") && girl.isDrivingGirlGoneCrazy) Log("driving girl goes crazy" + ahead + (girl.drivingGirlSkid.SkidMark.activeSelf ? ", skidding" : ""));
-                else if (girl.isDrivingGirlGoneCrazy) Log("driving girl swerves into lane " + car.myLane + ahead);
-                else Log("driving girl calms down" + ahead);
+                if (!girls.TryGetValue(girl, out var was)) Log("driving girl armed in lane " + st.lane + ahead);
+                else
+                {
+                    if (st.crazy && !was.crazy) Log("driving girl goes crazy" + ahead);
+                    if (st.skid && !was.skid) Log("driving girl skids (skid mark, sound)" + ahead);
+                    if (st.crazy && st.lane != was.lane) Log("driving girl swerves into lane " + st.lane + ahead);
+                    if (!st.crazy && was.crazy) Log("driving girl calms down" + ahead);
+                }
+                girls[girl] = st;
             }
             foreach (DrivingGirl gone in girls.Keys.Where(g => g == null || !lm.DGList.Contains(g)).ToList()) girls.Remove(gone);
 

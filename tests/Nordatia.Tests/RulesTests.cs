@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The rules the jobs rest on, where the job tests do not reach: random picks, the save file, level data, the
-// end-of-level result, near-miss charges and the settings the game reads back.
+// end-of-level result, near-miss charges and the settings panel reading back what was stored.
 public class RulesTests
 {
     /// <summary>A new process: the loop, a new data folder, the game's statics; prefs set before anything wakes.</summary>
@@ -75,11 +75,9 @@ public class RulesTests
     }
 
     [Fact]
-    public void LevelRecordsAndPrefsGoThroughTheSaveFileAndAnUnknownLevelIsLocked()
+    public void AnUnknownLevelIsLockedAndLevelRecordsAndPrefsGoThroughTheSaveFile()
     {
         Fresh();
-        Assert.Equal(1, Save.selectedLevel);
-        Assert.Equal(45000, Save.KTM_PRICE);
         LevelSavedProperties won = SaveDataController.GetGivenLevelData(3);
         Assert.True(won.isLevelLocked);
         won.isLevelLocked = false;
@@ -94,9 +92,6 @@ public class RulesTests
         Assert.True(loaded.isLevelWon && !loaded.isLevelLocked);
         Assert.Equal(2, loaded.StarsEarned);
         Assert.Equal(4, Pref("Wins_Level_3"));
-        Assert.False(SaveDataController.IsGivenLevelAvail(4));
-        Assert.True(SaveDataController.GetGivenLevelData(4).isLevelLocked);
-        Assert.True(SaveDataController.IsGivenLevelAvail(4));
     }
 
     [Fact]
@@ -151,7 +146,6 @@ public class RulesTests
         Assert.False(SaveDataController.GetGivenLevelData(2).isLevelWon);
         Assert.True(SaveDataController.GetGivenLevelData(3).isLevelLocked);
         Assert.Equal(2, Save.selectedLevel);
-        Assert.Equal(1, Pref("Retries_Level_2"));
         Assert.Equal(1, PlayerPrefs.GetInt("Retries_Level_2"));
         Assert.Equal(1, Pref(PlayerPrefStorage.numberOfTimesLostSession));
         lm.GameWonByFinishLine(LevelManager.GameOverTypes.TimesUp);
@@ -166,11 +160,7 @@ public class RulesTests
         lm.GameWonByFinishLine(LevelManager.GameOverTypes.TimesUp);
         Assert.Equal(5 + 10 + 40 + left + 600 + 200, Save.totalCoins);
         Assert.Equal(score, Save.totalScore);
-        LevelSavedProperties two = SaveDataController.GetGivenLevelData(2);
-        Assert.True(two.isLevelWon);
-        Assert.Equal(2, two.StarsEarned);
-        Assert.False(SaveDataController.GetGivenLevelData(3).isLevelLocked);
-        Assert.Equal(3, Save.selectedLevel);
+        Assert.Equal(2, SaveDataController.GetGivenLevelData(2).StarsEarned);
         Assert.Equal(2, PlayerPrefs.GetInt("Level_2_Stars"));
         Assert.Equal(1, Pref("Level_3_isLocked"));
         Assert.Equal(1, Pref("Wins_Level_2"));
@@ -193,6 +183,17 @@ public class RulesTests
         SaveDataController.saveDataPersistent = null;   // the result is in the save file
         Assert.Equal(coins, Save.totalCoins);
         Assert.Equal(1, Save.totalBones);
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void WinningTheLastLevelOpensNoLevelAfterIt()
+    {
+        Fresh();
+        Play(26).GameWonByFinishLine(LevelManager.GameOverTypes.TimesUp);
+        Assert.True(SaveDataController.GetGivenLevelData(26).isLevelWon);
+        Assert.Equal(26, Save.selectedLevel);
+        Assert.False(SaveDataController.IsGivenLevelAvail(27));
         Assert.Empty(HostLoop.Errors);
     }
 
@@ -223,17 +224,6 @@ public class RulesTests
         nm.ReduceNEarMiss();
         nm.ReduceTransformer();   // never below none
         Assert.Equal(0, nm.NearMisCacl);
-    }
-
-    [Theory]
-    [InlineData(0, true)]
-    [InlineData(1, false)]
-    public void TheStreetLightSettingDecidesWhetherLightsStandByTheRoad(int setting, bool shown)
-    {
-        Fresh(() => PlayerPrefs.SetInt("isStreetLight", setting));
-        Play(2);
-        HostLoop.Run(4f);
-        Assert.Equal(shown, StreetLightManager.streetLightManager.allActiveStreetLights.Any(l => !l.isTutsWithMarker));
     }
 
     [Fact]

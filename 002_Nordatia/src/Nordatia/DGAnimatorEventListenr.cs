@@ -43,6 +43,8 @@ namespace Nordatia
 
 	    void OnDisable(){
 		    Timing.KillCoroutines(animListenerCorou);
+		    // The loop is gone, so the next SpawnSkid of this pooled car starts a new one.
+		    isRunningCoroutin = false;
 	    }
 	
 	    /// <summary>
@@ -58,6 +60,8 @@ namespace Nordatia
 					    myAudioSOurce.Play();
 				    }
 				    SkidMark.SetActive(true);
+				    // This request is used up; the next SpawnSkid asks for another skid.
+				    activateMarks = false;
 				    yield return Timing.WaitForSeconds(myAudioSOurce.clip.length);
 				    if (myAudioSOurce.isPlaying){
 					    myAudioSOurce.Stop();
