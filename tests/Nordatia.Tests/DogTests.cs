@@ -1,13 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using Host;
 using Nordatia;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 // Issue 5, the dog and the bone (level 8 has one dog; level 7 is the dog tutorial): a fast rider who passes the dog
 // is chased; after the energy bar the bone button throws a bone that leads the dog away; a rider who lets go of the
@@ -17,44 +14,17 @@ public class DogTests
     /// <summary>A new process on its own data folder, then the gameplay scene on the level, with a fixed seed.</summary>
     static void Play(int level, Action<SaveData> before = null)
     {
-        HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "dog-" + Guid.NewGuid().ToString("N"));
-        SaveDataController.saveDataPersistent = null;
-        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
-        foreach (Type t in typeof(LevelManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
-        UnityEngine.Random.InitState(level);
-        SaveData save = SaveDataController.GetSaveData();
-        save.selectedLevel = level;
-        before?.Invoke(save);
-        Scenes.Register();
-        SceneManager.LoadScene(ScenesPlay.Name);
-        HostLoop.Run(0.1f);
-        Assert.Equal(level, LevelManager.levelManager.GetCurrentLevelNumber());
+        Fresh(level);
+        before?.Invoke(Save);
+        TestHost.Play(level, 0.1f);
     }
 
     static DogStarter Dog { get { return DogStarter.dogStarter; } }
-    static LevelManager Lm { get { return LevelManager.levelManager; } }
 
-    /// <summary>
-    /// Frames until done. The rider keeps between the middle and right lanes (x 3.5), with the throttle as asked,
-    /// and shielded, so random traffic does not end the run first; each step a driver may press on the HUD.
-    /// </summary>
+    /// <summary>Frames until done, the rider between the middle and right lanes (x 3.5) with the throttle as asked.</summary>
     static bool Ride(Func<bool> done, float seconds, bool throttle = true, Action driver = null)
     {
-        for (int i = 0; i < seconds / HostLoop.FixedStep; i++)
-        {
-            if (done()) return true;
-            PlayerController pc = PlayerController.playerController;
-            HostLoop.Tilt = Mathf.Clamp((3.5f - pc.myTransform.position.x) / 1.76f, -1f, 1f);
-            HostLoop.Touch = throttle;
-            pc.shieldGOing = true;
-            driver?.Invoke();
-            HostLoop.Step();
-        }
-        return done();
+        return RideShielded(done, seconds, () => 3.5f, () => { HostLoop.Touch = throttle; driver?.Invoke(); });
     }
 
     static bool Chasing() { return Dog.isChasing && Dog.dc.myDogState == DogController.DogState.Chase; }

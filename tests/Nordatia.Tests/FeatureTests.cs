@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Host;
 using Nordatia;
 using TMPro;
@@ -10,52 +8,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 // Issue 5, one test a job: static obstacles and street lights, the crazy driving girl and her tutorial, reverse controls
 // with the lightning and their tutorial, and the story pages, in the scenes the host builds (ScenesPlay, ScenesMenu).
 public class FeatureTests
 {
-    /// <summary>A new process on its own data folder (the loop and the game's statics), with a fixed seed.</summary>
-    static void Fresh(int seed, Action before = null)
-    {
-        HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "feature-" + Guid.NewGuid().ToString("N"));
-        SaveDataController.saveDataPersistent = null;
-        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
-        foreach (Type t in typeof(LevelManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
-        UnityEngine.Random.InitState(seed);
-        before?.Invoke();
-        Scenes.Register();
-    }
-
     /// <summary>The gameplay scene on that level, loaded as the map loads it.</summary>
-    static void Play(int level)
-    {
-        SaveDataController.GetSaveData().selectedLevel = level;
-        SceneManager.LoadScene(ScenesPlay.Name);
-        HostLoop.Step();
-        Assert.Equal(level, LevelManager.levelManager.GetCurrentLevelNumber());
-    }
-
-    static PlayerController Pc { get { return PlayerController.playerController; } }
-    static LevelManager Lm { get { return LevelManager.levelManager; } }
-
-    static bool Until(Func<bool> condition, float seconds) { return HostLoop.RunUntil(condition, seconds); }
-
-    static GameObject Find(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
-    }
-
-    static void Click(string name)
-    {
-        GameObject go = Find(name);
-        Assert.True(go != null && HostLoop.Click(go), "no active button " + name);
-        HostLoop.Step();
-    }
+    static void Play(int level) { TestHost.Play(level, HostLoop.FixedStep); }
 
     static List<StaticObject> Obstacles() { return UnityEngine.Object.FindObjectsOfType<StaticObject>().ToList(); }
 
@@ -91,7 +51,9 @@ public class FeatureTests
         Assert.Empty(Obstacles());
 
         // Day, and the street-light setting off: only the tutorial's marker light shows.
-        Fresh(12, () => { PlayerPrefs.SetInt("isStreetLight", 1); PlayerPrefs.SetFloat("isNight", 0); });
+        Fresh(12);
+        PlayerPrefs.SetInt("isStreetLight", 1);
+        PlayerPrefs.SetFloat("isNight", 0);
         Play(5);
         HostLoop.Run(5f);
         Assert.False(Lm.isNightMode);
@@ -183,7 +145,8 @@ public class FeatureTests
     [Fact]
     public void WithTheStorySettingOnALevelButtonOpensItsPagesWhichTypeOutBeforePlay()
     {
-        Fresh(1, () => PlayerPrefs.SetInt("isShowStory", 1));
+        Fresh(1);
+        PlayerPrefs.SetInt("isShowStory", 1);
         SceneManager.LoadScene(ScenesMenu.BuildIndex);
         HostLoop.Run(0.5f);
         Sheet1Data pages = Resources.Load<Sheet1>("Story/Sheet1").dataArray[0];

@@ -1,13 +1,9 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Reflection;
-using Host;
 using Nordatia;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static TestHost;
 
 // Issue 5, the helicopter drop (level 11 has one helicopter): the throw button held raises the slider; let go in the
 // band from the helicopter's lane, the package lands on the helicopter and the level is won; let go out of the band,
@@ -17,37 +13,18 @@ public class HeliTests
     /// <summary>A new process on its own data folder, then the gameplay scene on the level.</summary>
     static void Play(int level)
     {
-        HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "heli-" + Guid.NewGuid().ToString("N"));
-        SaveDataController.saveDataPersistent = null;
-        foreach (Type t in typeof(PersistentUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
-        Scenes.Register();
-        SaveDataController.GetSaveData().selectedLevel = level;
-        SceneManager.LoadScene(ScenesPlay.Name);
-        HostLoop.Run(1f);
-        Assert.Equal(level, LevelManager.levelManager.GetCurrentLevelNumber());
+        Fresh();
+        TestHost.Play(level, 1f);
     }
 
-    /// <summary>
-    /// Frames until the condition holds. The rider steers to the helicopter's lane and rides shielded, so traffic
-    /// does not end the run first.
-    /// </summary>
+    /// <summary>Frames until the condition holds, the rider steering to the helicopter's lane.</summary>
     static bool RunUntil(Func<bool> done, float seconds)
     {
-        for (int i = 0; i < seconds / HostLoop.FixedStep; i++)
+        return RideShielded(done, seconds, () =>
         {
-            if (done()) return true;
-            PlayerController pc = PlayerController.playerController;
             int lane = HelicopterController.Helicopter.currentHeliLane;
-            float x = lane == 0 ? -5.5f : lane == 2 ? 5.5f : 0f;
-            HostLoop.Tilt = Mathf.Clamp((x - pc.myTransform.position.x) / 1.76f, -1f, 1f);
-            pc.shieldGOing = true;
-            HostLoop.Step();
-        }
-        return done();
+            return lane == 0 ? -5.5f : lane == 2 ? 5.5f : 0f;
+        });
     }
 
     static void Hold(bool down)

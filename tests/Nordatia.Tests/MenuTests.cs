@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Host;
 using Nordatia;
 using TMPro;
@@ -9,6 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 // Issue 6, one test a job: the host's menu and store scenes (ScenesMenu) run on the loop, driven by clicks.
 public class MenuTests
@@ -19,37 +19,16 @@ public class MenuTests
     /// </summary>
     static string Start(string folder = null, Action<SaveData> before = null)
     {
-        HostLoop.Reset();
-        HostLoop.DataFolder = folder ?? Path.Combine(Path.GetTempPath(), "nordatia-tests", "menu-" + Guid.NewGuid().ToString("N"));
-        SaveDataController.saveDataPersistent = null;
-        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
-        foreach (Type t in typeof(PersistentUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
+        Fresh(folder: folder);
         if (before != null)
         {
-            before(SaveDataController.GetSaveData());
-            SaveDataController.SaveData(SaveDataController.GetSaveData());
+            before(Save);
+            SaveDataController.SaveData(Save);
         }
-        Scenes.Register();
         SceneManager.LoadScene(0);
         HostLoop.Run(0.5f);
         Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
         return HostLoop.DataFolder;
-    }
-
-    static GameObject Find(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
-    }
-
-    static void Click(string name, float wait = 0f)
-    {
-        GameObject go = Find(name);
-        Assert.True(go != null && HostLoop.Click(go), "no active button " + name);
-        HostLoop.Step();
-        HostLoop.Run(wait);
     }
 
     static string Text(string name)
@@ -59,8 +38,6 @@ public class MenuTests
     }
 
     static bool Shown(string name) { return Find(name) != null; }
-
-    static SaveData Save { get { return SaveDataController.GetSaveData(); } }
 
     static void Won(SaveData save, int levels)
     {

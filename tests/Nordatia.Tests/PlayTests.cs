@@ -1,64 +1,21 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Host;
 using Nordatia;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 // Issue 4, one test a job: the gameplay scene the host builds (ScenesPlay) runs on the loop (issue 5: HeliTests, PowerTests...).
 public class PlayTests
 {
     /// <summary>A level started on its own data folder (as from the map), with a fixed random seed.</summary>
-    static void Play(int level, int choosePlayer = 0)
+    static void Play(int level)
     {
-        HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "play-" + Guid.NewGuid().ToString("N"));
-        SaveDataController.saveDataPersistent = null;
-        HeliSlider.startUpDown = false;
-        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
-        foreach (Type t in typeof(LevelManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
-        UnityEngine.Random.InitState(level);
-        SaveDataController.GetSaveData().selectedLevel = level;
-        SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.ChoosePlayer, choosePlayer);
-        Scenes.Register();
-        SceneManager.LoadScene(ScenesPlay.Name);
-        HostLoop.Run(0.1f);
-        Assert.Equal(level, Lm.GetCurrentLevelNumber());
+        Fresh(level);
+        TestHost.Play(level, 0.1f, 0);
     }
-
-    static LevelManager Lm { get { return LevelManager.levelManager; } }
-    static PlayerController Pc { get { return PlayerController.playerController; } }
-    static UIManager Ui { get { return UIManager.uiManager; } }
-
-    static GameObject Find(string name)
-    {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
-    }
-
-    static void Click(string name)
-    {
-        GameObject go = Find(name);
-        Assert.True(go != null && HostLoop.Click(go), "no active button " + name);
-        HostLoop.Step();
-    }
-
-    /// <summary>Steers to x (between lanes 1 and 2 at 3.7: cars pass on both sides, near but clear).</summary>
-    static void SteerTo(float x)
-    {
-        HostLoop.Tilt = Math.Sign(x - Pc.myTransform.position.x) * 0.1f;
-        HostLoop.RunUntil(() => Math.Abs(Pc.myTransform.position.x - x) < 0.2f, 3f);
-        HostLoop.Tilt = 0f;
-    }
-
-    static bool Until(Func<bool> condition, float seconds) { return HostLoop.RunUntil(condition, seconds); }
 
     // ------------------------------------------------------------------ issue 4
     [Fact]

@@ -1,14 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using Host;
 using Nordatia;
 using PathologicalGames;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 // Issue 5, one test a job: the power-ups (transformer on the three bikes, lane clear, shield) and their tutorials,
 // in the gameplay scene the host builds (ScenesPlay), charged by real near misses.
@@ -24,44 +22,18 @@ public class PowerTests : IDisposable
     /// </summary>
     static void Play(int level, int choosePlayer = 0)
     {
-        HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "power-" + Guid.NewGuid().ToString("N"));
+        Fresh(level);
         HostLoop.Output = log = new StringWriter();
-        SaveDataController.saveDataPersistent = null;
-        // Reset destroys objects without OnDisable: drop the game's static event handlers of destroyed objects.
-        foreach (Type t in typeof(LevelManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
-        UnityEngine.Random.InitState(level);
-        SaveDataController.GetSaveData().selectedLevel = level;
-        SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.ChoosePlayer, choosePlayer);
-        Scenes.Register();
-        SceneManager.LoadScene(ScenesPlay.Name);
+        LoadLevel(level, choosePlayer);
         HostLoop.Step();
         HostLoop.Touch = true;
         SteerTo(3.5f);
     }
 
-    static void SteerTo(float x)
-    {
-        HostLoop.Tilt = Math.Sign(x - Pc.myTransform.position.x) * 0.1f;
-        Until(() => Math.Abs(Pc.myTransform.position.x - x) < 0.3f || Math.Abs(x) >= 10f && Math.Abs(Pc.myTransform.position.x) >= 10f, 3f);
-        HostLoop.Tilt = 0f;
-    }
+    static void SteerTo(float x) { TestHost.SteerTo(x, 0.3f); }
 
-    static PlayerController Pc { get { return PlayerController.playerController; } }
-    static UIManager Ui { get { return UIManager.uiManager; } }
     static int Banked { get { return NearMissCalculator.nearMissCalculator.NearMisCacl; } }
     static int NearMisses { get { return LevelStatsCounter.levelStatsCounter.NearMissCounter; } }
-
-    static bool Until(Func<bool> condition, float seconds) { return HostLoop.RunUntil(condition, seconds); }
-
-    static void Click(GameObject button)
-    {
-        Assert.True(HostLoop.Click(button), "not clickable: " + button.name);
-        HostLoop.Step();
-    }
 
     /// <summary>The OK/Finish button of a hint panel, once the panel shows.</summary>
     static void Ok(GameObject panel, float within)

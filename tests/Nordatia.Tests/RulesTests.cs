@@ -1,43 +1,19 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using Host;
 using Nordatia;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestHost;
 
 // The rules the jobs rest on, where the job tests do not reach: random picks, the save file, level data, the
 // end-of-level result, near-miss charges and the settings panel reading back what was stored.
 public class RulesTests
 {
-    /// <summary>A new process: the loop, a new data folder, the game's statics; prefs set before anything wakes.</summary>
-    static void Fresh(Action before = null)
-    {
-        HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "rules-" + Guid.NewGuid().ToString("N"));
-        SaveDataController.saveDataPersistent = null;
-        foreach (Type t in typeof(PersistentUI).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly && f.GetValue(null) is Delegate d)
-                    f.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o != null).ToArray()));
-        before?.Invoke();
-        Scenes.Register();
-    }
-
     /// <summary>The gameplay scene on the given level, ridden for a second.</summary>
-    static LevelManager Play(int level)
-    {
-        Save.selectedLevel = level;
-        SceneManager.LoadScene(ScenesPlay.Name);
-        HostLoop.Run(1f);
-        Assert.Equal(level, LevelManager.levelManager.GetCurrentLevelNumber());
-        return LevelManager.levelManager;
-    }
-
-    static SaveData Save { get { return SaveDataController.GetSaveData(); } }
+    static LevelManager Play(int level) { return TestHost.Play(level, 1f); }
 
     static int Pref(string key) { return SaveDataController.GetPlayPrefValue(key); }
 
@@ -229,11 +205,9 @@ public class RulesTests
     [Fact]
     public void TheSettingsPanelShowsTheStoredToggles()
     {
-        Fresh(() =>
-        {
-            PlayerPrefs.SetInt("isActivateTraffic", 1);
-            PlayerPrefs.SetInt("isMultiPackage", 1);
-        });
+        Fresh();
+        PlayerPrefs.SetInt("isActivateTraffic", 1);
+        PlayerPrefs.SetInt("isMultiPackage", 1);
         SceneManager.LoadScene(0);
         HostLoop.Run(0.5f);
         Assert.True(HostLoop.Click(UnityEngine.Object.FindObjectsOfType<Button>().Single(b => b.name == "Settings").gameObject));

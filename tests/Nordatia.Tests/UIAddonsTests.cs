@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UIAddons;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,7 @@ public class UIAddonsTests
     static RectTransform NewCanvas()
     {
         HostLoop.Reset();
-        HostLoop.DataFolder = Path.Combine(Path.GetTempPath(), "nordatia-tests", "ui-" + Guid.NewGuid().ToString("N"));
+        HostLoop.DataFolder = TestHost.NewFolder();
         RectTransform canvas = new GameObject("Canvas", typeof(Canvas)).GetComponent<RectTransform>();
         canvas.sizeDelta = new Vector2(800, 600);
         return canvas;
