@@ -47,15 +47,7 @@ namespace Host
             SaveData save = SaveDataController.GetSaveData();
             if (int.TryParse(Environment.GetEnvironmentVariable("NORDATIA_WON"), out int won))
             {
-                for (int n = 1; n <= won + 1; n++)
-                {
-                    LevelSavedProperties level = SaveDataController.GetGivenLevelData(n);
-                    level.isLevelLocked = false;
-                    level.isLevelWon = n <= won;
-                    level.StarsEarned = n <= won ? 3 : 0;
-                    save.SetLevelProperties(n, level);
-                }
-                save.selectedLevel = won + 1;
+                MarkWon(save, won, 3);
                 SaveDataController.SaveData(save);
                 Console.WriteLine("(host: levels 1.." + won + " won)");
             }
@@ -65,6 +57,20 @@ namespace Host
                 SaveDataController.SaveData(save);
                 Console.WriteLine("(host: wallet set to " + coins + " coins)");
             }
+        }
+
+        /// <summary>A tester's progress: levels 1..levels won with the given stars, the next one open and selected.</summary>
+        public static void MarkWon(SaveData save, int levels, int stars)
+        {
+            for (int n = 1; n <= levels + 1; n++)
+            {
+                LevelSavedProperties level = SaveDataController.GetGivenLevelData(n);
+                level.isLevelLocked = false;
+                level.isLevelWon = n <= levels;
+                level.StarsEarned = n <= levels ? stars : 0;
+                save.SetLevelProperties(n, level);
+            }
+            save.selectedLevel = levels + 1;
         }
 
         static void AwayHours(Scene scene, LoadSceneMode mode)

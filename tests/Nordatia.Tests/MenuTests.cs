@@ -39,18 +39,7 @@ public class MenuTests
 
     static bool Shown(string name) { return Find(name) != null; }
 
-    static void Won(SaveData save, int levels)
-    {
-        for (int n = 1; n <= levels + 1; n++)
-        {
-            LevelSavedProperties l = SaveDataController.GetGivenLevelData(n);
-            l.isLevelLocked = false;
-            l.isLevelWon = n <= levels;
-            l.StarsEarned = n <= levels ? 2 : 0;
-            save.SetLevelProperties(n, l);
-        }
-        save.selectedLevel = levels + 1;
-    }
+    static void Won(SaveData save, int levels) { ScenesMenu.MarkWon(save, levels, 2); }
 
     [Fact]
     public void SplashLeadsToTheMapWhoseOpenButtonStartsItsLevelAndWhichShowsTheResult()
