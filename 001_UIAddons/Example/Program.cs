@@ -55,6 +55,11 @@ static class Program
         Show("pulse", "scale after 1 s " + panel.localScale.x.ToString("0.00"));
         pulse.StopPulseEffect();
         Show("pulse stop", "scale " + panel.localScale.x);
+        UITools.StartPulseEffect(panel, 1.5f, 1f);
+        HostLoop.Run(0.5f);
+        pulse.StopPulseEffect(0.1f);
+        HostLoop.Run(1f);
+        Show("pulse stop 0.1", "1 s after the stop: scale " + panel.localScale.x + ", pulsing " + pulse.isPulsing);
 
         RectTransform label = Add("Label", panel, 180, 30, 0, 0, typeof(Text));
         BlinkEffect blink = panel.gameObject.AddComponent<BlinkEffect>();
@@ -82,6 +87,19 @@ static class Program
         HostLoop.Run(0.6f);
         UITools.ResizeUIParentAbsolute(panel, 400, 200);
         Show("resize parent", "panel " + panel.rect.size + ", label " + label.rect.size + " at " + label.localPosition);
+        RectTransform frame = Add("Frame", canvas, 400, 300, 0, 0), corner = Add("Corner", frame, 40, 40, 0, 0);
+        corner.anchorMin = corner.anchorMax = Vector2.zero;
+        corner.anchoredPosition = new Vector2(20, 20);
+        Vector3 cornerBefore = corner.localPosition;
+        UITools.ResizeUIParentAbsolute(frame, 600, 200, 0.3f);
+        Vector2 frameAtOnce = frame.rect.size;
+        HostLoop.Run(0.5f);
+        Show("resize delayed", "frame " + frameAtOnce + " at once, " + frame.rect.size + " after 0.3 s; corner child at " + cornerBefore + " then " + corner.localPosition);
+
+        RectTransform tag = Add("Tag", canvas, 160, 120, -240, -180);
+        string tagBefore = "size " + tag.rect.size + " at " + tag.localPosition;
+        UITools.SetElementAnchor(LocalAnchor.FullStrech, tag.gameObject);
+        Show("anchor", "FullStrech gives anchorMin " + tag.anchorMin + ", anchorMax " + tag.anchorMax + "; " + tagBefore + " then size " + tag.rect.size + " at " + tag.localPosition);
 
         UITools.MakeGrayScale(panel.gameObject);
         Show("grayscale", "image " + img.material.name + ", label " + text.material.name);

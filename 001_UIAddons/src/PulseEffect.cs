@@ -75,9 +75,10 @@ namespace UIAddons
             }
             if (stopDelay > 0f) {
                 stopDelay -= Time.fixedDeltaTime;
-                // The stop runs only when the counter goes below zero.
-                if (stopDelay < 0f) {
+                // The stop runs once the counter reaches zero.
+                if (stopDelay <= 0f) {
                     StopPulseEffect ();
+                    return;
                 }
             }
 

@@ -657,7 +657,7 @@ namespace UIAddons
                 initUIData[i].y = uiChild.localPosition.y;
             }
 
-            ResizeUIElementAbsolute(uiParent, newWidth, newHeight, delay: delay);
+            ResizeUIElementAbsolute(uiParent, newWidth, newHeight, delay);
 
             // Sizes and positions were captured before the parent changed. Re-applying them here
             // keeps each child's size and local position as it was.
@@ -670,10 +670,11 @@ namespace UIAddons
 
                 if (delay > 0)
                 {
-                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, 0f, EffectEndType.Callback, () =>
+                    int index = i;
+                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, delay, EffectEndType.Callback, () =>
                     {
-                        uiChild.localPosition = new Vector3(initUIData[i].x, initUIData[i].y, uiChild.localPosition.z);
-                    }, delay);
+                        uiChild.localPosition = new Vector3(initUIData[index].x, initUIData[index].y, uiChild.localPosition.z);
+                    });
                 }
                 else
                 {

@@ -126,7 +126,9 @@ public class UIAddonsTests
         HostLoop.Run(1f);
         Assert.InRange(panel.localScale.x, 1f, 1.02f);
         HostLoop.Run(0.5f);
-        pulse.StopPulseEffect();
+        pulse.StopPulseEffect(0.1f);
+        HostLoop.Run(1f);
+        Assert.False(pulse.isPulsing);
         Assert.Equal(Vector2.one, (Vector2)panel.localScale);
     }
 
@@ -234,18 +236,20 @@ public class UIAddonsTests
     }
 
     [Theory]
-    [InlineData(0f)]
-    [InlineData(0.5f)]
-    public void ResizeParentKeepsChildrenSizeAndPlace(float delay)
+    [InlineData(0f, 600, 200)]
+    [InlineData(0.5f, 400, 300)]
+    public void ResizeParentKeepsChildrenSizeAndPlace(float delay, float widthAtOnce, float heightAtOnce)
     {
         RectTransform parent = Add("Parent", NewCanvas(), 400, 300);
-        RectTransform child = Add("Child", parent, 100, 50);
-        child.anchoredPosition = new Vector2(50, 40);
+        RectTransform child = Add("Child", parent, 40, 40);
+        child.anchorMin = child.anchorMax = Vector2.zero; // pinned to the bottom-left corner
+        child.anchoredPosition = new Vector2(20, 20);
         UITools.ResizeUIParentAbsolute(parent, 600, 200, delay);
+        Assert.Equal(new Vector2(widthAtOnce, heightAtOnce), parent.rect.size);
         HostLoop.Run(1f);
         Assert.Equal(new Vector2(600, 200), parent.rect.size);
-        Assert.Equal(new Vector2(100, 50), child.rect.size);
-        Assert.Equal(new Vector3(50, 40, 0), child.localPosition);
+        Assert.Equal(new Vector2(40, 40), child.rect.size);
+        Assert.Equal(new Vector3(-180, -130, 0), child.localPosition);
     }
 
     [Fact]
