@@ -29,7 +29,12 @@ namespace Host
             if (!ReferenceEquals(lm, level)) { level = lm; crash = pause = won = over = false; }
             PlayerController pc = PlayerController.playerController;
             string at = pc != null ? " at z " + (int)pc.myTransform.position.z + ", x " + pc.myTransform.position.x.ToString("0.0") : "";
-            if (lm.IsPlayerCrash != crash) Console.WriteLine((crash = lm.IsPlayerCrash) ? "* crash" + at : "* respawned" + at);
+            if (lm.IsPlayerCrash != crash)
+            {
+                crash = lm.IsPlayerCrash;
+                // The flag also drops after the level was won or lost: the rider is not respawned then.
+                if (crash || !lm.isGameWon() && !lm.isGameOver()) Console.WriteLine(crash ? "* crash" + at : "* respawned" + at);
+            }
             if (lm.isGamePause != pause) Console.WriteLine((pause = lm.isGamePause) ? "* paused" : "* resumed");
             if (lm.isGameWon() && !won) { won = true; Console.WriteLine("* level won (" + lm.gameOverTypes + ")" + at); }
             if (lm.isGameOver() && !over) { over = true; Console.WriteLine("* game over: " + lm.gameOverTypes + at); }
@@ -80,8 +85,10 @@ namespace Host
             foreach (var kv in save.GetLevelPropDictionary().OrderBy(kv => kv.Key))
             {
                 LevelSavedProperties l = kv.Value;
-                if (l.isLevelLocked && !l.isLevelWon) { locked.Add(kv.Key + 1); continue; }
-                Console.WriteLine("  level " + (kv.Key + 1) + ": " + (l.isLevelWon ? "won, " + l.StarsEarned + " stars" : "not won") + (l.isLevelLocked ? ", locked" : ", open"));
+                // Open as the map shows it (ButtonBehaviour): level 1 always.
+                bool open = kv.Key == 0 || !l.isLevelLocked;
+                if (!open && !l.isLevelWon) { locked.Add(kv.Key + 1); continue; }
+                Console.WriteLine("  level " + (kv.Key + 1) + ": " + (l.isLevelWon ? "won, " + l.StarsEarned + " stars" : "not won") + (open ? ", open" : ", locked"));
             }
             if (locked.Count > 0) Console.WriteLine("  locked levels: " + string.Join(" ", locked));
             // The game's own prefs (SaveDataController's store) that hold something.

@@ -306,11 +306,9 @@ namespace Host
             Btn("RenderClose", popup.transform, () => { inOut.ExitRender(); popup.SetActive(false); });
         }
 
-        static LevelStarsSetter storySetter;
-
         /// <summary>
         /// The story pages (TypeWritingEffect over Resources "Story/Sheet1"), opened by a level button while the settings
-        /// "Story" toggle is on (PlayerPrefs isShowStory 1): Next types the next page, Skip shows the page at once, and
+        /// "Story" toggle is on (LevelStarsSetter.OpenLevel): Next types the next page, Skip shows the page at once, and
         /// Play, shown after the last page, loads the level. The code names this panel nowhere; this is where it fits.
         /// </summary>
         static TypeWritingEffect BuildStory(Menu menu)
@@ -323,11 +321,7 @@ namespace Host
             story.myAudioSOurce.clip = AudioClip.Create("typing", 44100, 1, 44100, false);
             story.nextButton = Btn("StoryNext", panel.transform, story.StartNextPara).gameObject;
             Btn("StorySkip", panel.transform, story.doCancelEverything);
-            story.PlayButton = Btn("StoryPlay", panel.transform, () =>
-            {
-                panel.SetActive(false);
-                storySetter.loadLevel(storySetter.LevelNumber);
-            }).gameObject;
+            story.PlayButton = Btn("StoryPlay", panel.transform, story.PlayLevel).gameObject;
             return story;
         }
 
@@ -343,6 +337,7 @@ namespace Host
 
             LevelStarsSetter setter = Add<LevelStarsSetter>(go);
             setter.LevelNumber = n;
+            setter.story = story;
             setter.enableStar = new Sprite { name = "star_on" };
             setter.disableStar = new Sprite { name = "star_off" };
             setter.CUrrentBtn = button;
@@ -378,18 +373,8 @@ namespace Host
             features.myAniamtor = animator;
             features.myButtonBehaviour = bb;
 
-            button.onClick.AddListener(() =>
-            {
-                AdsMonentization.adsMonetization.RunInstrialOrSKippableOnMap();
-                if (PlayerPrefs.GetInt("isShowStory") == 1)
-                {
-                    // The pages are those of the selected level (TypeWritingEffect.OnEnable reads it).
-                    SaveDataController.GetSaveData().selectedLevel = n;
-                    storySetter = setter;
-                    story.gameObject.SetActive(true);
-                }
-                else setter.loadLevel(n);
-            });
+            button.onClick.AddListener(() => AdsMonentization.adsMonetization.RunInstrialOrSKippableOnMap());
+            button.onClick.AddListener(setter.OpenLevel);
         }
 
         // ---------------------------------------------------------------- settings

@@ -24,6 +24,9 @@ namespace Host
         public static void Register()
         {
             HostLoop.RegisterScene(BuildIndex, Name, Build);
+            HostLoop.RegisterAsset(PlayerPrefStorage.pathToMainPlayer, () => BuildPlayer(PlayerPrefStorage.pathToMainPlayer, BikeName.mainBike));
+            HostLoop.RegisterAsset(PlayerPrefStorage.pathToBlackPlayer, () => BuildPlayer(PlayerPrefStorage.pathToBlackPlayer, BikeName.bull));
+            HostLoop.RegisterAsset(PlayerPrefStorage.pathToGirlPlayer, () => BuildPlayer(PlayerPrefStorage.pathToGirlPlayer, BikeName.ktmBike));
             HostLoop.RegisterAsset("Dog", Dog);
             HostLoop.RegisterAsset("BoneCube", Bone);
             HostLoop.RegisterAsset("Helicopter_parent", Helicopter);
@@ -33,13 +36,6 @@ namespace Host
                 PackageController.PackageName name = p;
                 HostLoop.RegisterAsset("Packages/new/" + p, () => Package(name));
             }
-        }
-
-        /// <summary>The bike of the character chosen in the store ("ChoosePlayer" 0-1 boy, 2-3 black boy, 4-5 girl).</summary>
-        public static BikeName ChosenBike()
-        {
-            int who = SaveDataController.GetPlayPrefValue(PlayerPrefStorage.ChoosePlayer, 0);
-            return who >= 4 ? BikeName.ktmBike : who >= 2 ? BikeName.bull : BikeName.mainBike;
         }
 
         /// <summary>The scene, in the order the objects must wake (see GAME4_SCENE.md).</summary>
@@ -64,8 +60,7 @@ namespace Host
             stars.myAudioSource = starsAudio; stars.stars1Audio = Clip("stars");
 
             Hud hud = BuildHud(lm);
-            PlayerController player = BuildPlayer(ChosenBike());
-            BuildCamera(shadowRig);
+            BuildCamera(BuildShadowRig());
 
             GameObject loader = Go("LevelDataLoader");
             Add<LevelDataLoader>(loader);
@@ -95,7 +90,7 @@ namespace Host
             laneClear.cleanLaneObj = Go("CleanLaneEffect", powerUps.transform, 0, false);
             Add<OneLaneClearEffect>(laneClear.cleanLaneObj);
             SHieldPowerUp shield = Add<SHieldPowerUp>(powerUps);
-            hud.WirePowerUps(laneClear, shield, player.GetComponent<Transformer>());
+            hud.WirePowerUps(laneClear, shield);
 
             GameObject bolt = Go("LightningStrike");
             LightningStrike ls = Add<LightningStrike>(bolt);
@@ -113,9 +108,10 @@ namespace Host
         }
 
         // ---------------------------------------------------------------- the rider
-        static PlayerController BuildPlayer(BikeName bikeName)
+        /// <summary>A rider prefab (Resources path, e.g. "Players/Player"), each rider on his own bike; LevelManager loads the chosen one.</summary>
+        static GameObject BuildPlayer(string path, BikeName bikeName)
         {
-            GameObject p = Go("Player");
+            GameObject p = Go(System.IO.Path.GetFileName(path));
             p.tag = "Player";
             p.transform.position = new Vector3(0, 2, 15);
             PlayerController pc = Add<PlayerController>(p);
@@ -218,19 +214,20 @@ namespace Host
             t.OnFinishCameraYAway = AnimationCurve.Linear(0, 12, 1, 24);
             t.vibrationCurve = new AnimationCurve(new Keyframe(0, 12), new Keyframe(0.5f, 14), new Keyframe(1, 12));
             t.bounceYAxis = new AnimationCurve(new Keyframe(0, 12), new Keyframe(0.5f, 14), new Keyframe(1, 12));
+            return p;
+        }
 
-            // The shadow rig SimpleFollow (found by PlayerController.Start).
+        /// <summary>The shadow rig SimpleFollow (found by PlayerController.Start; its Start takes the rider as its target).</summary>
+        static SimpleFollow BuildShadowRig()
+        {
             GameObject rig = Go("ShadowRig");
-            SimpleFollow follow = shadowRig = Add<SimpleFollow>(rig);
-            follow.Target = p.transform;
+            SimpleFollow follow = Add<SimpleFollow>(rig);
             follow.offset = new Vector3(0, -2, 0);
             follow.cameraShadow = Go("CameraShadow", rig.transform).transform;
             follow.shadowProjector = Go("ShadowProjector", rig.transform).transform;
             follow.drawTargetShadow = Add<DynamicShadowProjector.DrawTargetObject>(follow.shadowProjector.gameObject);
-            return pc;
+            return follow;
         }
-
-        static SimpleFollow shadowRig;
 
         static void BuildCamera(SimpleFollow shadowRig)
         {

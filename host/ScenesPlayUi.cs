@@ -30,9 +30,10 @@ namespace Host
                 Add<StreetLight>(light).isTutsWithMarker = true;
             }
 
-            public void WirePowerUps(OneLaneClear laneClear, SHieldPowerUp shield, Transformer transformer)
+            public void WirePowerUps(OneLaneClear laneClear, SHieldPowerUp shield)
             {
-                ui.TransformerBtn.onClick.AddListener(transformer.Activate);
+                // The rider, with his Transformer, is loaded by LevelManager when the scene wakes.
+                ui.TransformerBtn.onClick.AddListener(() => Transformer.instance.Activate());
                 ui.ClearLaneBtn.onClick.AddListener(laneClear.OneLaneC);
                 shieldBtn.GetComponent<Button>().onClick.AddListener(shield.ActivateSHield);
             }
@@ -125,19 +126,7 @@ namespace Host
                 UIManager.uiManager.ActivateSlider();
                 ui.HeliSliderType[0].GetComponent<HeliSlider>().StartGoingUpDownSLider(true);
             });
-            Entry(trigger, EventTriggerType.PointerUp, () =>
-            {
-                ui.HeliSliderType[0].GetComponent<HeliSlider>().StartGoingUpDownSLider(false);
-                if (LevelDataLoader.levelDataLoader.myLevelData.isTutorial)
-                {
-                    HeliTutsUI.heliTutsUI.ThrownPackage();
-                    return;
-                }
-                UIManager.uiManager.isCompletedThrowMehto(true);
-                PackageActivator.packageActivator.StartThrowOfPackage();
-                UIManager.uiManager.HeliThrowButton.SetActive(false);
-                UIManager.uiManager.DeativateSlider();
-            });
+            Entry(trigger, EventTriggerType.PointerUp, ui.HeliThrowReleased);
             ui.WrongThrowNotification = Ui("WrongThrow", p, false);
             ui.HeliTryAgaing = Ui("HeliTryAgain", p, false);
 
@@ -298,7 +287,8 @@ namespace Host
             Transform r = h.reverseTuts.transform;
             Action revReset = () => rev.ResetTimeScale();
             rev.step1 = Panel("ReverseStep1", r, revReset);
-            rev.step1Finish = Panel("ReverseStep1Done", r, revReset);
+            // Inside step 1's panel (ReverseControlTutorials shows step1 again before it); its OK closes both.
+            rev.step1Finish = Panel("ReverseStep1Done", rev.step1.transform, () => { rev.step1.SetActive(false); revReset(); });
             rev.step1Restart = Panel("ReverseRestart", r, revReset);
             rev.UsualRestart = Panel("ReverseRestartNoPause", r, null);
             rev.step3UI = Panel("ReverseStep3", r, revReset);

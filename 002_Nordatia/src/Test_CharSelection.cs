@@ -181,6 +181,8 @@ public class Test_CharSelection : MonoBehaviour
             myPlayers[1].SetActive(false);
             myPlayers[2].SetActive(false);
             PlayerPrefs.SetInt(PlayerPrefStorage.CurrentPlayerChoosen, 0);
+            // The ride reads the save; StoreManager keeps a rider whose bike is locked out of it.
+            Nordatia.StoreManager.ChooseRider(0);
             Players[0].enabled = true;
             Players[1].enabled = false;
             Players[2].enabled = false;
@@ -191,6 +193,7 @@ public class Test_CharSelection : MonoBehaviour
             myPlayers[1].SetActive(true);
             myPlayers[2].SetActive(false);
             PlayerPrefs.SetInt(PlayerPrefStorage.CurrentPlayerChoosen, 2);
+            Nordatia.StoreManager.ChooseRider(2);
             Players[0].enabled = false;
             Players[1].enabled = true;
             Players[2].enabled = false;
@@ -203,6 +206,7 @@ public class Test_CharSelection : MonoBehaviour
             
 
             PlayerPrefs.SetInt(PlayerPrefStorage.CurrentPlayerChoosen, 4);
+            Nordatia.StoreManager.ChooseRider(4);
             Players[0].enabled = false;
             Players[1].enabled = false;
             Players[2].enabled = true;

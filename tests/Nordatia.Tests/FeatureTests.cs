@@ -128,8 +128,8 @@ public class FeatureTests
             bool now = ReverseControlFeature.reverseControl.isReverCOntrol;
             if (now && !was) periods++;
             was = now;
-            foreach (GameObject panel in new[] { ui.step1, ui.step1Finish, ui.step3UI, ui.step1Restart })
-                if (panel.activeSelf) HostLoop.Click(panel.GetComponentInChildren<Button>().gameObject);
+            foreach (GameObject panel in new[] { ui.step1Finish, ui.step1, ui.step3UI, ui.step1Restart })
+                if (panel.activeInHierarchy) HostLoop.Click(panel.GetComponentInChildren<Button>().gameObject);
         }
         Assert.True(ui.FinishTutsUI.activeSelf);
         Assert.Equal(3, periods);
@@ -143,15 +143,17 @@ public class FeatureTests
     }
 
     [Fact]
-    public void WithTheStorySettingOnALevelButtonOpensItsPagesWhichTypeOutBeforePlay()
+    public void WithTheStorySettingOnALevelButtonOpensItsPagesWhichTypeOutBeforePlayStartsThatLevel()
     {
         Fresh(1);
+        // Levels 1-3 won, level 4 selected; the story of level 2 is asked for.
+        ScenesMenu.MarkWon(Save, 3, 3);
         PlayerPrefs.SetInt("isShowStory", 1);
         SceneManager.LoadScene(ScenesMenu.BuildIndex);
         HostLoop.Run(0.5f);
-        Sheet1Data pages = Resources.Load<Sheet1>("Story/Sheet1").dataArray[0];
+        Sheet1Data pages = Resources.Load<Sheet1>("Story/Sheet1").dataArray[1];
 
-        Click("Level_1");
+        Click("Level_2");
         Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
         TextMeshProUGUI text = Find("StoryText").GetComponent<TextMeshProUGUI>();
         HostLoop.Run(0.4f);
@@ -173,7 +175,7 @@ public class FeatureTests
         Click("StoryPlay");
         HostLoop.Step();
         Assert.Equal(ScenesPlay.Name, SceneManager.GetActiveScene().name);
-        Assert.Equal(1, LevelManager.levelManager.GetCurrentLevelNumber());
+        Assert.Equal(2, LevelManager.levelManager.GetCurrentLevelNumber());
         Assert.Empty(HostLoop.Errors);
     }
 }

@@ -59,6 +59,22 @@ public class HeliTests
     }
 
     [Fact]
+    public void InTheHelicopterTutorialTheTutorialJudgesTheReleaseOfTheThrowButton()
+    {
+        Play(10);
+        Assert.True(RunUntil(ButtonShown, 40f));
+        // Let go at once, out of the band: the tutorial shows its wrong-throw hint and the level goes on.
+        Hold(true);
+        HostLoop.Step();
+        Hold(false);
+        HostLoop.Step();
+        Assert.True(HeliTutorials.heliTutorials.isWrongTHrow);
+        Assert.True(HeliTutsUI.heliTutsUI.WRONGTHROWNOTIF.activeSelf);
+        Assert.False(LevelManager.levelManager.isGameOver());
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
     public void AThrowOutOfTheSliderBandEndsTheLevel()
     {
         Play(11);

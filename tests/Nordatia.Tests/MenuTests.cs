@@ -212,6 +212,36 @@ public class MenuTests
     }
 
     [Fact]
+    public void ARiderWhoseBikeIsNotBoughtIsNotChosenInTheStoreOrTheDebugPanelAndDoesNotRide()
+    {
+        Start(before: save => save.totalCoins = 50000);
+        Click("Store");
+        Click("SelectBlackBoy");
+        Click("SelectGirl");
+        Click("CloseStore");
+        Click("Debug");
+        Click("NextPlayer");
+        Click("NextPlayer");
+        Click("NextPlayer");
+        Assert.True(Shown("TestGirl"));
+        Click("Level_1");
+        Assert.Equal(BikeName.mainBike, Pc.myBikeName);
+
+        // The KTM bought, the debug panel's Zara rides it.
+        SceneManager.LoadScene(ScenesMenu.BuildIndex);
+        HostLoop.Run(0.5f);
+        Click("Store");
+        Click("BuyKtm");
+        Click("Debug");
+        Click("NextPlayer");
+        Click("NextPlayer");
+        Click("NextPlayer");
+        Click("Level_1");
+        Assert.Equal(BikeName.ktmBike, Pc.myBikeName);
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
     public void SettingsSwitchSoundDayNightAndTheGameplayToggles()
     {
         Start();

@@ -183,4 +183,19 @@ public class PlayTests
         HostLoop.Step();
         Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
     }
+
+    // ------------------------------------------------------------------ issue 10
+    [Theory]
+    [InlineData(1, "Player", BikeName.mainBike)]
+    [InlineData(3, "Player_black_boy", BikeName.bull)]
+    [InlineData(5, "Player_girl 1", BikeName.ktmBike)]
+    public void TheLevelLoadsTheRiderChosenInTheSaveFromHisPrefabOnHisBike(int choosePlayer, string prefab, BikeName bike)
+    {
+        Fresh(1);
+        TestHost.Play(1, HostLoop.FixedStep, choosePlayer);
+        Assert.Equal(prefab + "(Clone)", Assert.Single(UnityEngine.Object.FindObjectsOfType<PlayerController>()).name);
+        Assert.Equal(bike, Pc.myBikeName);
+        Assert.Equal(Pc.transform, SimpleFollow.simpleFOllow.Target);
+        Assert.Empty(HostLoop.Errors);
+    }
 }

@@ -99,14 +99,6 @@ namespace Nordatia
         }
 
         /// <summary>
-        /// Throw button released in the tutorial: the tutorial judges the throw.
-        /// </summary>
-        public void ThrownPackage()
-        {
-            HeliTutorials.heliTutorials.ThrownPackage(true);
-        }
-
-        /// <summary>
         /// The finish panel's button.
         /// </summary>
         public void FInishedTUtorial()

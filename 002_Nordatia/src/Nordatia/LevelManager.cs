@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 namespace Nordatia
 {
     /// <summary>
-    /// State of the level being played (gameplay scene only): the countdown, crashes and respawns,
+    /// State of the level being played (gameplay scene only): the chosen rider, the countdown, crashes and respawns,
     /// pause, the level's mini missions, the end of the level with its panels, and the way back
     /// to the map.
     /// </summary>
@@ -77,6 +77,18 @@ namespace Nordatia
             levelManager = this;
             // Night unless day was chosen, as ToggleOfDayNight stores it.
             isNightMode = !PlayerPrefs.HasKey("isNight") || PlayerPrefs.GetFloat("isNight") == 1;
+            // The rider chosen in the store (ChoosePlayer 0-1 the boy, 2-3 Jimmy, 4-5 Zara), each on their own bike.
+            int rider = SaveDataController.GetPlayPrefValue(PlayerPrefStorage.ChoosePlayer, 0);
+            string riderPath = PlayerPrefStorage.pathToMainPlayer;
+            if (rider >= 4)
+            {
+                riderPath = PlayerPrefStorage.pathToGirlPlayer;
+            }
+            else if (rider >= 2)
+            {
+                riderPath = PlayerPrefStorage.pathToBlackPlayer;
+            }
+            Instantiate(Resources.Load(riderPath));
         }
 
         void Start()

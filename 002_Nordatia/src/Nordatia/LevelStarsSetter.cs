@@ -22,6 +22,10 @@ namespace Nordatia
         public GameObject Locked;
 
         public Text starsReqText;
+        /// <summary>
+        /// The story pages shown before the level while the settings' story toggle is on.
+        /// </summary>
+        public TypeWritingEffect story;
 
         /// <summary>
         /// Shared sum over every LevelStarsSetter; each Awake zeroes it, and in one scene load all
@@ -35,6 +39,25 @@ namespace Nordatia
         public int CurrentLevelName()
         {
             return LevelNumber;
+        }
+
+        /// <summary>
+        /// The level button: with the story on (PlayerPrefs isShowStory 1, TrafficOnOff.ShowStory) the level's pages
+        /// open and their Play button loads the level; otherwise the level loads at once.
+        /// </summary>
+        public void OpenLevel()
+        {
+            if (PlayerPrefs.GetInt("isShowStory") == 1)
+            {
+                // TypeWritingEffect.OnEnable reads the pages of the selected level.
+                SaveDataController.GetSaveData().selectedLevel = LevelNumber;
+                story.levelToPlay = this;
+                story.gameObject.SetActive(true);
+            }
+            else
+            {
+                loadLevel(LevelNumber);
+            }
         }
 
         public void loadLevel(int currentLevel)

@@ -36,11 +36,11 @@ namespace Nordatia
         {
             if (blackBoy)
             {
-                SaveDataController.SetPlayerPrefValue("ChoosePlayer", 2);
+                StoreManager.ChooseRider(2);
             }
             else
             {
-                SaveDataController.SetPlayerPrefValue("ChoosePlayer", 3);
+                StoreManager.ChooseRider(3);
             }
         }
 
@@ -48,11 +48,11 @@ namespace Nordatia
         {
             if (girl)
             {
-                SaveDataController.SetPlayerPrefValue("ChoosePlayer", 4);
+                StoreManager.ChooseRider(4);
             }
             else
             {
-                SaveDataController.SetPlayerPrefValue("ChoosePlayer", 5);
+                StoreManager.ChooseRider(5);
             }
         }
 

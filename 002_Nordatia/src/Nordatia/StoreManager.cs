@@ -57,9 +57,26 @@ namespace Nordatia
         /// <summary>
         /// Bikes start locked (a missing key reads 1).
         /// </summary>
-        bool IsLocked(string key)
+        static bool IsLocked(string key)
         {
             return SaveDataController.GetPlayPrefValue(key, 1) == 1;
+        }
+
+        /// <summary>
+        /// Stores the rider the store popup or the debug panel picks (ChoosePlayer 0-1 the boy, 2-3 Jimmy on the
+        /// Black Bull, 4-5 Zara on the KTM); a rider whose bike is not bought yet is not chosen.
+        /// </summary>
+        public static void ChooseRider(int choosePlayer)
+        {
+            if (choosePlayer >= 4 && IsLocked(PlayerPrefStorage.isKTMLocked))
+            {
+                return;
+            }
+            if (choosePlayer >= 2 && choosePlayer < 4 && IsLocked(PlayerPrefStorage.isBlackBullLocked))
+            {
+                return;
+            }
+            SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.ChoosePlayer, choosePlayer);
         }
 
         void Discount(string discountKey, ref int price)

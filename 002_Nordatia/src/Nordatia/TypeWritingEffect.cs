@@ -23,6 +23,10 @@ namespace Nordatia
         private int currentSyntaxIndex = -1;
         int currentLevelNumber;
         public GameObject PlayButton, nextButton;
+        /// <summary>
+        /// The level whose story shows (set by its button, LevelStarsSetter.OpenLevel); Play loads it.
+        /// </summary>
+        public LevelStarsSetter levelToPlay;
         private bool isTyping;
         private bool isErrorStringFound;
         private char isErrorString = '~';
@@ -54,6 +58,15 @@ namespace Nordatia
             myString[5] = myStory.dataArray[currentLevelNumber].Page_6;
 
             StartNextPara();
+        }
+
+        /// <summary>
+        /// The Play button shown after the last page.
+        /// </summary>
+        public void PlayLevel()
+        {
+            gameObject.SetActive(false);
+            levelToPlay.loadLevel(levelToPlay.LevelNumber);
         }
 
         void OnDisable()

@@ -168,6 +168,25 @@ namespace Nordatia
             isCompletedThrow = isIt;
         }
         /// <summary>
+        /// The throw button let go: the slider stops; in a tutorial level the tutorial judges the
+        /// throw, in any other the package is thrown.
+        /// </summary>
+        public void HeliThrowReleased()
+        {
+            activeSlider.GetComponent<HeliSlider>().StartGoingUpDownSLider(false);
+            if (LevelDataLoader.levelDataLoader.myLevelData.isTutorial)
+            {
+                HeliTutorials.heliTutorials.ThrownPackage();
+            }
+            else
+            {
+                isCompletedThrowMehto(true);
+                PackageActivator.packageActivator.StartThrowOfPackage();
+                HeliThrowButton.SetActive(false);
+                DeativateSlider();
+            }
+        }
+        /// <summary>
         /// Picks a new slider type, one that differs from the last, unless a throw is still pending
         /// and its slider is already up.
         /// </summary>

@@ -250,6 +250,8 @@ namespace Nordatia
 			playerController = this;
 			isEditor = Application.isEditor;
 			myTransform = transform;
+			// Instantiated by LevelManager's Awake, the rider may start after the camera, whose Start reads myChild.
+			myChild = myTransform.GetChild(0);
 			myRIgid = GetComponent<Rigidbody> ();
 			Input.gyro.enabled = true;
 		}
