@@ -1,5 +1,5 @@
 // Builds build index 1 (main menu and level map, with the objects that persist) and the additive store scene, in code,
-// from the game's real classes, with their buttons and toggles wired as the scenes would (see notes GAME6_SCENE.md).
+// from the game's real classes, with their buttons and toggles wired as the scenes would.
 using System;
 using System.IO;
 using Nordatia;

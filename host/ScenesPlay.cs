@@ -38,7 +38,7 @@ namespace Host
             }
         }
 
-        /// <summary>The scene, in the order the objects must wake (see GAME4_SCENE.md).</summary>
+        /// <summary>The scene, in the order the objects must wake.</summary>
         public static void Build()
         {
             // Started straight from a test or command, the level still finds what the menu leaves alive.

@@ -407,7 +407,7 @@ namespace Nordatia {
             }
 
             // Cars that fall behind the player by more than distanceDespawnAfter go back to the
-            // pool. Trucks get -70 instead of -50 so that their longer body is fully behind before
+            // pool. The bus gets -70 instead of -50 so that its longer body is fully behind before
             // it vanishes.
             if (myTransform.position.z - PlayerController.playerController.myTransform.position.z <= distanceDespawnAfter) {
                 isInvisible();

@@ -5,7 +5,7 @@ using MovementEffects;
 namespace Nordatia
 {
 	/// <summary>
-	/// Transform behaviour for the cheetaBike rider; Transformer.Awake attaches it, and every run
+	/// Transform behaviour for the mainBike rider; Transformer.Awake attaches it, and every run
 	/// starts from Activate, which hands in the owning Transformer.
 	/// </summary>
 	public class MainBoyTransform : MonoBehaviour,ITransformable

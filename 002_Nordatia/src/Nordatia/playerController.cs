@@ -90,7 +90,7 @@ namespace Nordatia
 					StreetLightManager.streetLightManager.halfLightningForX();
 				}
 				// Transform collisions are disarmed on every change. When turning on, the Invoke
-				// re-arms them after 0.7 s (pitch bike) or 1 s, so the vehicle cannot crash into
+				// re-arms them after 0.7 s (main bike) or 1 s, so the vehicle cannot crash into
 				// lights during the change.
 				startTransformCollision = false;
 
@@ -844,7 +844,7 @@ namespace Nordatia
 			} 
 			// The bike is detached and made dynamic so it can be thrown forward. The launch
 			// velocity scales with the current speed, for example 160 gives 160/1.4 ≈ 114 forward
-			// for the pitch bike.
+			// for the main bike.
 			bike.parent = null;
 			bikeRIgidBOdy.interpolation = RigidbodyInterpolation.Interpolate;
 			bikeRIgidBOdy.isKinematic = false;
@@ -988,7 +988,7 @@ namespace Nordatia
 					car.myRigid.constraints = RigidbodyConstraints.None;
 
 
-					// The transformed bull crashes into a supra instead of destroying it.
+					// The transformed bull crashes into a bmw instead of destroying it.
 					if (myBikeName == BikeName.bull && car.carName==CarName.bmw) {
 						Timing.RunCoroutine(
 							Transformer.instance.transformanble.Crash()
