@@ -1,4 +1,4 @@
-// The host's command set: wait, press, release, tilt, click, show, state.
+// The host's command set: wait, press, release, tilt, click, type, show, state.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -24,6 +24,7 @@ namespace Host
                 case "release": Release(); HostLoop.Step(); break;
                 case "tilt": HostLoop.Tilt = float.Parse(arg, CultureInfo.InvariantCulture); break;
                 case "click": Click(arg); HostLoop.Step(); break;
+                case "type": TypeText(arg); HostLoop.Step(); break;
                 case "show": Show(); break;
                 default: Console.WriteLine("unknown command: " + parts[0]); break;
             }
@@ -41,6 +42,16 @@ namespace Host
         {
             GameObject target = FindTarget(name);
             if (target == null || !HostLoop.Click(target)) Console.WriteLine("no active button or toggle named " + name);
+        }
+
+        /// <summary>"type NAME TEXT": the text (all after the name) typed into the active input field of that name.</summary>
+        static void TypeText(string arg)
+        {
+            string[] parts = arg.Split(new[] { ' ' }, 2);
+            TMPro.TMP_InputField field = UnityEngine.Object.FindObjectsOfType<TMPro.TMP_InputField>()
+                .FirstOrDefault(f => f.isActiveAndEnabled && f.name == parts[0]);
+            if (field == null) { Console.WriteLine("no active input field named " + parts[0]); return; }
+            field.text = parts.Length > 1 ? parts[1] : "";
         }
 
         /// <summary>A touch on the screen; with a name, the finger is also down on that object.</summary>

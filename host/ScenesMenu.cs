@@ -443,7 +443,6 @@ namespace Host
             // LoadAudioFromLink: a music track from the link typed in the field.
             LoadAudioFromLink audio = Add<LoadAudioFromLink>(panel);
             audio.getLinkText = Add<TMP_InputField>(Ui("Link", p));
-            audio.getLinkText.text = "https://example.com/track.ogg";
             audio.statusTxt = Tmp("DownloadStatus", p);
             Btn("Download", p, audio.DOwnloadMusic);
             Btn("CloseDebug", p, () => panel.SetActive(false));

@@ -284,7 +284,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void DebugPanelsSetTheTestRiderSpeedsSwitchesAndLoadMusic()
+    public void DebugPanelsSetTheTestRiderSpeedsAndSwitches()
     {
         Start();
         Click("Debug");
@@ -304,11 +304,38 @@ public class MenuTests
         Click("Heli");
         Assert.Equal(1, PlayerPrefs.GetInt("isDog"));
         Assert.Equal(1, PlayerPrefs.GetInt("isHeli"));
+    }
 
+    [Fact]
+    public void DebugPanelLoadsMusicFromAFileLinkAndRefusesAText()
+    {
+        string folder = Start();
+        // 1.5 s of 16-bit stereo silence at 8000 Hz.
+        string wav = Path.Combine(folder, "track.wav");
+        int dataBytes = 4 * 8000 * 3 / 2;
+        using (BinaryWriter w = new BinaryWriter(File.Create(wav)))
+        {
+            w.Write("RIFF".ToCharArray());
+            w.Write(36 + dataBytes);
+            w.Write("WAVEfmt ".ToCharArray());
+            w.Write(16);
+            w.Write((short)1);
+            w.Write((short)2);
+            w.Write(8000);
+            w.Write(4 * 8000);
+            w.Write((short)4);
+            w.Write((short)16);
+            w.Write("data".ToCharArray());
+            w.Write(dataBytes);
+            w.Write(new byte[dataBytes]);
+        }
+        Click("Debug");
+        TMP_InputField link = Find("Link").GetComponent<TMP_InputField>();
+        link.text = new Uri(wav).AbsoluteUri;
         Click("Download", 0.1f);
         Assert.Equal("Loaded", Text("DownloadStatus"));
-        Assert.NotNull(LoadAudioFromLink.musicTrack);
-        Find("Link").GetComponent<TMP_InputField>().text = "not a link";
+        Assert.Equal(1.5f, LoadAudioFromLink.musicTrack.length);
+        link.text = "not a link";
         Click("Download", 0.1f);
         Assert.Equal("Not working", Text("DownloadStatus"));
     }
