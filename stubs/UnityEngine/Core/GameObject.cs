@@ -45,7 +45,6 @@ namespace UnityEngine
         }
         [Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public Scene scene { get { return new Scene(tr.root.go.sceneData); } }
 
         public void SetActive(bool value)
         {
@@ -105,7 +104,6 @@ namespace UnityEngine
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
         public Component[] GetComponents(Type type)
         {
@@ -155,13 +153,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<Component> r = new List<Component>();
-            for (Transform t = tr; t != null; t = t.parentT)
-                if (includeInactive || t.go.activeInHierarchy) r.AddRange(t.go.GetComponents(typeof(T)));
-            return Cast<T>(r.ToArray());
-        }
 
         static T[] Cast<T>(Component[] cs)
         {
@@ -171,14 +162,9 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver, false); }
-        public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver, false); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options, false); }
         public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options, false); }
-        public void BroadcastMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver, true); }
-        public void BroadcastMessage(string methodName, object parameter) { Send(methodName, parameter, true, SendMessageOptions.RequireReceiver, true); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Send(methodName, parameter, true, options, true); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options, true); }
 
         void Send(string name, object value, bool hasValue, SendMessageOptions options, bool down)
         {
@@ -197,40 +183,6 @@ namespace UnityEngine
                 foreach (Transform ch in go.tr.children.ToArray()) n += Deliver(ch.go, name, value, hasValue, true);
             return n;
         }
-
-        // ---- find ----
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                string path = name.TrimStart('/');
-                int i = path.IndexOf('/');
-                string first = i < 0 ? path : path.Substring(0, i);
-                foreach (GameObject go in HostLoop.objects)
-                {
-                    if (go.destroyed || go.tr.parentT != null || go.objName != first) continue;
-                    Transform t = i < 0 ? go.tr : go.tr.Find(path.Substring(i + 1));
-                    if (t != null && t.go.activeInHierarchy) return t.go;
-                }
-                return null;
-            }
-            foreach (GameObject go in HostLoop.objects)
-                if (!go.destroyed && go.objName == name && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> r = new List<GameObject>();
-            foreach (GameObject go in HostLoop.objects)
-                if (!go.destroyed && go.tagName == tag && go.activeInHierarchy) r.Add(go);
-            return r.ToArray();
-        }
     }
 
     public class Component : Object
@@ -239,33 +191,13 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go?.tr; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return go.TryGetComponent(out component); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return go.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T GetComponentInParent<T>(bool includeInactive) { return go.GetComponentInParent<T>(includeInactive); }
-        public Component GetComponentInParent(Type type, bool includeInactive = false) { return go.GetComponentInParent(type, includeInactive); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return go.GetComponentsInParent<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
     }
 
     public class Behaviour : Component

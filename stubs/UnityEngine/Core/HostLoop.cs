@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.ExceptionServices;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -16,13 +15,10 @@ namespace UnityEngine
         public static TextWriter Output = Console.Out;
         public static bool Touch;
         public static float Tilt;
-        public static Vector3 MousePosition;
         public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         public static NetworkReachability Reachability = NetworkReachability.NotReachable;
         // Exceptions thrown by game code during messages are logged as Unity does and kept here.
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static bool ThrowErrors;
-        public static bool QuitRequested { get; private set; }
         public static event Action Frame;
         public static event Action Resetting;
 
@@ -42,12 +38,10 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, double>> toDestroy = new List<KeyValuePair<Object, double>>();
         static List<GameObject> pending;
         static int assetDepth;
-        internal static double time, unscaledTime, levelLoadTime;
+        internal static double time, unscaledTime;
         internal static float frameDelta = 0.02f;
-        internal static bool touchDown, touchUp;
-        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
-        static bool lastTouch;
         static long yieldSerial;
 
         // ---- loop ----
@@ -57,10 +51,8 @@ namespace UnityEngine
             frameDelta = FixedStep * Time.timeScale;
             time += frameDelta;
             unscaledTime += FixedStep;
-            touchDown = Touch && !lastTouch; touchUp = !Touch && lastTouch; lastTouch = Touch;
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear();
             foreach (KeyCode k in Keys) if (!lastKeys.Contains(k)) keysDown.Add(k);
-            foreach (KeyCode k in lastKeys) if (!Keys.Contains(k)) keysUp.Add(k);
             lastKeys.Clear(); lastKeys.UnionWith(Keys);
 
             SceneManager.ProcessLoads();
@@ -140,18 +132,17 @@ namespace UnityEngine
             SceneManager.ResetAll();
             Resources.ResetAll();
             PlayerPrefs.Unload();
-            time = unscaledTime = levelLoadTime = 0; FrameCount = 0;
+            time = unscaledTime = 0; FrameCount = 0;
             Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; frameDelta = FixedStep;
-            Touch = lastTouch = touchDown = touchUp = false; Tilt = 0f; MousePosition = Vector3.zero;
-            Keys.Clear(); lastKeys.Clear(); keysDown.Clear(); keysUp.Clear();
+            Touch = false; Tilt = 0f;
+            Keys.Clear(); lastKeys.Clear(); keysDown.Clear();
             Reachability = NetworkReachability.NotReachable;
-            Errors.Clear(); QuitRequested = false;
+            Errors.Clear();
         }
 
         // Sends OnApplicationQuit as Unity does when the player quits.
         public static void Quit()
         {
-            QuitRequested = true;
             Broadcast("OnApplicationQuit", null, false);
         }
 
@@ -167,8 +158,6 @@ namespace UnityEngine
             foreach (Behaviour b in behaviours.ToArray())
                 if (!b.destroyed && b is MonoBehaviour && b.go.activeInHierarchy) CallMessage(b, message, value, hasValue);
         }
-
-        public static List<GameObject> AllObjects() { return objects.FindAll(g => !g.destroyed); }
 
         // ---- scenes and assets ----
         public static void RegisterScene(int buildIndex, string name, Action build) { SceneManager.Register(buildIndex, name, build); }
@@ -340,7 +329,6 @@ namespace UnityEngine
             Errors.Add(e);
             string where = e.TargetSite != null ? " (at " + e.TargetSite.DeclaringType?.Name + "." + e.TargetSite.Name + ")" : "";
             Output.WriteLine("Error: " + e.GetType().Name + ": " + e.Message + where);
-            if (ThrowErrors) ExceptionDispatchInfo.Capture(e).Throw();
         }
 
         // ---- coroutines ----
@@ -469,15 +457,11 @@ namespace UnityEngine
     {
         static float scale = 1f;
         public static float deltaTime { get { return HostLoop.frameDelta; } }
-        public static float smoothDeltaTime { get { return HostLoop.frameDelta; } }
         public static float unscaledDeltaTime { get { return HostLoop.FixedStep; } }
         public static float time { get { return (float)HostLoop.time; } }
-        public static float fixedTime { get { return (float)HostLoop.time; } }
         public static float unscaledTime { get { return (float)HostLoop.unscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)HostLoop.unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return (float)(HostLoop.time - HostLoop.levelLoadTime); } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
-        public static int frameCount { get { return HostLoop.FrameCount; } }
     }
 }

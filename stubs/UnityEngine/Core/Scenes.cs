@@ -120,7 +120,7 @@ namespace UnityEngine.SceneManagement
                     foreach (SceneData s in scenes.ToArray()) Unload(s);
                 SceneData sd = new SceneData { name = l.scene.name, buildIndex = l.scene.index, handle = ++nextHandle, loaded = true };
                 scenes.Add(sd);
-                if (l.mode == LoadSceneMode.Single) { active = sd; HostLoop.levelLoadTime = HostLoop.time; }
+                if (l.mode == LoadSceneMode.Single) { active = sd; }
                 HostLoop.Deferred(() =>
                 {
                     building = sd;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine: Input, Application, PlayerPrefs, Resources, ScriptableObject, TextAsset and Debug.
+// Stand-in for UnityEngine: Input, Application, PlayerPrefs, Resources, ScriptableObject and Debug.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,14 +10,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetMouseButton(int button) { return button == 0 && HostLoop.Touch; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && HostLoop.touchDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && HostLoop.touchUp; }
-        public static bool GetKey(KeyCode key) { return HostLoop.Keys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return HostLoop.keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return HostLoop.keysUp.Contains(key); }
-        public static bool anyKey { get { return HostLoop.Keys.Count > 0 || HostLoop.Touch; } }
-        public static int touchCount { get { return 0; } }
-        public static Vector3 mousePosition { get { return HostLoop.MousePosition; } }
         // The phone held flat: gravity along -z, the tilt along x.
         public static Vector3 acceleration
         {
@@ -33,22 +26,14 @@ namespace UnityEngine
     public class Gyroscope
     {
         public bool enabled { get; set; }
-        public Quaternion attitude { get { return Quaternion.identity; } }
-        public Vector3 gravity { get { return new Vector3(0f, 0f, -1f); } }
     }
 
     public static class Application
     {
         public static string persistentDataPath { get { return HostLoop.DataFolder; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static NetworkReachability internetReachability { get { return HostLoop.Reachability; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
         public static void Quit() { HostLoop.Quit(); }
-        public static void OpenURL(string url) { }
     }
 
     public static class PlayerPrefs
@@ -77,13 +62,9 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Remove(key); S.ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Remove(key); S.floats[key] = value; Save(); }
-        public static void SetString(string key, string value) { Remove(key); S.strings[key] = value; Save(); }
         public static int GetInt(string key, int defaultValue = 0) { return S.ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return S.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
         public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Remove(key); Save(); }
-        public static void DeleteAll() { store = new Store(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(S)); }
 
         static void Remove(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
@@ -122,13 +103,10 @@ namespace UnityEngine
             string baseName = Path.Combine(HostLoop.ResourcesFolder, path);
             string name = Path.GetFileName(path);
             Object result = null;
-            bool wantsText = type == typeof(Object) || type == typeof(TextAsset);
-            if (wantsText && File.Exists(baseName + ".txt")) result = new TextAsset(File.ReadAllText(baseName + ".txt"));
-            else if (File.Exists(baseName + ".json"))
+            if (File.Exists(baseName + ".json"))
             {
                 string text = File.ReadAllText(baseName + ".json");
-                if (wantsText) result = new TextAsset(text);
-                else if (!type.IsAbstract && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+                if (!type.IsAbstract && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
                 {
                     result = (Object)JsonSerializer.Deserialize(text, type, json);
                     HostLoop.CallMessage(result, "Awake");
@@ -154,37 +132,13 @@ namespace UnityEngine
         }
     }
 
-    public class TextAsset : Object
-    {
-        readonly string content;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { content = text ?? ""; }
-        public string text { get { return content; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
-        public override string ToString() { return content; }
-    }
-
     public static class Debug
     {
         static void Write(string prefix, object message) { HostLoop.Output.WriteLine(prefix + (message == null ? "Null" : message.ToString())); }
 
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
-        public static void LogException(Exception exception) { HostLoop.Report(exception); }
-        public static void Assert(bool condition) { if (!condition) Write("Error: ", "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write("Error: ", message); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
         public static void Break() { }
-        public static bool isDebugBuild { get { return false; } }
     }
 }

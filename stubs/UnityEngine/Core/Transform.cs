@@ -32,12 +32,12 @@ namespace UnityEngine
             get { return parentT == null ? lr : parentT.rotation * lr; }
             set { lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
 
         // ---- hierarchy ----
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
@@ -84,32 +84,6 @@ namespace UnityEngine
             return false;
         }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform found = null;
-                foreach (Transform c in t.children)
-                    if (c.name == part) { found = c; break; }
-                if (found == null) return null;
-                t = found;
-            }
-            return t;
-        }
-
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null, true); }
-        public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null) return;
-            List<Transform> l = parentT.children;
-            l.Remove(this);
-            l.Insert(Mathf.Clamp(index, 0, l.Count), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
         public IEnumerator GetEnumerator()
         {
             for (int i = 0; i < children.Count; i++) yield return children[i];
@@ -121,29 +95,14 @@ namespace UnityEngine
             Vector3 v = localPosition + lr * Vector3.Scale(ls, p);
             return parentT == null ? v : parentT.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = parentT == null ? p : parentT.InverseTransformPoint(p);
             v = Quaternion.Inverse(lr) * (v - localPosition);
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-        public Vector3 TransformVector(Vector3 v)
-        {
-            Vector3 r = lr * Vector3.Scale(ls, v);
-            return parentT == null ? r : parentT.TransformVector(r);
-        }
-        public Vector3 InverseTransformVector(Vector3 v)
-        {
-            Vector3 r = parentT == null ? v : parentT.InverseTransformVector(v);
-            r = Quaternion.Inverse(lr) * r;
-            return new Vector3(Div(r.x, ls.x), Div(r.y, ls.y), Div(r.z, ls.z));
-        }
 
         // ---- motion ----
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
@@ -153,35 +112,13 @@ namespace UnityEngine
         }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
         public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-        }
 
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) lr = lr * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
-        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             Vector3 worldAxis = relativeTo == Space.Self ? TransformDirection(axis) : axis;
             rotation = Quaternion.AngleAxis(angle, worldAxis) * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
 
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
@@ -193,9 +130,6 @@ namespace UnityEngine
     // A Transform laid out in its parent's rect: the local position follows from anchors, pivot and anchoredPosition.
     public sealed class RectTransform : Transform
     {
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-
         internal Vector2 aMin = new Vector2(0.5f, 0.5f), aMax = new Vector2(0.5f, 0.5f), piv = new Vector2(0.5f, 0.5f);
         internal Vector2 size = new Vector2(100f, 100f), aPos;
 
@@ -206,11 +140,6 @@ namespace UnityEngine
         public Vector2 pivot { get { return piv; } set { piv = value; } }
         public Vector2 sizeDelta { get { return size; } set { size = value; } }
         public Vector2 anchoredPosition { get { return aPos; } set { aPos = value; } }
-        public Vector3 anchoredPosition3D
-        {
-            get { return new Vector3(aPos.x, aPos.y, lp.z); }
-            set { aPos = new Vector2(value.x, value.y); lp.z = value.z; }
-        }
 
         Rect ParentRect() { return parentT is RectTransform p ? p.rect : new Rect(0f, 0f, 0f, 0f); }
 
@@ -265,13 +194,6 @@ namespace UnityEngine
         }
 
         static Vector2 Mul(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Rect pr = ParentRect();
-            if (axis == Axis.Horizontal) this.size.x = size - pr.width * (aMax.x - aMin.x);
-            else this.size.y = size - pr.height * (aMax.y - aMin.y);
-        }
 
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {
