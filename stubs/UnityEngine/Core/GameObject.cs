@@ -73,8 +73,7 @@ namespace UnityEngine
             if (componentType == typeof(Transform)) return tr;
             if (componentType == typeof(RectTransform)) return tr is RectTransform ? tr : ReplaceTransform();
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req);
+                if (rc.m_Type0 != null && !rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             Component c = AttachRaw(componentType);
             HostLoop.Added(c);
             return c;

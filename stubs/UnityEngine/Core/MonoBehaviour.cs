@@ -10,30 +10,12 @@ namespace UnityEngine
         internal int coroutineCount;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return HostLoop.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            foreach (System.Reflection.MethodInfo m in CoreMessages.Methods(GetType(), Msg, methodName))
-                if (typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-                {
-                    object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
-                    return HostLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
-                }
-            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-            return null;
-        }
 
         public void StopCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             HostLoop.StopCoroutines(this, c => c.root == routine);
         }
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine == null) throw new NullReferenceException("routine is null");
-            HostLoop.StopCoroutines(this, c => c == routine);
-        }
-        public void StopCoroutine(string methodName) { HostLoop.StopCoroutines(this, c => c.method == methodName); }
         public void StopAllCoroutines() { HostLoop.StopCoroutines(this, null); }
 
         public void Invoke(string methodName, float time)
@@ -53,18 +35,6 @@ namespace UnityEngine
         {
             foreach (InvokeCall c in HostLoop.invokes) if (c.owner == this && c.method == methodName) c.cancelled = true;
         }
-        public bool IsInvoking()
-        {
-            foreach (InvokeCall c in HostLoop.invokes) if (c.owner == this && !c.cancelled) return true;
-            return false;
-        }
-        public bool IsInvoking(string methodName)
-        {
-            foreach (InvokeCall c in HostLoop.invokes) if (c.owner == this && !c.cancelled && c.method == methodName) return true;
-            return false;
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -128,34 +98,15 @@ namespace UnityEngine
         public override void Reset() { until = -1f; }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
         internal bool allow = true;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : allow ? 0f : 0.9f; } }
-        public bool allowSceneActivation { get { return allow; } set { allow = value; } }
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             done = true;
-            completed?.Invoke(this);
         }
     }
 }

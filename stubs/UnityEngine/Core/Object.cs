@@ -19,8 +19,6 @@ namespace UnityEngine
             set { if (this is Component c && c.go != null) c.go.objName = value; else objName = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         public int GetInstanceID() { return id; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -43,21 +41,13 @@ namespace UnityEngine
 
         // ---- Instantiate ----
         public static Object Instantiate(Object original) { return CoreCloner.Clone(original, null, false, false, default, default); }
-        public static Object Instantiate(Object original, Transform parent) { return CoreCloner.Clone(original, parent, false, false, default, default); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return CoreCloner.Clone(original, parent, instantiateInWorldSpace, false, default, default); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return CoreCloner.Clone(original, null, false, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return CoreCloner.Clone(original, parent, false, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // ---- Destroy ----
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) HostLoop.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { HostLoop.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { HostLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -82,7 +72,6 @@ namespace UnityEngine
             Array.Copy(all, r, all.Length);
             return r;
         }
-        public static Object[] FindObjectsOfType(Type type) { return FindObjectsOfType(type, false, false); }
 
         static Object[] FindObjectsOfType(Type type, bool includeInactive, bool first)
         {
@@ -147,7 +136,6 @@ namespace UnityEngine
             GameObject go = new GameObject(src.objName, src.tr is RectTransform);
             go.tag = src.tag;
             go.layer = src.layer;
-            go.hideFlags = src.hideFlags;
             go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go;
             Transform st = src.tr, t = go.tr;

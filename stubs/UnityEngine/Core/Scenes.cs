@@ -14,17 +14,12 @@ namespace UnityEngine.SceneManagement
         public string name { get { return d?.name; } }
         public int buildIndex { get { return d?.buildIndex ?? -1; } }
         public int handle { get { return d?.handle ?? 0; } }
-        public bool isLoaded { get { return d != null && d.loaded; } }
-        public bool IsValid() { return d != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             SceneData sd = d;
             return HostLoop.objects.FindAll(g => !g.destroyed && g.tr.parentT == null && g.sceneData == sd).ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) { return a.d == b.d; }
-        public static bool operator !=(Scene a, Scene b) { return a.d != b.d; }
         public override bool Equals(object o) { return o is Scene s && s.d == d; }
         public override int GetHashCode() { return handle; }
     }
@@ -41,7 +36,6 @@ namespace UnityEngine.SceneManagement
         static int nextHandle;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
 
         static SceneManager() { ResetAll(); }
 
@@ -50,7 +44,7 @@ namespace UnityEngine.SceneManagement
         internal static void ResetAll()
         {
             registered.Clear(); loads.Clear(); scenes.Clear();
-            sceneLoaded = null; sceneUnloaded = null; building = null;
+            sceneLoaded = null; building = null;
             HostLoop.ddolScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, handle = ++nextHandle, loaded = true };
             active = new SceneData { name = "Untitled", buildIndex = -1, handle = ++nextHandle, loaded = true };
             scenes.Add(active);
@@ -62,30 +56,16 @@ namespace UnityEngine.SceneManagement
             registered.Add(new Registered { index = buildIndex, name = name, build = build });
         }
 
-        public static int sceneCount { get { return scenes.Count; } }
-        public static int sceneCountInBuildSettings { get { return registered.Count; } }
         public static Scene GetActiveScene() { return new Scene(active); }
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (scene.d == null || !scenes.Contains(scene.d)) return false;
-            active = scene.d;
-            return true;
-        }
-        public static Scene GetSceneAt(int index) { return new Scene(scenes[index]); }
-        public static Scene GetSceneByName(string name) { return new Scene(scenes.Find(s => s.name == name)); }
-        public static Scene GetSceneByBuildIndex(int buildIndex) { return new Scene(scenes.Find(s => s.buildIndex == buildIndex)); }
 
         public static void LoadScene(int sceneBuildIndex) { Queue(registered.Find(r => r.index == sceneBuildIndex), sceneBuildIndex.ToString(), LoadSceneMode.Single, null); }
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { Queue(registered.Find(r => r.index == sceneBuildIndex), sceneBuildIndex.ToString(), mode, null); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { Queue(Lookup(sceneName), sceneName, mode, null); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             return Queue(registered.Find(r => r.index == sceneBuildIndex), sceneBuildIndex.ToString(), mode, new AsyncOperation());
         }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Queue(Lookup(sceneName), sceneName, mode, new AsyncOperation()); }
 
         static Registered Lookup(string name)
         {
@@ -134,24 +114,11 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex)); }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            if (scene.d == null || !scenes.Contains(scene.d) || scenes.Count == 1) return null;
-            Unload(scene.d);
-            if (active == scene.d) active = scenes[0];
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
-
         static void Unload(SceneData s)
         {
             foreach (GameObject go in new Scene(s).GetRootGameObjects()) HostLoop.DestroyNow(go);
             s.loaded = false;
             scenes.Remove(s);
-            sceneUnloaded?.Invoke(new Scene(s));
         }
     }
 }
