@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine: AnimationCurve and Keyframe (Hermite curve through keys, clamped at the ends).
 using System;
 using System.Linq;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -37,23 +36,6 @@ namespace UnityEngine
             set => m_Keys = value == null ? new Keyframe[0] : value.OrderBy(k => k.time).ToArray();
         }
 
-        [JsonIgnore] public int length => m_Keys.Length;
-        public Keyframe this[int index] => m_Keys[index];
-
-        // Returns the index of the new key, or -1 when a key already sits at that time.
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < m_Keys.Length && m_Keys[i].time < key.time) i++;
-            if (i < m_Keys.Length && m_Keys[i].time == key.time) return -1;
-            var list = m_Keys.ToList();
-            list.Insert(i, key);
-            m_Keys = list.ToArray();
-            return i;
-        }
-
         public float Evaluate(float time)
         {
             Keyframe[] k = m_Keys;
@@ -78,8 +60,5 @@ namespace UnityEngine
             float slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
     }
 }

@@ -8,10 +8,6 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-        public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
-
         public override string ToString() => $"({Fmt.F(x)}, {Fmt.F(y)}, {Fmt.F(z)}, {Fmt.F(w)})";
     }
 }
