@@ -15,26 +15,10 @@ namespace GooglePlayGames.BasicApi
 
     public enum CommonStatusCodes
     {
-        SuccessCached = -1,
-        Success = 0,
-        ServiceMissing = 1,
-        SignInRequired = 4,
-        NetworkError = 7,
-        InternalError = 8,
-        Error = 13,
-        Timeout = 15,
-        Canceled = 16,
     }
 
     public enum ResponseStatus
     {
-        Success = 1,
-        SuccessWithStale = 2,
-        LicenseCheckFailed = -1,
-        InternalError = -2,
-        NotAuthorized = -3,
-        VersionUpdateRequired = -4,
-        Timeout = -5,
     }
 
     public class PlayerStats
@@ -46,7 +30,6 @@ namespace GooglePlayGames.BasicApi.Events
 {
     public interface IEvent
     {
-        string Id { get; }
     }
 }
 

@@ -70,16 +70,6 @@ namespace MovementEffects
             return float.NaN;
         }
 
-        public static float WaitUntilDone(IEnumerator<float> newCoroutine)
-        {
-            return WaitUntilDone(RunCoroutine(newCoroutine, current != null ? current.segment : Segment.Update));
-        }
-
-        public static bool IsRunning(CoroutineHandle handle)
-        {
-            return Find(handle.id) != null;
-        }
-
         public static int KillCoroutines(CoroutineHandle handle)
         {
             Routine r = Find(handle.id);

@@ -7,7 +7,6 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int shortNameHash { get; internal set; }
-        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash;
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -18,7 +17,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Holds parameters; plays nothing. What a clip would do is given by the host: an animation event
-    /// (method sent by name after N seconds) or a state behaviour, keyed by trigger, bool or state name.
+    /// (method sent by name after N seconds) or a state behaviour, keyed by trigger or bool name.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -60,10 +59,7 @@ namespace UnityEngine
             Params[id] = value ? 1f : 0f;
             if (value && !was) Enter(id);
         }
-        public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => Params.TryGetValue(id, out float v) && v != 0f;
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => Enter(StringToHash(stateName));
 
         // Called by the loop (as for any Behaviour): turning an animator off resets its parameters and state.
         void OnDisable()
@@ -72,7 +68,7 @@ namespace UnityEngine
             m_Run++;
         }
 
-        // A trigger, a bool turned on or a state played: the host's cues for that name start now.
+        // A trigger or a bool turned on: the host's cues for that name start now.
         void Enter(int key)
         {
             if (m_Cues == null || !isActiveAndEnabled) return;
@@ -125,8 +121,8 @@ namespace UnityEngine
     public static partial class HostLoop
     {
         /// <summary>
-        /// What a clip's animation event would do: when the animator gets this trigger, bool set true or
-        /// Play(state), the method is sent by name to its GameObject after the given game seconds.
+        /// What a clip's animation event would do: when the animator gets this trigger or bool set true,
+        /// the method is sent by name to its GameObject after the given game seconds.
         /// </summary>
         public static void AddAnimationEvent(Animator animator, string stateOrTrigger, string method, float afterSeconds)
             => (animator.m_Cues ??= new List<Animator.Cue>()).Add(new Animator.Cue { key = Animator.StringToHash(stateOrTrigger), method = method, seconds = afterSeconds });

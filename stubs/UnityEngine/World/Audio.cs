@@ -9,16 +9,14 @@ namespace UnityEngine
             => new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
     }
 
-    /// <summary>Plays for the clip's length in real time (or until stopped; a looping one until stopped).</summary>
+    /// <summary>Plays for the clip's length in real time, or until stopped.</summary>
     public class AudioSource : Behaviour
     {
         float m_Start = float.NegativeInfinity, m_End = float.NegativeInfinity;
 
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool loop { get; set; }
 
-        public bool isPlaying => Time.unscaledTime >= m_Start && (Time.unscaledTime < m_End || (loop && m_End > m_Start));
+        public bool isPlaying => Time.unscaledTime >= m_Start && Time.unscaledTime < m_End;
 
         public void Play() => PlayDelayed(0f);
 

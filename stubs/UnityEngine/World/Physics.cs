@@ -52,13 +52,6 @@ namespace UnityEngine
         internal override Bounds LocalBox => new Bounds(center, size);
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Bounds LocalBox => new Bounds(center, Vector3.one * (2f * radius));
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
@@ -118,26 +111,19 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
-        public Rigidbody rigidbody => collider.attachedRigidbody;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
         // Pairs that overlapped in the last step (detection is discrete, as Unity's default).
         static Dictionary<(int, int), (Collider a, Collider b, bool trigger)> s_Pairs = new Dictionary<(int, int), (Collider, Collider, bool)>();
@@ -189,23 +175,23 @@ namespace UnityEngine
             {
                 Bounds b = c.bounds;
                 b.extents += half;
-                float dist; Vector3 normal;
+                float dist;
                 if (b.Contains(origin))
                 {
                     if (!box) continue;
-                    dist = 0f; normal = -d;
+                    dist = 0f;
                 }
-                else if (!RayBox(origin, d, b, out dist, out normal)) continue;
+                else if (!RayBox(origin, d, b, out dist)) continue;
                 if (dist > maxDistance || dist >= best) continue;
                 best = dist;
-                hitInfo = new RaycastHit { collider = c, distance = dist, normal = normal, point = box ? (dist == 0f ? Vector3.zero : origin + d * dist - Vector3.Scale(normal, half)) : origin + d * dist };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }
 
-        static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float dist, out Vector3 normal)
+        static bool RayBox(Vector3 o, Vector3 d, Bounds b, out float dist)
         {
-            dist = 0f; normal = Vector3.zero;
+            dist = 0f;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             Vector3 lo = b.min, hi = b.max;
             for (int i = 0; i < 3; i++)
@@ -214,13 +200,8 @@ namespace UnityEngine
                 float li = i == 0 ? lo.x : i == 1 ? lo.y : lo.z, hiI = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
                 if (Mathf.Abs(di) < 1e-9f) { if (oi < li || oi > hiI) return false; continue; }
                 float t1 = (li - oi) / di, t2 = (hiI - oi) / di;
-                float sign = -1f;
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; sign = 1f; }
-                if (t1 > tMin)
-                {
-                    tMin = t1;
-                    normal = new Vector3(i == 0 ? sign : 0, i == 1 ? sign : 0, i == 2 ? sign : 0);
-                }
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+                tMin = Mathf.Max(tMin, t1);
                 tMax = Mathf.Min(tMax, t2);
                 if (tMin > tMax) return false;
             }
@@ -295,15 +276,8 @@ namespace UnityEngine
                 Tell(p.b, "OnTrigger" + phase, p.a);
                 return;
             }
-            Vector3 va = Velocity(p.a), vb = Velocity(p.b);
-            Tell(p.a, "OnCollision" + phase, new Collision { collider = p.b, relativeVelocity = vb - va });
-            Tell(p.b, "OnCollision" + phase, new Collision { collider = p.a, relativeVelocity = va - vb });
-        }
-
-        static Vector3 Velocity(Collider c)
-        {
-            Rigidbody rb = c != null ? c.attachedRigidbody : null;
-            return rb != null ? rb.velocity : Vector3.zero;
+            Tell(p.a, "OnCollision" + phase, new Collision { collider = p.b });
+            Tell(p.b, "OnCollision" + phase, new Collision { collider = p.a });
         }
 
         // The message goes to the collider's object and, if elsewhere, to its Rigidbody's object.

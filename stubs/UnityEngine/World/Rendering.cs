@@ -45,12 +45,6 @@ namespace UnityEngine
     {
         Vector3[] m_Positions = new Vector3[2];
 
-        public int positionCount
-        {
-            get => m_Positions.Length;
-            set => System.Array.Resize(ref m_Positions, Mathf.Max(0, value));
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             if (index >= 0 && index < m_Positions.Length) m_Positions[index] = position;
@@ -75,17 +69,14 @@ namespace UnityEngine
         public struct EmissionModule
         {
             internal ParticleSystem system;
-            public bool enabled { get => system.m_EmissionEnabled; set => system.m_EmissionEnabled = value; }
             public MinMaxCurve rateOverTime { get => system.m_Rate; set => system.m_Rate = value; }
         }
 
-        bool m_EmissionEnabled = true;
         MinMaxCurve m_Rate = 10f;
         bool m_Playing;
 
         public EmissionModule emission => new EmissionModule { system = this };
         public float startSpeed { get; set; } = 5f;
-        public bool isPlaying => m_Playing && gameObject.activeInHierarchy;
 
         public void Play() => m_Playing = true;
         public void Stop() => m_Playing = false;
@@ -116,7 +107,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { }
 }
 
 namespace UnityEngine.VFX

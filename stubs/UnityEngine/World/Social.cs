@@ -28,11 +28,6 @@ namespace UnityEngine
         static readonly LocalUser s_User = new LocalUser();
 
         public static ILocalUser localUser => s_User;
-
-        public static void ReportScore(long score, string board, Action<bool> callback) => callback?.Invoke(false);
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback?.Invoke(false);
-        public static void ShowLeaderboardUI() { }
-        public static void ShowAchievementsUI() { }
     }
 
     /// <summary>
