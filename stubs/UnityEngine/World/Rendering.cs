@@ -73,13 +73,13 @@ namespace UnityEngine
         }
 
         MinMaxCurve m_Rate = 10f;
-        bool m_Playing;
 
         public EmissionModule emission => new EmissionModule { system = this };
         public float startSpeed { get; set; } = 5f;
 
-        public void Play() => m_Playing = true;
-        public void Stop() => m_Playing = false;
+        // Nothing reads whether particles play, and none are drawn here.
+        public void Play() { }
+        public void Stop() { }
     }
 
     public static class ColorUtility
