@@ -332,7 +332,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (owner.go == null || owner.go.isAsset || owner.destroyed || !owner.go.activeInHierarchy)
@@ -340,7 +340,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(owner, routine, method);
+            Coroutine c = new Coroutine(owner, routine);
             coroutines.Add(c);
             owner.coroutineCount++;
             Advance(c);

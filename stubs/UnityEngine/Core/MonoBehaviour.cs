@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         internal int coroutineCount;
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return HostLoop.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return HostLoop.StartCoroutine(this, routine); }
 
         public void StopCoroutine(IEnumerator routine)
         {
@@ -44,7 +44,6 @@ namespace UnityEngine
         internal enum Kind { Frame, Time, Fixed, EndOfFrame, Child, Async }
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
-        internal readonly string method;
         internal readonly List<IEnumerator> stack = new List<IEnumerator>();
         internal Kind kind;
         internal int frame;
@@ -54,11 +53,10 @@ namespace UnityEngine
         internal Coroutine waiter;
         internal bool done;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             root = routine;
-            this.method = method;
             stack.Add(routine);
         }
     }
@@ -101,7 +99,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
-        internal bool allow = true;
         public bool isDone { get { return done; } }
 
         internal void Complete()

@@ -45,8 +45,8 @@ namespace UnityEngine.SceneManagement
         {
             registered.Clear(); loads.Clear(); scenes.Clear();
             sceneLoaded = null; building = null;
-            HostLoop.ddolScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, handle = ++nextHandle, loaded = true };
-            active = new SceneData { name = "Untitled", buildIndex = -1, handle = ++nextHandle, loaded = true };
+            HostLoop.ddolScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, handle = ++nextHandle };
+            active = new SceneData { name = "Untitled", buildIndex = -1, handle = ++nextHandle };
             scenes.Add(active);
         }
 
@@ -87,18 +87,18 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        // Runs at the start of a frame: builds the queued scenes whose activation is allowed, in order.
+        // Runs at the start of a frame: builds the queued scenes in order.
         internal static void ProcessLoads()
         {
             // A load asked for while these scenes build waits for the next frame, as in Unity.
             int queued = loads.Count;
-            while (queued-- > 0 && (loads[0].op == null || loads[0].op.allow))
+            while (queued-- > 0)
             {
                 Load l = loads[0];
                 loads.RemoveAt(0);
                 if (l.mode == LoadSceneMode.Single)
                     foreach (SceneData s in scenes.ToArray()) Unload(s);
-                SceneData sd = new SceneData { name = l.scene.name, buildIndex = l.scene.index, handle = ++nextHandle, loaded = true };
+                SceneData sd = new SceneData { name = l.scene.name, buildIndex = l.scene.index, handle = ++nextHandle };
                 scenes.Add(sd);
                 if (l.mode == LoadSceneMode.Single) { active = sd; }
                 HostLoop.Deferred(() =>
@@ -117,7 +117,6 @@ namespace UnityEngine.SceneManagement
         static void Unload(SceneData s)
         {
             foreach (GameObject go in new Scene(s).GetRootGameObjects()) HostLoop.DestroyNow(go);
-            s.loaded = false;
             scenes.Remove(s);
         }
     }
@@ -130,7 +129,6 @@ namespace UnityEngine
         public string name;
         public int buildIndex;
         public int handle;
-        public bool loaded;
     }
 
     public static partial class HostLoop

@@ -42,7 +42,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
         static Store store;
@@ -64,10 +63,10 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Remove(key); S.floats[key] = value; Save(); }
         public static int GetInt(string key, int defaultValue = 0) { return S.ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return S.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
+        public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(S)); }
 
-        static void Remove(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
+        static void Remove(string key) { S.ints.Remove(key); S.floats.Remove(key); }
     }
 
     public static class Resources
