@@ -14,10 +14,15 @@ namespace UIAddons
         string targetText;
         // Text around the number in the target is kept while the number rolls, so "Score 40"
         // to "Score 250" shows "Score 40", ..., "Score 250".
-        string prefix, suffix;
-        long startValue, endValue;
-        float effectTime, timeCounter, delay;
-        bool scaleEffect, isUsingSpecialEffect;
+        string prefix;
+        string suffix;
+        long startValue;
+        long endValue;
+        float effectTime;
+        float timeCounter;
+        float delay;
+        bool scaleEffect;
+        bool isUsingSpecialEffect;
         Vector3 initScale;
         EffectEndType endAction;
         Action callback;

@@ -11,7 +11,9 @@ namespace UIAddons
         Text textComponent;
         bool isAppearing = false;
         string targetText;
-        float effectTime, timeCounter, delay;
+        float effectTime;
+        float timeCounter;
+        float delay;
         EffectEndType endAction;
         Action callback;
 

@@ -34,7 +34,18 @@ namespace Nordatia
         {
             LevelSavedProperties level = SaveDataController.GetGivenLevelData(thisLevel);
             bool isOpen = thisLevel == 1 || !level.isLevelLocked || level.isLevelWon;
-            state = !isOpen ? MapButtonState.locked : thisLevel == currentLevel ? MapButtonState.focused : MapButtonState.unLocked;
+            if (!isOpen)
+            {
+                state = MapButtonState.locked;
+            }
+            else if (thisLevel == currentLevel)
+            {
+                state = MapButtonState.focused;
+            }
+            else
+            {
+                state = MapButtonState.unLocked;
+            }
 
             SaveData sd = SaveDataController.GetSaveData();
             sd.PlayPrefSaveData[PlayerPrefStorage.LevelShortForm + thisLevel + PlayerPrefStorage.isLocked] = isOpen ? 1 : 0;

@@ -28,7 +28,9 @@ namespace Nordatia
         {
             // KTM and bull crashes repeat every frame of contact: one line per crash.
             if (sfxSource == null || sfxSource.clip != transformerCrashClip || !sfxSource.isPlaying)
+            {
                 Debug.Log("Transformer crashed");
+            }
             PlayClip(transformerCrashClip);
         }
 

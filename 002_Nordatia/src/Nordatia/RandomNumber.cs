@@ -26,9 +26,13 @@ namespace Nordatia
         public static int randomIntExcept(int min, int max, int except)
         {
             if (max - min <= 1)
+            {
                 return min;
+            }
             if (except < min || except >= max)
+            {
                 return Random.Range(min, max);
+            }
             int value = Random.Range(min, max - 1);
             return value >= except ? value + 1 : value;
         }
@@ -40,15 +44,21 @@ namespace Nordatia
         {
             int sum = 0;
             for (int i = 0; i < weights.Length; i++)
+            {
                 sum += weights[i];
+            }
             if (sum <= 0)
+            {
                 return 0;
+            }
             int pick = Random.Range(0, sum);
             for (int i = 0; i < weights.Length; i++)
             {
                 pick -= weights[i];
                 if (pick < 0)
+                {
                     return i;
+                }
             }
             return weights.Length - 1;
         }
@@ -61,7 +71,9 @@ namespace Nordatia
         {
             List<int> free = new List<int>();
             for (int i = 0; i < slots; i++)
+            {
                 free.Add(i);
+            }
             int[] points = new int[Mathf.Clamp(count, 0, slots)];
             for (int i = 0; i < points.Length; i++)
             {

@@ -33,7 +33,9 @@ namespace Nordatia
             for (int i = 0; i < enviornmentPools.Length; i++)
             {
                 if (enviornmentPools[i] != null)
+                {
                     enviornmentPools[i] = Instantiate(enviornmentPools[i]);
+                }
             }
         }
 
@@ -47,7 +49,9 @@ namespace Nordatia
         {
             nextZ = firstRoadZ;
             for (int i = 0; i < roadsAtStart; i++)
+            {
                 SpawnNewRoad();
+            }
         }
 
         /// <summary>
@@ -86,7 +90,9 @@ namespace Nordatia
         {
             TrackData[] roads = ActiveRoads.ToArray();
             for (int i = 0; i < roads.Length; i++)
+            {
                 roads[i].DeSpawnMe();
+            }
             ActiveRoads.Clear();
             LayFirstRoads();
         }

@@ -11,7 +11,11 @@ namespace Nordatia
     public class StoreManager : MonoBehaviour
     {
         public static StoreManager storeManager;
-        public TextMeshProUGUI coinsText, bonesText, ktmPriceText, blackBullPriceText, messageText;
+        public TextMeshProUGUI coinsText;
+        public TextMeshProUGUI bonesText;
+        public TextMeshProUGUI ktmPriceText;
+        public TextMeshProUGUI blackBullPriceText;
+        public TextMeshProUGUI messageText;
         [Range(0, 100)]
         public int discountPercent = 20;
 

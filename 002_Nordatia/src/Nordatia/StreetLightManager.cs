@@ -49,7 +49,9 @@ namespace Nordatia
         public bool isActive()
         {
             if (doNotSpawnSL || PlayerPrefs.GetInt("isStreetLight") != 0)
+            {
                 return false;
+            }
             asked++;
             return Time.time >= halfUntil || asked % 2 == 0;
         }
@@ -70,7 +72,9 @@ namespace Nordatia
         public void DisableAllActiveLights()
         {
             for (int i = 0; i < allActiveStreetLights.Count; i++)
+            {
                 allActiveStreetLights[i].Disable();
+            }
         }
 
         public void halfLightningForX()
