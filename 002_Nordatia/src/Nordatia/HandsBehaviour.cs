@@ -47,10 +47,6 @@ namespace Nordatia
             BoneController bone = BoneController.boneCOntroller;
             leftThrown = PlayerController.playerController.myTransform.position.x < 0f;
             Transform hand = leftThrown ? leftHand : rightHand;
-            if (hand == null)
-            {
-                hand = PlayerController.playerController.myTransform;
-            }
             bone.gameObject.SetActive(true);
             bone.myTransform.parent = hand;
             bone.myTransform.localPosition = Vector3.zero;

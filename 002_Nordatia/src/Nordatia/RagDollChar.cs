@@ -44,10 +44,7 @@ namespace Nordatia
                 return;
             }
             isActive = true;
-            if (myAnimator != null)
-            {
-                myAnimator.enabled = false;
-            }
+            myAnimator.enabled = false;
             bodyPositions = new Vector3[bodies.Length];
             bodyRotations = new Quaternion[bodies.Length];
             for (int i = 0; i < bodies.Length; i++)
@@ -98,10 +95,7 @@ namespace Nordatia
                 myTransform.localPosition = savedLocalPosition;
                 myTransform.localRotation = savedLocalRotation;
             }
-            if (myAnimator != null)
-            {
-                myAnimator.enabled = true;
-            }
+            myAnimator.enabled = true;
         }
     }
 }

@@ -17,8 +17,7 @@ namespace Nordatia
         /// <summary>
         /// One pool asset per environment, indexed like TrackName (snow, green, desert, city);
         /// each is instantiated in Awake as TrafficRedefined does with its pools. The level's
-        /// enviornmentSpawnner curve picks the environment by progress; a missing pool falls back
-        /// to the first one set.
+        /// enviornmentSpawnner curve picks the environment by progress.
         /// </summary>
         public SpawnPool[] enviornmentPools = new SpawnPool[4];
         public int roadsAtStart = 6;
@@ -71,16 +70,9 @@ namespace Nordatia
         SpawnPool PoolForProgress()
         {
             AnimationCurve curve = LevelDataLoader.levelDataLoader.myLevelData.enviornmentSpawnner;
-            int env = curve == null ? 0 : Mathf.RoundToInt(curve.Evaluate(LevelManager.levelManager.PercentageOfGamePlayCOmpleted()));
+            int env = Mathf.RoundToInt(curve.Evaluate(LevelManager.levelManager.PercentageOfGamePlayCOmpleted()));
             env = Mathf.Clamp(env, 0, enviornmentPools.Length - 1);
-            if (enviornmentPools[env] != null)
-                return enviornmentPools[env];
-            for (int i = 0; i < enviornmentPools.Length; i++)
-            {
-                if (enviornmentPools[i] != null)
-                    return enviornmentPools[i];
-            }
-            return null;
+            return enviornmentPools[env];
         }
 
         /// <summary>
