@@ -31,10 +31,7 @@ namespace Nordatia
             roadSPawnner = this;
             for (int i = 0; i < enviornmentPools.Length; i++)
             {
-                if (enviornmentPools[i] != null)
-                {
-                    enviornmentPools[i] = Instantiate(enviornmentPools[i]);
-                }
+                enviornmentPools[i] = Instantiate(enviornmentPools[i]);
             }
         }
 
