@@ -66,6 +66,18 @@ public class DogTests
     }
 
     [Fact]
+    public void ADogFromABlueTruckIsGoneAfterItsBiteAndTheRespawn()
+    {
+        Fresh(3);
+        TestHost.Play(9, 0.1f);
+        Assert.True(Ride(Chasing, 30f));
+        Assert.Equal(DogStarter.DogSpawnState.blueTruck, Dog.dogSpawnState);
+        Assert.True(Ride(() => Lm.IsPlayerCrash, 6f, false), "the dog closes in and bites");
+        Assert.True(Ride(() => !Lm.IsPlayerCrash, 10f), "the rider is back on the road");
+        Assert.False(Dog.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void WithTheCloudSwitchOnABiteEndsTheLevel()
     {
         Play(8, s => SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.is_out_by_dog, 1));

@@ -181,6 +181,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void ASkipPaidOnTheGameOverPanelWinsTheLostLevel()
+    {
+        Start(before: save => { Won(save, 10); save.totalCoins = 40000; });
+        Click("Level_11", 0.5f);
+        Assert.True(Until(() => Lm.isGameOver(), 120f), "no throw: time runs out");
+        HostLoop.Run(2.5f);
+        Click("SkipLevelBtn");
+        Click("SkipYes", 2.5f);
+        Assert.True(Lm.isGameWon());
+        Assert.True(Ui.GameWon.activeInHierarchy);
+        Assert.False(Lm.gameOverPanel.activeInHierarchy);
+        Assert.Equal(3, SaveDataController.GetGivenLevelData(11).StarsEarned);
+        Assert.False(SaveDataController.GetGivenLevelData(12).isLevelLocked);
+    }
+
+    [Fact]
     public void StoreChoosesCharacterAndColourAndSellsBikesWithTheAdDiscount()
     {
         Start(before: save => save.totalCoins = 40000);

@@ -155,6 +155,7 @@ namespace Nordatia
 			DogStarter.dogStarter.isOnTruck = true;
 			DogStarter.dogStarter.isStandingOnRoad = false;
 			dog.SetActive (true);
+			PlayerController.playerController.DisableUnWantedObjects.Add (dog.GetComponent<IDespawn> ());
 			DogStarter.dogStarter.dc.myAnimator.SetTrigger (DogStarter.dogStarter.dc.idleTri ());
 		}
 

@@ -293,13 +293,15 @@ namespace Nordatia
         }
 
         /// <summary>
-        /// Ends the level as won; later calls are ignored.
+        /// Ends the level as won; later calls are ignored, but a skip paid on the game-over panel
+        /// wins the lost level.
         /// </summary>
         public void GameWonByFinishLine(GameOverTypes type)
         {
-            if (isOver || isWon)
+            if (isWon || (isOver && type != GameOverTypes.SkippedLevel))
                 return;
             gameOverTypes = type;
+            isOver = false;
             isWon = true;
             Debug.Log("Level won: " + type);
             EndLevel(true);
@@ -326,6 +328,7 @@ namespace Nordatia
             ui.gamePlayPanel.SetActive(false);
             if (won)
             {
+                gameOverPanel.SetActive(false);
                 ui.GameWon.SetActive(true);
                 if (gameWonStats)
                     gameWonStats.RunStatsUI();
