@@ -54,6 +54,11 @@ namespace Host
             if (stamp != null && stamp.gameObject.activeInHierarchy) Console.WriteLine("  game over stamp: " + stamp.gameOverStamp.sprite?.name);
             var roads = RoadSPawnner.roadSPawnner.ActiveRoads.Select(r => r.myTransform.position.z - at.z).OrderBy(z => z).ToList();
             if (roads.Count > 0) Console.WriteLine("  road: " + roads.Count + " pieces from " + (int)roads[0] + " to " + (int)roads[roads.Count - 1] + " ahead");
+            Vector3 cam = myFollowCam.MyFollow.myTransform.position - at;
+            Console.WriteLine("  camera: dx " + cam.x.ToString("0.0") + ", dy " + cam.y.ToString("0.0") + ", dz " + cam.z.ToString("0.0")
+                + ", shadow " + (SimpleFollow.simpleFOllow.shadowProjector.gameObject.activeInHierarchy ? "on" : "off"));
+            VacuumShaders.CurvedWorld.CurvedWorld_Controller bend = UnityEngine.Object.FindObjectOfType<VacuumShaders.CurvedWorld.CurvedWorld_Controller>();
+            Console.WriteLine("  curved road: bend x " + bend._V_CW_Bend_X.ToString("0.00") + ", y " + bend._V_CW_Bend_Y.ToString("0.00"));
             var cars = UnityEngine.Object.FindObjectsOfType<CarController>().Where(c => c.gameObject.activeInHierarchy)
                 .OrderBy(c => c.myChild.position.z).Select(c => c.carName + (c.GetComponent<DrivingGirl>() != null && c.GetComponent<DrivingGirl>().isDrivingGirlGoneCrazy ? "(crazy)" : "") + "@" + (int)(c.myChild.position.z - at.z) + "/" + c.myChild.position.x.ToString("0"));
             Console.WriteLine("  traffic (name@ahead/x): " + string.Join(" ", cars));

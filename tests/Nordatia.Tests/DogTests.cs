@@ -66,6 +66,22 @@ public class DogTests
     }
 
     [Fact]
+    public void AfterABiteAndTheRespawnTheShadowIsBackAndTheThrottlePullsTheCameraAgain()
+    {
+        Play(8);
+        myFollowCam cam = myFollowCam.MyFollow;
+        GameObject shadow = SimpleFollow.simpleFOllow.shadowProjector.gameObject;
+        Assert.True(Ride(Chasing, 30f));
+        Assert.True(Ride(() => Lm.IsPlayerCrash, 6f, false), "the dog closes in and bites");
+        Assert.False(shadow.activeSelf);
+        Assert.True(Ride(() => !Lm.IsPlayerCrash, 10f, false), "the rider is back on the road");
+        Ride(() => false, 1f, false);
+        Assert.True(shadow.activeSelf);
+        Assert.InRange(cam.zAway, cam.parmanantZAway - 0.1f, cam.parmanantZAway + 0.1f);
+        Assert.True(Ride(() => cam.zAway < cam.parmanantZAway - 3f, 1f), "the throttle pulls the camera back");
+    }
+
+    [Fact]
     public void ADogFromABlueTruckIsGoneAfterItsBiteAndTheRespawn()
     {
         Fresh(3);
@@ -84,6 +100,7 @@ public class DogTests
         Assert.True(Ride(Chasing, 30f));
         Assert.True(Ride(() => Lm.isGameOver(), 6f, false));
         Assert.Equal(LevelManager.GameOverTypes.Dog, Lm.gameOverTypes);
+        Assert.Equal(myFollowCam.CamState.dead, myFollowCam.MyFollow.myState);
     }
 
     [Fact]

@@ -184,7 +184,6 @@ public class PlayTests
         Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
     }
 
-    // ------------------------------------------------------------------ issue 10
     [Theory]
     [InlineData(1, "Player", BikeName.mainBike)]
     [InlineData(3, "Player_black_boy", BikeName.bull)]
@@ -197,5 +196,21 @@ public class PlayTests
         Assert.Equal(bike, Pc.myBikeName);
         Assert.Equal(Pc.transform, SimpleFollow.simpleFOllow.Target);
         Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void OnAFirstWinBackClosesTheExtraBonusOfferAndStaysOnTheResults()
+    {
+        Fresh(2);
+        ScenesMenu.MarkWon(Save, 1, 2);
+        SceneManager.LoadScene(0);
+        HostLoop.Run(0.5f);
+        Click("Level_2", 0.5f);
+        SteerTo(3.7f);
+        HostLoop.Touch = true;
+        Assert.True(Until(() => Lm.gameWonStats.levelWinExtraBonus.activeInHierarchy, 70f), "the offer on the results");
+        Click("BackBtn");
+        Assert.False(Lm.gameWonStats.levelWinExtraBonus.activeInHierarchy);
+        Assert.Equal(ScenesPlay.Name, SceneManager.GetActiveScene().name);
     }
 }

@@ -401,6 +401,7 @@ namespace Nordatia
         void Despawn()
         {
             dc.setEmptyState();
+            dc.GameReset();
             isChasing = false;
             gameObject.SetActive(false);
         }

@@ -195,6 +195,7 @@ namespace Nordatia
                 PlayerController.playerController.ResetPlayer();
                 yield return null;
                 RestartInPlace = false;
+                SimpleFollow.simpleFOllow.ActivateShadow();
                 Debug.Log("Respawned");
             }
             TrafficRedefined.trafficRedefined.playerCrashedWait = false;
@@ -283,6 +284,7 @@ namespace Nordatia
                 return;
             gameOverTypes = type;
             isOver = true;
+            myFollowCam.MyFollow.GameOver();
             Debug.Log("Game over: " + type);
             EndLevel(false);
         }
@@ -326,6 +328,7 @@ namespace Nordatia
             ui.updateCoinnAndBones();
             ui.gamePausePanel.SetActive(false);
             ui.gamePlayPanel.SetActive(false);
+            backPress = DefaultBack;
             if (won)
             {
                 gameOverPanel.SetActive(false);
@@ -339,7 +342,6 @@ namespace Nordatia
                 if (gameOverStats)
                     gameOverStats.RunStatsUI();
             }
-            backPress = DefaultBack;
         }
 
         /// <summary>
