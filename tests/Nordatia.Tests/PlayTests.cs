@@ -130,6 +130,21 @@ public class PlayTests
         Assert.Equal(3, LevelStatsCounter.levelStatsCounter.starsEarned);
     }
 
+    [Theory]
+    [InlineData(25f, "You have succesfully completed")]
+    [InlineData(34f, "You have fail to complete")]
+    public void TheTransformerMissionIsDoneInItsTimeAndStaysFailedAfterIt(float useAt, string result)
+    {
+        Play(15);
+        Assert.Contains("Use transformer before", Ui.MiniObjectiveTextTM.text);
+        SteerTo(3.5f);
+        HostLoop.Touch = true;
+        Assert.True(Until(() => 70f - Lm.getTimeOfGamePlay() >= useAt && Ui.TransformerBtn.interactable, 50f));
+        Click(Ui.TransformerBtn.gameObject);
+        Assert.True(Until(() => Lm.isGameWon(), 60f));
+        Assert.Equal(result, Ui.MiniObjectiveTextTM.text);
+    }
+
     [Fact]
     public void PauseResumeAndBack()
     {

@@ -6,7 +6,7 @@ namespace Nordatia
     /// <summary>
     /// The throttle: holding the touch speeds the rider up toward mSpeedMax, lifting it brakes
     /// toward mSpeedMin. Each change is announced through userPressed, also while the time scale
-    /// is 0 (the speed missions freeze time until the first press).
+    /// is 0 (the speed missions freeze time until the first press), and to a transformed bike.
     /// </summary>
     public class GameInput : MonoBehaviour
     {
@@ -62,6 +62,18 @@ namespace Nordatia
         {
             PlayerController.playerController.isBrkCoro = !isPressed;
             UIManager.uiManager.brkActImg.color = isPressed ? Color.white : Color.red;
+            // The transformed bike hears the press too (camera pull-in, its fast animation).
+            if (PlayerController.playerController.isTransformerGoing)
+            {
+                if (isPressed)
+                {
+                    Transformer.instance.transformanble.IsInSpeed();
+                }
+                else
+                {
+                    Transformer.instance.transformanble.IsNotInSpeed();
+                }
+            }
             if (userPressed != null)
                 userPressed(isPressed);
         }

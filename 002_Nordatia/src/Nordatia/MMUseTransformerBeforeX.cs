@@ -33,12 +33,12 @@ namespace Nordatia
 
         public void UpdateUI()
         {
-            // The countdown shows only while the transformer is unused. Once the flag is set, the
-            // success branch runs on every refresh.
+            // The countdown shows only while the transformer is unused. Once the flag is set in
+            // time, the success branch runs on every refresh; once the time is out, it stays failed.
             float tempDiffrence = LevelManager.levelManager.getTimeOfGamePlay() - diffrenceBetweenTimer;
             if (!LevelStatsCounter.levelStatsCounter.isTransformerIsUsed && tempDiffrence > 0)
                 UIManager.uiManager.MiniObjectiveTextTM.text = "Use transformer before <color=red>" + Mathf.RoundToInt(tempDiffrence) + " Seconds</color>";
-            else if (LevelStatsCounter.levelStatsCounter.isTransformerIsUsed)
+            else if (LevelStatsCounter.levelStatsCounter.isTransformerIsUsed && (tempDiffrence > 0 || isCompletedInGivenTime))
             {
                 isCompletedInGivenTime = true; UIManager.uiManager.MiniObjectiveTextTM.text = "You have succesfully completed";
             }
