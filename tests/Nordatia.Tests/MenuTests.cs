@@ -111,6 +111,30 @@ public class MenuTests
     }
 
     [Fact]
+    public void DayFiveCanBeClaimedAndACycleRestartedAfterAMissedDayIsSavedUnclaimed()
+    {
+        string folder = Start();
+        // Days 1 to 4 claimed; the player is back on the fifth day.
+        DailyRewardAdaptor drs = DailyRewardAdaptor.dailyRewardAdaptor;
+        for (int i = 0; i < 4; i++) drs.DRS.isRewardForDayClaimed[i] = true;
+        drs.DRS.CurrentRewardSlotIndex = 4;
+        drs.DRS.userLastLogin = DateTime.Today.AddDays(-5);
+        drs.CheckStatusInHours();
+        Click("Daily", 0.1f);
+        Assert.Equal("Claim!", Text("Day5Text"));
+        Click("Day5");
+        Assert.Equal(1500, Save.totalCoins);
+
+        // A day is missed: the cycle restarts, and the next start finds no day claimed.
+        drs.DRS.userLastLogin = DateTime.Today.AddDays(-8);
+        drs.CheckStatusInHours();
+        Start(folder);
+        Assert.DoesNotContain(true, DailyRewardAdaptor.dailyRewardAdaptor.DRS.isRewardForDayClaimed);
+        Click("Daily", 0.1f);
+        Assert.Matches(@"^\d+:\d+:\d+$", Text("Day1Text"));
+    }
+
+    [Fact]
     public void FreeBoxAndMapAdsPayWhatGiveRewardGivesAndInterstitialsShowAtTheirPoints()
     {
         StringWriter log = new StringWriter();

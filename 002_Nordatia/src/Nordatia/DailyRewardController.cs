@@ -53,6 +53,7 @@ namespace Nordatia
                 x.TimeSlots.Add(new TimeSlots(72, 96));
                 x.TimeSlots.Add(new TimeSlots(96, 120));
                 x.TimeSlots.Add(new TimeSlots(120, 144));
+                x.TimeSlots.Add(new TimeSlots(144, 168));
                 x.userLastLogin = DateTime.Today;
             }
             else //minutes
@@ -146,11 +147,11 @@ namespace Nordatia
                 {
                     LoadDRS().userLastLogin = DateTime.Today;
                     LoadDRS().CurrentRewardSlotIndex = 0;
-                    UpdateDRS(LoadDRS());
                     for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
                     {
                         LoadDRS().isRewardForDayClaimed[i] = false;
                     }
+                    UpdateDRS(LoadDRS());
 
                 }
                 return;
@@ -173,11 +174,11 @@ namespace Nordatia
                 //RESET IF USER OUT OF REACH 
                 LoadDRS().userLastLogin = DateTime.Today;
                 LoadDRS().CurrentRewardSlotIndex = 0;
-                UpdateDRS(LoadDRS());
                 for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
                 {
                     LoadDRS().isRewardForDayClaimed[i] = false;
                 }
+                UpdateDRS(LoadDRS());
             }
         }
         public void CheckStatusInMinutes()
@@ -209,11 +210,11 @@ namespace Nordatia
                 {
                     LoadDRS().userLastLogin = DateTime.Now;
                     LoadDRS().CurrentRewardSlotIndex = 0;
-                    UpdateDRS(LoadDRS());
                     for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
                     {
                         LoadDRS().isRewardForDayClaimed[i] = false;
                     }
+                    UpdateDRS(LoadDRS());
 
                 }
                 return;
@@ -236,11 +237,11 @@ namespace Nordatia
                 //RESET IF USER OUT OF REACH 
                 LoadDRS().userLastLogin = DateTime.Now;
                 LoadDRS().CurrentRewardSlotIndex = 0;
-                UpdateDRS(LoadDRS());
                 for (int i = 0; i < LoadDRS().isRewardForDayClaimed.Count; i++)
                 {
                     LoadDRS().isRewardForDayClaimed[i] = false;
                 }
+                UpdateDRS(LoadDRS());
             }
         }
         public abstract void DailyRewardOccured(DRS_Messanger drsMsg);

@@ -144,7 +144,7 @@ namespace Nordatia
 
                     // Time left is the slot length minus the elapsed hours. For example, 24 - 5.5
                     // gives 18.5 h, shown as "18:30:0". Minutes and seconds are not zero-padded.
-                    double time = DailyRewardAdaptor.dailyRewardAdaptor.DRS.TimeSlots[Mathf.Min((int)thisDay, DailyRewardAdaptor.dailyRewardAdaptor.DRS.TimeSlots.Count - 1)].currentMinSlotInHours - timePassed.TotalHours;
+                    double time = DailyRewardAdaptor.dailyRewardAdaptor.DRS.TimeSlots[(int)thisDay].currentMinSlotInHours - timePassed.TotalHours;
 
 
                     TimeSpan t = TimeSpan.FromHours(time);
@@ -407,7 +407,7 @@ namespace Nordatia
         }
         void RewardForDay6()
         {
-            RewardForDay5();
+
         }
 
 
