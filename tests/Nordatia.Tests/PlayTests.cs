@@ -76,6 +76,15 @@ public class PlayTests
     }
 
     [Fact]
+    public void WithTrafficSwitchedOffInTheSettingsALevelSpawnsNoCars()
+    {
+        Fresh(2);
+        PlayerPrefs.SetInt("isActivateTraffic", 1);
+        TestHost.Play(2, 8f, 0);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<CarController>());
+    }
+
+    [Fact]
     public void ACarHitCrashesTheRiderWhoRespawnsInPlace()
     {
         Play(2);

@@ -223,7 +223,11 @@ namespace Nordatia
 
             player = PlayerController.playerController.myTransform;
 
-            newSPawnnerCOrou = Timing.RunCoroutine(newSpawnner());
+            // Traffic switched off in the settings (TrafficOnOff stores 1 for off): no spawner.
+            if (PlayerPrefs.GetInt("isActivateTraffic") == 0)
+            {
+                newSPawnnerCOrou = Timing.RunCoroutine(newSpawnner());
+            }
 			
 		}
 
