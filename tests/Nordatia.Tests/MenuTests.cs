@@ -67,6 +67,15 @@ public class MenuTests
     }
 
     [Fact]
+    public void LevelEightsStarGateCountsTheStarsMissingUpToEighteen()
+    {
+        Start(before: save => Won(save, 7));
+        Click("Level_8");
+        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal("You need 4 more to unlock this level", Text("NeedStarsText"));
+    }
+
+    [Fact]
     public void ProgressIsSavedAndLoadedOnTheNextStart()
     {
         string folder = Start();

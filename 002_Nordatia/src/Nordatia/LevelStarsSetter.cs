@@ -73,7 +73,7 @@ namespace Nordatia
                 if (totalStars < 18)
                 {
                     Locked.SetActive(true);
-                    starsReqText.text = "You need " + (22 - totalStars) + " more to unlock this level";
+                    starsReqText.text = "You need " + (18 - totalStars) + " more to unlock this level";
                     return;
                 }
             }
