@@ -152,7 +152,7 @@ public class MenuTests
         try
         {
             // Online, with level 1 won: an interstitial at the start of the app.
-            Start(before: save => { Won(save, 7); HostLoop.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork; });
+            Start(before: save => Won(save, 7));
             Assert.Equal(1, interstitials());
             // Level 7 won and no bones: the low-bones notice shows on the map; its ad pays 2 bones.
             Assert.True(Shown("LowBonesMapPanel"));
@@ -188,6 +188,24 @@ public class MenuTests
             Click("Level_2");
             Assert.Equal(3, interstitials());
             Assert.Empty(HostLoop.Errors);
+        }
+        finally { HostLoop.Output = Console.Out; }
+    }
+
+    [Fact]
+    public void OnTheOnlineDeviceInterstitialsShowAtTheAppStartAndAtTheEndOfALevel()
+    {
+        StringWriter log = new StringWriter();
+        Func<int> interstitials = () => log.ToString().Split('\n').Count(l => l.StartsWith("Appodeal: interstitial shown"));
+        HostLoop.Output = log;
+        try
+        {
+            Start(before: save => Won(save, 1));
+            Assert.Equal(1, interstitials());
+            Click("Level_2", 0.5f);
+            Assert.Equal(2, interstitials());
+            Assert.True(Until(() => Lm.isGameWon(), 60f));
+            Assert.Equal(3, interstitials());
         }
         finally { HostLoop.Output = Console.Out; }
     }

@@ -315,6 +315,7 @@ namespace Nordatia
             bool isFullStars = gameOverTypes == GameOverTypes.SkippedLevel || isTutorials;
             LevelStatsCounter.levelStatsCounter.SaveResult(won, isMissionDone, isFullStars);
             StartCoroutine(ShowEndPanel(won));
+            AdsMonentization.adsMonetization.RunAdAffterGameOver();
         }
 
         IEnumerator ShowEndPanel(bool won)

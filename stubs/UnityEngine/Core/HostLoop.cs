@@ -16,7 +16,7 @@ namespace UnityEngine
         public static bool Touch;
         public static float Tilt;
         public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
-        public static NetworkReachability Reachability = NetworkReachability.NotReachable;
+        public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         // Exceptions thrown by game code during messages are logged as Unity does and kept here.
         public static readonly List<Exception> Errors = new List<Exception>();
         public static event Action Frame;
@@ -136,7 +136,7 @@ namespace UnityEngine
             Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; frameDelta = FixedStep;
             Touch = false; Tilt = 0f;
             Keys.Clear(); lastKeys.Clear(); keysDown.Clear();
-            Reachability = NetworkReachability.NotReachable;
+            Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Errors.Clear();
         }
 
