@@ -40,6 +40,7 @@ namespace Host
         // NORDATIA_AWAY_HOURS=H  the player comes back H hours after the last run (the daily reward clock moves on);
         // NORDATIA_COINS=N       the wallet holds N coins (a tester's wallet, e.g. enough for a skip);
         // NORDATIA_WON=N         levels 1..N are won with 3 stars and level N+1 is the next (a tester's progress).
+        // NORDATIA_OUT_BY_DOG=1  the remote-config switch "a dog crash ends the level", stored as a fetch would store it.
         static bool started;
 
         static void StartOptions()
@@ -56,6 +57,12 @@ namespace Host
                 save.totalCoins = coins;
                 SaveDataController.SaveData(save);
                 Console.WriteLine("(host: wallet set to " + coins + " coins)");
+            }
+            if (int.TryParse(Environment.GetEnvironmentVariable("NORDATIA_OUT_BY_DOG"), out int outByDog))
+            {
+                SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.is_out_by_dog, outByDog);
+                SaveDataController.SaveData(save);
+                Console.WriteLine("(host: remote config " + PlayerPrefStorage.is_out_by_dog + " = " + outByDog + ")");
             }
         }
 

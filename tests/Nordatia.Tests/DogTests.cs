@@ -84,7 +84,8 @@ public class DogTests
     [Fact]
     public void ADogFromABlueTruckIsGoneAfterItsBiteAndTheRespawn()
     {
-        Fresh(3);
+        // Level 9 on seed 7: the first dog rides a blue truck.
+        Fresh(7);
         TestHost.Play(9, 0.1f);
         Assert.True(Ride(Chasing, 30f));
         Assert.Equal(DogStarter.DogSpawnState.blueTruck, Dog.dogSpawnState);

@@ -29,9 +29,7 @@ namespace Nordatia{
         {
             maxTime--;
             TrafficRedefined.trafficRedefined.canStartStaticPattern = true;
-            // Waits until traffic has spawned the wave (SpawnStaticObjects clears the flag), so
-            // each round gives one wave.
-            while (TrafficRedefined.trafficRedefined.canStartStaticPattern)
+            while (!TrafficRedefined.trafficRedefined.canStartStaticPattern)
             {
                 yield return Timing.WaitForSeconds(1f);
             }
