@@ -73,6 +73,7 @@ public class DogTests
         GameObject shadow = SimpleFollow.simpleFOllow.shadowProjector.gameObject;
         Assert.True(Ride(Chasing, 30f));
         Assert.True(Ride(() => Lm.IsPlayerCrash, 6f, false), "the dog closes in and bites");
+        HostLoop.Step();
         Assert.False(shadow.activeSelf);
         Assert.True(Ride(() => !Lm.IsPlayerCrash, 10f, false), "the rider is back on the road");
         Ride(() => false, 1f, false);
