@@ -35,12 +35,16 @@ namespace Nordatia
         void Update()
         {
             if (LevelManager.levelManager.isGamePause)
+            {
                 return;
+            }
             bool touch = Input.GetMouseButton(0);
             if (ForceMouseUp)
             {
                 if (!touch)
+                {
                     ForceMouseUp = false;
+                }
                 touch = false;
             }
             if (touch != isPressed)
@@ -75,7 +79,9 @@ namespace Nordatia
                 }
             }
             if (userPressed != null)
+            {
                 userPressed(isPressed);
+            }
         }
     }
 }

@@ -49,7 +49,11 @@ namespace Nordatia
         public float endPanelWait = 2f;
         public float timerLowAt = 10f;
 
-        bool isOver, isWon, isHeliGoing, isPlayerCrash, timerSet;
+        bool isOver;
+        bool isWon;
+        bool isHeliGoing;
+        bool isPlayerCrash;
+        bool timerSet;
         float timeLeft;
         int levelNumber;
         float timeScaleBeforePause = 1f;
@@ -68,7 +72,9 @@ namespace Nordatia
                 bool isNewCrash = value && !isPlayerCrash;
                 isPlayerCrash = value;
                 if (isNewCrash)
+                {
                     StartCoroutine(RespawnAfterCrash());
+                }
             }
         }
 
@@ -101,12 +107,18 @@ namespace Nordatia
         void Update()
         {
             if (Input.GetKeyDown(KeyCode.Escape))
+            {
                 OnBackPressed();
+            }
             if (isOver || isWon)
+            {
                 return;
+            }
             // The clock stands while the helicopter is over the road (its panel hides the timer).
             if (!isHeliGoing)
+            {
                 timeLeft = Mathf.Max(0f, getTimeOfGamePlay() - Time.deltaTime);
+            }
 
             UIManager ui = UIManager.uiManager;
             float done = PercentageOfGamePlayCOmpleted();
@@ -116,16 +128,22 @@ namespace Nordatia
 
             bool isSlowTick = Time.unscaledTime >= nextMissionUpdate;
             if (isSlowTick)
+            {
                 nextMissionUpdate = Time.unscaledTime + 0.5f;
+            }
             for (int i = 0; i < miniMissions.Count; i++)
             {
                 if (isSlowTick || miniMissions[i].isUpdateUIFrequently())
+                {
                     miniMissions[i].UpdateUI();
+                }
             }
 
             // Tutorials end through their own finish buttons, never by the clock.
             if (timeLeft <= 0f && !isTutorials)
+            {
                 TimeIsUp();
+            }
         }
 
         #region state
@@ -158,7 +176,11 @@ namespace Nordatia
         public float PercentageOfGamePlayCOmpleted()
         {
             float total = LevelDataLoader.levelDataLoader.myLevelData.GamePlayTimer;
-            return total <= 0f ? 1f : Mathf.Clamp01((total - getTimeOfGamePlay()) / total);
+            if (total <= 0f)
+            {
+                return 1f;
+            }
+            return Mathf.Clamp01((total - getTimeOfGamePlay()) / total);
         }
 
         /// <summary>
@@ -170,8 +192,10 @@ namespace Nordatia
             {
                 int selected = SaveDataController.GetSaveData().selectedLevel;
                 levelNumber = selected == 0 ? 1 : selected;
-                if (TestScript.testSript != null && TestScript.testSript.whichLevelToLoad != -1)
+                if (TestScript.testSript.whichLevelToLoad != -1)
+                {
                     levelNumber = TestScript.testSript.whichLevelToLoad;
+                }
             }
             return levelNumber;
         }
@@ -210,7 +234,9 @@ namespace Nordatia
         {
             IRestartGame[] restartables = RestartGameObjects.ToArray();
             for (int i = 0; i < restartables.Length; i++)
+            {
                 restartables[i].Restart();
+            }
         }
         #endregion
 
@@ -224,18 +250,54 @@ namespace Nordatia
         {
             yield return null;
             ListOfMiniObjectives flags = LevelDataLoader.levelDataLoader.myLevelData.miniObjectivesList;
-            if (flags.CompleteWithoutPowerUp) miniMissions.Add(new MMCompleteWithoutPowerUps());
-            if (flags.CompleteWithOnlyOnePowerUp) miniMissions.Add(new MMUseOnlyOnePowerUp());
-            if (flags.MustUseTransformer) miniMissions.Add(new MMMustUseTransformer());
-            if (flags.MuseUseTransformerInX) miniMissions.Add(new MMUseTransformerBeforeX());
-            if (flags.NearMisses) miniMissions.Add(new MMNearMiss());
-            if (flags.NearMissesInGivenTime) miniMissions.Add(new MMNearMissesInGivenSeconds());
-            if (flags.ThrowPackageOverCopter) miniMissions.Add(new MMThrowPackage());
-            if (flags.DoNotLetDogChases) miniMissions.Add(new MMDoNotLetDogChaseYou());
-            if (flags.LetDogChase) miniMissions.Add(new MMDogChases());
-            if (flags.FullTimeSpeed) miniMissions.Add(new MMFullTimeSpeed());
-            if (flags.FullSpeedForX) miniMissions.Add(new MMFullSpeedForX());
-            if (flags.FinishInTime) miniMissions.Add(new MMDeleiverGoods());
+            if (flags.CompleteWithoutPowerUp)
+            {
+                miniMissions.Add(new MMCompleteWithoutPowerUps());
+            }
+            if (flags.CompleteWithOnlyOnePowerUp)
+            {
+                miniMissions.Add(new MMUseOnlyOnePowerUp());
+            }
+            if (flags.MustUseTransformer)
+            {
+                miniMissions.Add(new MMMustUseTransformer());
+            }
+            if (flags.MuseUseTransformerInX)
+            {
+                miniMissions.Add(new MMUseTransformerBeforeX());
+            }
+            if (flags.NearMisses)
+            {
+                miniMissions.Add(new MMNearMiss());
+            }
+            if (flags.NearMissesInGivenTime)
+            {
+                miniMissions.Add(new MMNearMissesInGivenSeconds());
+            }
+            if (flags.ThrowPackageOverCopter)
+            {
+                miniMissions.Add(new MMThrowPackage());
+            }
+            if (flags.DoNotLetDogChases)
+            {
+                miniMissions.Add(new MMDoNotLetDogChaseYou());
+            }
+            if (flags.LetDogChase)
+            {
+                miniMissions.Add(new MMDogChases());
+            }
+            if (flags.FullTimeSpeed)
+            {
+                miniMissions.Add(new MMFullTimeSpeed());
+            }
+            if (flags.FullSpeedForX)
+            {
+                miniMissions.Add(new MMFullSpeedForX());
+            }
+            if (flags.FinishInTime)
+            {
+                miniMissions.Add(new MMDeleiverGoods());
+            }
             for (int i = 0; i < miniMissions.Count; i++)
             {
                 miniMissions[i].Setup();
@@ -252,7 +314,9 @@ namespace Nordatia
                 isDone &= miniMissions[i].isCompleted();
             }
             if (miniMissions.Count > 0)
+            {
                 Debug.Log("Mini mission " + (isDone ? "completed" : "failed") + ": " + UIManager.uiManager.MiniObjectiveTextTM.text);
+            }
             DeactivateMiniMissions();
             return isDone;
         }
@@ -260,7 +324,9 @@ namespace Nordatia
         void DeactivateMiniMissions()
         {
             for (int i = 0; i < miniMissions.Count; i++)
+            {
                 miniMissions[i].isDeactive();
+            }
             miniMissions.Clear();
         }
         #endregion
@@ -273,15 +339,21 @@ namespace Nordatia
         void TimeIsUp()
         {
             if (LevelDataLoader.levelDataLoader.myLevelData.featuresData.maxHeliCopters > 0)
+            {
                 GameOver(GameOverTypes.TimesUp);
+            }
             else
+            {
                 GameWonByFinishLine(GameOverTypes.TimesUp);
+            }
         }
 
         public void GameOver(GameOverTypes type)
         {
             if (isOver || isWon)
+            {
                 return;
+            }
             gameOverTypes = type;
             isOver = true;
             myFollowCam.MyFollow.GameOver();
@@ -301,7 +373,9 @@ namespace Nordatia
         public void GameWonByFinishLine(GameOverTypes type)
         {
             if (isWon || (isOver && type != GameOverTypes.SkippedLevel))
+            {
                 return;
+            }
             gameOverTypes = type;
             isOver = false;
             isWon = true;
@@ -335,13 +409,17 @@ namespace Nordatia
                 gameOverPanel.SetActive(false);
                 ui.GameWon.SetActive(true);
                 if (gameWonStats)
+                {
                     gameWonStats.RunStatsUI();
+                }
             }
             else
             {
                 gameOverPanel.SetActive(true);
                 if (gameOverStats)
+                {
                     gameOverStats.RunStatsUI();
+                }
             }
         }
 
@@ -371,7 +449,9 @@ namespace Nordatia
         public void GamePause()
         {
             if (isGamePause || isOver || isWon)
+            {
                 return;
+            }
             isGamePause = true;
             timeScaleBeforePause = Time.timeScale;
             Time.timeScale = 0f;
@@ -385,7 +465,9 @@ namespace Nordatia
         public void GameResume()
         {
             if (!isGamePause)
+            {
                 return;
+            }
             isGamePause = false;
             Time.timeScale = timeScaleBeforePause;
             UIManager.uiManager.gamePausePanel.SetActive(false);
@@ -408,17 +490,25 @@ namespace Nordatia
         public void OnBackPressed()
         {
             if (backPress != null)
+            {
                 backPress();
+            }
         }
 
         void DefaultBack()
         {
             if (isOver || isWon)
+            {
                 BackToMap();
+            }
             else if (isGamePause)
+            {
                 GameResume();
+            }
             else
+            {
                 GamePause();
+            }
         }
         #endregion
     }

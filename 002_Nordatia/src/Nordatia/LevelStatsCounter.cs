@@ -49,10 +49,14 @@ namespace Nordatia
         {
             LevelManager level = LevelManager.levelManager;
             if (level.isGameOver() || level.isGameWon() || level.IsPlayerCrash || level.isGamePause)
+            {
                 return;
+            }
             PlayerController player = PlayerController.playerController;
             if (player.mSpeed >= player.mSpeedMax - highSpeedMargin)
+            {
                 totalHighSpeed += Time.deltaTime;
+            }
         }
 
         public int GetScoreEarned()
@@ -91,13 +95,19 @@ namespace Nordatia
             {
                 coins += LevelManager.levelManager.getTimeOfGamePlay() * 10f;
                 if (!isLevelAlreadyFinish)
+                {
                     coins += data.LevelCompleteBonus;
+                }
 
                 starsEarned = 1;
                 if (isFullStars || totalHighSpeed >= data.WaitBefore2Stars)
+                {
                     starsEarned++;
+                }
                 if (isFullStars || (totalHighSpeed >= data.WaitBefore3Stars && isMissionDone))
+                {
                     starsEarned++;
+                }
                 int oldStars = saved.isLevelWon ? saved.StarsEarned : 0;
                 newStarsEarnedThisLevel = Mathf.Max(0, starsEarned - oldStars);
                 coinsEarnedThroughStars = newStarsEarnedThisLevel * coinsPerNewStar;
@@ -139,7 +149,9 @@ namespace Nordatia
             save.totalCoins += currentCoinsEarned;
             save.totalScore += GetScoreEarned();
             if (isBonesEarned)
+            {
                 save.totalBones += data.LevelCompleteExtraBonusBone;
+            }
             SaveDataController.SaveData(save);
             Debug.Log("Level " + level + (won ? " won: " : " lost: ") + currentCoinsEarned + " coins, " + starsEarned + " stars" + (isBonesEarned ? ", +" + data.LevelCompleteExtraBonusBone + " bones" : ""));
         }

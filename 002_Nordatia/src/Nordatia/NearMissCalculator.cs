@@ -54,7 +54,9 @@ namespace Nordatia
             {
                 CarController car = player.DisableUnWantedObjects[i] as CarController;
                 if (car == null || car.isExploded || !car.gameObject.activeInHierarchy)
+                {
                     continue;
+                }
                 Vector3 at = (car.myChild != null ? car.myChild : car.myTransform).position;
                 float dz = at.z - rider.z;
                 float wasAhead;
@@ -90,7 +92,9 @@ namespace Nordatia
         {
             isPowerUpGoing = true;
             if (isTransformer)
+            {
                 LevelStatsCounter.levelStatsCounter.powerUpCounter++;
+            }
             Debug.Log(isTransformer ? "Transformer started (" + PlayerController.playerController.myBikeName + ")"
                 : "Lane clear started (lane " + TrafficRedefined.trafficRedefined.clearLane + ")");
             UpdateUI();
