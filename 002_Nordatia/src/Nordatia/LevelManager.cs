@@ -190,8 +190,11 @@ namespace Nordatia
         {
             if (levelNumber == 0)
             {
-                int selected = SaveDataController.GetSaveData().selectedLevel;
-                levelNumber = selected == 0 ? 1 : selected;
+                levelNumber = SaveDataController.GetSaveData().selectedLevel;
+                if (levelNumber == 0)
+                {
+                    levelNumber = 1;
+                }
                 if (TestScript.testSript.whichLevelToLoad != -1)
                 {
                     levelNumber = TestScript.testSript.whichLevelToLoad;
