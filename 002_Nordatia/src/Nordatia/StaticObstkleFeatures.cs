@@ -29,7 +29,7 @@ namespace Nordatia{
         {
             maxTime--;
             TrafficRedefined.trafficRedefined.canStartStaticPattern = true;
-            while (!TrafficRedefined.trafficRedefined.canStartStaticPattern)
+            while (TrafficRedefined.trafficRedefined.canStartStaticPattern)
             {
                 yield return Timing.WaitForSeconds(1f);
             }
