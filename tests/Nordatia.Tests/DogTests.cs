@@ -24,7 +24,7 @@ public class DogTests
     /// <summary>Frames until done, the rider between the middle and right lanes (x 3.5) with the throttle as asked.</summary>
     static bool Ride(Func<bool> done, float seconds, bool throttle = true, Action driver = null)
     {
-        return RideShielded(done, seconds, () => 3.5f, () => { HostLoop.Touch = throttle; driver?.Invoke(); });
+        return RideSteeringTo(done, seconds, () => 3.5f, () => { HostLoop.Touch = throttle; driver?.Invoke(); });
     }
 
     static bool Chasing() { return Dog.isChasing && Dog.dc.myDogState == DogController.DogState.Chase; }

@@ -63,6 +63,31 @@ public class FeatureTests
     }
 
     [Fact]
+    public void LevelSixsSecondObstacleWaveComesAfterTheFirst()
+    {
+        Fresh(6);
+        Play(6);
+        HostLoop.Run(0.1f);
+        // The level's mission holds the time until the first press.
+        HostLoop.Touch = true;
+        SteerTo(3.7f);
+        // A wave's obstacles come together; level 6's data gives two waves.
+        List<float> waves = new List<float>();
+        HashSet<StaticObject> shown = new HashSet<StaticObject>();
+        Assert.True(Until(() =>
+        {
+            List<StaticObject> now = Obstacles();
+            if (now.Any(so => !shown.Contains(so)) && (waves.Count == 0 || Time.time > waves.Last() + 2f))
+            {
+                waves.Add(Time.time);
+            }
+            shown = new HashSet<StaticObject>(now);
+            return Lm.isGameWon();
+        }, 60f));
+        Assert.Equal(2, waves.Count);
+    }
+
+    [Fact]
     public void TheDrivingGirlGoesCrazyAndSwervesAndHerTutorialIsWonByRidingItOut()
     {
         Fresh(13);
@@ -97,6 +122,23 @@ public class FeatureTests
         Assert.Equal(LevelManager.GameOverTypes.DGTuts, Lm.gameOverTypes);
         Assert.True(SaveDataController.GetGivenLevelData(13).isLevelWon);
         Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void TheCrazyGirlsSkidMarkGoesWithItsSoundAndDoesNotComeBack()
+    {
+        Fresh(14);
+        Play(14);
+        SteerTo(3.7f);
+        HostLoop.Touch = true;
+        DrivingGirl girl = null;
+        Assert.True(Until(() => (girl = Lm.DGList.FirstOrDefault(g => g != null && g.drivingGirlSkid.SkidMark.activeSelf)) != null, 60f));
+        // Off the throttle the rider keeps her ahead: the mark goes with its 1 s sound and stays gone while she drives on.
+        HostLoop.Touch = false;
+        GameObject mark = girl.drivingGirlSkid.SkidMark;
+        Assert.True(Until(() => !mark.activeSelf, 1.1f));
+        Assert.False(Until(() => mark.activeSelf, 6f));
+        Assert.True(girl.gameObject.activeInHierarchy && !girl.GetComponent<CarController>().isExploded);
     }
 
     [Fact]

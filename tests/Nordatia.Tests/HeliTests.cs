@@ -7,23 +7,26 @@ using static TestHost;
 
 // Issue 5, the helicopter drop (level 11 has one helicopter): the throw button held raises the slider; let go in the
 // band from the helicopter's lane, the package lands on the helicopter and the level is won; let go out of the band,
-// the level is lost.
+// the level is lost. Level 10 is the helicopter tutorial.
 public class HeliTests
 {
-    /// <summary>A new process on its own data folder, then the gameplay scene on the level.</summary>
+    /// <summary>A new process on its own data folder with a fixed seed, then the gameplay scene on the level.</summary>
     static void Play(int level)
     {
-        Fresh();
+        Fresh(level);
         TestHost.Play(level, 1f);
     }
 
-    /// <summary>Frames until the condition holds, the rider steering to the helicopter's lane.</summary>
+    /// <summary>
+    /// Frames until the condition holds, the rider steering into the helicopter's lane at its edge, clear of the cars
+    /// (lane 0 from x -3.55, lane 2 from 3.55; 3.2 is still lane 1, between its cars and lane 2's).
+    /// </summary>
     static bool RunUntil(Func<bool> done, float seconds)
     {
-        return RideShielded(done, seconds, () =>
+        return RideSteeringTo(done, seconds, () =>
         {
             int lane = HelicopterController.Helicopter.currentHeliLane;
-            return lane == 0 ? -5.5f : lane == 2 ? 5.5f : 0f;
+            return lane == 0 ? -3.7f : lane == 2 ? 3.7f : 3.2f;
         });
     }
 
@@ -37,16 +40,23 @@ public class HeliTests
 
     static bool ButtonShown() { return UIManager.uiManager.HeliThrowButton.activeInHierarchy; }
 
+    static bool InTheHelicoptersLane() { return PlayerController.playerController.getPlayerLane() == HelicopterController.Helicopter.currentHeliLane; }
+
+    /// <summary>The throw button held until the slider is in the band, then let go.</summary>
+    static void Throw()
+    {
+        Hold(true);
+        Assert.True(RunUntil(() => UIManager.uiManager.activeSlider.value > 0.6f, 3f), "the slider rises");
+        Hold(false);
+    }
+
     [Fact]
     public void AGoodThrowLandsThePackageOnTheHelicopterAndWins()
     {
         Play(11);
         HelicopterController heli = HelicopterController.Helicopter;
-        Assert.True(RunUntil(() => ButtonShown() && heli.myState == HelicopterController.HelicopterStates.GamePlay
-            && PlayerController.playerController.getPlayerLane() == heli.currentHeliLane, 40f));
-        Hold(true);
-        Assert.True(RunUntil(() => UIManager.uiManager.activeSlider.value > 0.6f, 3f), "the slider rises");
-        Hold(false);
+        Assert.True(RunUntil(() => ButtonShown() && heli.myState == HelicopterController.HelicopterStates.GamePlay && InTheHelicoptersLane(), 40f));
+        Throw();
         LevelManager lm = LevelManager.levelManager;
         Transform package = PackageActivator.packageActivator.currentActivePackage;
         Assert.True(RunUntil(() => heli.isHeliFinish || lm.isGameWon(), 10f));
@@ -59,7 +69,7 @@ public class HeliTests
     }
 
     [Fact]
-    public void InTheHelicopterTutorialTheTutorialJudgesTheReleaseOfTheThrowButton()
+    public void TheHelicopterTutorialJudgesAThrowLetGoAtOnceAndIsWonAfterThreeCatches()
     {
         Play(10);
         Assert.True(RunUntil(ButtonShown, 40f));
@@ -71,6 +81,19 @@ public class HeliTests
         Assert.True(HeliTutorials.heliTutorials.isWrongTHrow);
         Assert.True(HeliTutsUI.heliTutsUI.WRONGTHROWNOTIF.activeSelf);
         Assert.False(LevelManager.levelManager.isGameOver());
+        // Then a good throw at each of its three helicopters, from its lane; the finish panel's OK wins the level.
+        GameObject finish = HeliTutsUI.heliTutsUI.FinishTutorials;
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(RunUntil(() => ButtonShown() && InTheHelicoptersLane(), 40f), "helicopter " + (i + 1));
+            Throw();
+        }
+        Assert.True(RunUntil(() => finish.activeInHierarchy, 15f));
+        Assert.False(LevelManager.levelManager.isGameWon());
+        Click(finish.GetComponentInChildren<UnityEngine.UI.Button>().gameObject);
+        Assert.True(LevelManager.levelManager.isGameWon());
+        Assert.Equal(LevelManager.GameOverTypes.Heli, LevelManager.levelManager.gameOverTypes);
+        Assert.True(SaveDataController.GetGivenLevelData(10).isLevelWon);
         Assert.Empty(HostLoop.Errors);
     }
 

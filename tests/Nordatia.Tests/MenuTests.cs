@@ -67,12 +67,31 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelEightsStarGateCountsTheStarsMissingUpToEighteen()
+    public void LevelEightsStarGateCountsTheStarsMissingUpToEighteenWhereItOpens()
     {
         Start(before: save => Won(save, 7));
         Click("Level_8");
         Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("You need 4 more to unlock this level", Text("NeedStarsText"));
+
+        // Three stars on levels 1-4 make 18 in all: the level loads.
+        Start(before: save =>
+        {
+            Won(save, 7);
+            for (int n = 1; n <= 4; n++) SaveDataController.GetGivenLevelData(n).StarsEarned = 3;
+        });
+        Click("Level_8");
+        Assert.Equal(8, Lm.GetCurrentLevelNumber());
+    }
+
+    [Fact]
+    public void AnOpenLevelOtherThanTheSelectedOneLoadsThatLevel()
+    {
+        Start(before: save => Won(save, 3));
+        Assert.Equal(4, Save.selectedLevel);
+        Click("Level_2");
+        Assert.Equal(2, Lm.GetCurrentLevelNumber());
+        Assert.Equal(2, LevelDataLoader.levelDataLoader.myLevelData.LevelNumber);
     }
 
     [Fact]
@@ -336,9 +355,12 @@ public class MenuTests
     public void PlayTimeCarriesAcrossStartsAndSignInFailsToTheLocalSave()
     {
         string folder = Start();
+        // Not signed in: the loading bar closes, the failure shows and no sign-in is kept; the play time is saved on the
+        // device, where the next start reads it.
         Click("LoginReward");
+        Assert.False(Shown("LoginLoading"));
         Assert.True(Shown("SignInFailedPanel"));
-        Assert.Equal("Sign in failed", Text("SignInText"));
+        Assert.Equal(0, SaveDataController.GetPlayPrefValue(PlayerPrefStorage.isAlreadySigned));
         HostLoop.Run(5f);
         HostLoop.Quit();
         double first = Save.totalGameTime;

@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using System.Linq;
 using Host;
 using Nordatia;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 using static TestHost;
 
@@ -114,29 +116,73 @@ public class PlayTests
     }
 
     [Fact]
-    public void NearMissesAreCountedAndShown()
-    {
-        Play(2);
-        SteerTo(3.7f);
-        HostLoop.Touch = true;
-        Assert.True(Until(() => LevelStatsCounter.levelStatsCounter.NearMissCounter >= 3, 30f));
-        Assert.Equal(LevelStatsCounter.levelStatsCounter.NearMissCounter.ToString(), Ui.nearMissTextTM.text);
-        Assert.Equal(NearMissCalculator.nearMissCalculator.NearMisCacl, LevelStatsCounter.levelStatsCounter.NearMissCounter);
-    }
-
-    [Fact]
-    public void TheMiniMissionIsSetUpShownAndJudged()
+    public void ARideOfLevelTwoCountsNearMissesJudgesItsMissionAndShowsAndSavesTheResultsThenReturnsToTheMap()
     {
         Play(2);
         Assert.Contains("near misses", Ui.MiniObjectiveTextTM.text);
         SteerTo(3.7f);
         HostLoop.Touch = true;
-        Assert.True(Until(() => LevelStatsCounter.levelStatsCounter.NearMissCounter >= 5, 40f));
+        LevelStatsCounter stats = LevelStatsCounter.levelStatsCounter;
+        Assert.True(Until(() => stats.NearMissCounter >= 3, 30f));
+        Assert.Equal(stats.NearMissCounter.ToString(), Ui.nearMissTextTM.text);
+        Assert.Equal(NearMissCalculator.nearMissCalculator.NearMisCacl, stats.NearMissCounter);
+        Assert.True(Until(() => stats.NearMissCounter >= 5, 40f));
         HostLoop.Run(1f);
         Assert.Contains("succesfully", Ui.MiniObjectiveTextTM.text);
         Assert.True(Until(() => Lm.isGameWon(), 60f));
+        HostLoop.Touch = false;
         // Mission done and the level's time at high speed: all three stars.
-        Assert.Equal(3, LevelStatsCounter.levelStatsCounter.starsEarned);
+        Assert.Equal(3, stats.starsEarned);
+        Assert.True(stats.currentCoinsEarned > 0);
+        SaveData save = SaveDataController.GetSaveData();
+        Assert.Equal(stats.currentCoinsEarned, save.totalCoins);
+        Assert.True(SaveDataController.GetGivenLevelData(2).isLevelWon);
+        Assert.Equal(stats.starsEarned, SaveDataController.GetGivenLevelData(2).StarsEarned);
+        Assert.False(SaveDataController.GetGivenLevelData(3).isLevelLocked);
+        Assert.Equal(3, save.selectedLevel);
+        // The results count up, then the footer with the home button becomes usable.
+        Assert.True(Until(() => Lm.gameWonStats.footerPanel.interactable, 10f));
+        Assert.True(Ui.GameWon.activeInHierarchy);
+        Assert.Equal(PlayerPrefStorage.TotalCoinsTxt + (stats.currentCoinsEarned), Lm.gameWonStats.totalCoinsTxt.text);
+        Assert.Contains("Near Misses : " + stats.NearMissCounter, Lm.gameWonStats.nearMissesTxt.text);
+        Click("WonHomeBtn");
+        HostLoop.Step();
+        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Theory]
+    [InlineData(1, null, false, "completed")]              // finish in time
+    [InlineData(5, "ClearLaneBtn", false, "failed")]       // no power-up: the lane clear used
+    [InlineData(6, null, true, "failed")]                  // full speed all the time: the throttle let go once
+    [InlineData(8, null, false, "failed")]                 // no dog chase: a fast rider is chased
+    [InlineData(9, null, false, "completed")]              // two dog chases
+    [InlineData(11, null, false, "failed")]                // the package onto the helicopter: no throw, time runs out
+    [InlineData(12, "TransformerBtn", false, "completed")]  // the transformer used
+    [InlineData(14, null, false, "completed")]             // 5 near misses in 25 s
+    [InlineData(16, "ClearLaneBtn", false, "completed")]   // one power-up only
+    [InlineData(17, null, false, "completed")]             // full speed for 15 s
+    public void EachKindOfMiniMissionIsJudgedAtTheLevelsEnd(int level, string powerUp, bool letGoOnce, string verdict)
+    {
+        Play(level);
+        StringWriter log = new StringWriter();
+        HostLoop.Output = log;
+        try
+        {
+            // Full throttle between the middle and right lanes (let go for one frame at frame 300 if asked); the power-up's
+            // button pressed once, when it is charged.
+            int frame = 0;
+            bool used = false;
+            Assert.True(RideSteeringTo(() => Lm.isGameOver() || Lm.isGameWon(), 150f, () => 3.7f, () =>
+            {
+                HostLoop.Touch = !(letGoOnce && frame++ == 300);
+                if (powerUp != null && !used && Find(powerUp).GetComponent<Button>().interactable)
+                {
+                    used = HostLoop.Click(Find(powerUp));
+                }
+            }));
+            Assert.Contains("Mini mission " + verdict + ": ", log.ToString());
+        }
+        finally { HostLoop.Output = Console.Out; }
     }
 
     [Theory]
@@ -183,29 +229,20 @@ public class PlayTests
     }
 
     [Fact]
-    public void AWonLevelShowsTheResultsSavesThemUnlocksTheNextAndReturnsToTheMap()
+    public void RestartOnThePausePanelStartsTheLevelAgainFromItsStart()
     {
         Play(2);
-        SteerTo(3.7f);
         HostLoop.Touch = true;
-        Assert.True(Until(() => Lm.isGameWon(), 60f));
-        HostLoop.Touch = false;
-        LevelStatsCounter stats = LevelStatsCounter.levelStatsCounter;
-        Assert.True(stats.currentCoinsEarned > 0 && stats.starsEarned > 0);
-        SaveData save = SaveDataController.GetSaveData();
-        Assert.Equal(stats.currentCoinsEarned, save.totalCoins);
-        Assert.True(SaveDataController.GetGivenLevelData(2).isLevelWon);
-        Assert.Equal(stats.starsEarned, SaveDataController.GetGivenLevelData(2).StarsEarned);
-        Assert.False(SaveDataController.GetGivenLevelData(3).isLevelLocked);
-        Assert.Equal(3, save.selectedLevel);
-        // The results count up, then the footer with the home button becomes usable.
-        Assert.True(Until(() => Lm.gameWonStats.footerPanel.interactable, 10f));
-        Assert.True(Ui.GameWon.activeInHierarchy);
-        Assert.Equal(PlayerPrefStorage.TotalCoinsTxt + (stats.currentCoinsEarned), Lm.gameWonStats.totalCoinsTxt.text);
-        Assert.Contains("Near Misses : " + stats.NearMissCounter, Lm.gameWonStats.nearMissesTxt.text);
-        Click("WonHomeBtn");
+        HostLoop.Run(5f);
+        Click("PauseBtn");
+        Click("PauseRestartBtn");
         HostLoop.Step();
-        Assert.Equal(ScenesMenu.BuildIndex, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(ScenesPlay.Name, SceneManager.GetActiveScene().name);
+        Assert.Equal(2, Lm.GetCurrentLevelNumber());
+        Assert.InRange(Lm.getTimeOfGamePlay(), 43.5f, 44f);
+        Assert.False(Lm.isGamePause);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.InRange(Pc.myTransform.position.z, 0f, 50f);
     }
 
     [Theory]

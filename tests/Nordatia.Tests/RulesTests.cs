@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Nordatia;
 using UnityEngine;
@@ -8,90 +6,14 @@ using UnityEngine.UI;
 using Xunit;
 using static TestHost;
 
-// The rules the jobs rest on, where the job tests do not reach: random picks, the save file, level data, the
-// end-of-level result, near-miss charges and the settings panel reading back what was stored.
+// The rules the jobs rest on, where the job tests do not reach: the level loaded and the level counted, the
+// end-of-level result, the last level, and the settings panel reading back what was stored.
 public class RulesTests
 {
     /// <summary>The gameplay scene on the given level, ridden for a second.</summary>
     static LevelManager Play(int level) { return TestHost.Play(level, 1f); }
 
     static int Pref(string key) { return SaveDataController.GetPlayPrefValue(key); }
-
-    [Theory]
-    [InlineData(0, 3, 1)]   // the value left out is in the range: the others shift over it
-    [InlineData(0, 3, 5)]   // outside the range: any value of the range
-    [InlineData(0, 1, 0)]   // a pool of one prefab: its only index
-    public void RandomIntExceptStaysInTheRangeAndNeverRepeatsTheValueLeftOut(int min, int max, int except)
-    {
-        int[] seen = new int[max + 1];
-        for (int i = 0; i < 3000; i++)
-        {
-            int v = RandomNumber.randomIntExcept(min, max, except);
-            Assert.InRange(v, min, max - 1);
-            seen[v]++;
-        }
-        for (int v = min; v < max; v++)
-            Assert.True((v == except && max - min > 1) == (seen[v] == 0), "value " + v + " seen " + seen[v] + " times");
-    }
-
-    [Fact]
-    public void IntPicksLeaveTheUpperBoundOutAndWeightedPicksNeverTakeAZeroWeight()
-    {
-        int[] seen = new int[4];
-        for (int i = 0; i < 4000; i++)
-            seen[RandomNumber.probablityBased(new[] { 0, 5, 95, 0 })]++;
-        Assert.Equal(0, seen[0]);
-        Assert.Equal(0, seen[3]);
-        Assert.InRange(seen[1], 100, 350);
-        Assert.Equal(0, RandomNumber.probablityBased(new[] { 0, 0 }));
-        int[] counts = new int[3];
-        for (int i = 0; i < 3000; i++)
-            counts[RandomNumber.provideRnd(0, 3)]++;
-        Assert.All(counts, c => Assert.InRange(c, 800, 1200));
-    }
-
-    [Fact]
-    public void AnUnknownLevelIsLockedAndLevelRecordsAndPrefsGoThroughTheSaveFile()
-    {
-        Fresh();
-        LevelSavedProperties won = SaveDataController.GetGivenLevelData(3);
-        Assert.True(won.isLevelLocked);
-        won.isLevelLocked = false;
-        won.isLevelWon = true;
-        won.StarsEarned = 2;
-        Save.SetLevelProperties(3, won);
-        Assert.Equal(1, SaveDataController.GetPlayPrefValue(PlayerPrefStorage.isKTMLocked, 1));   // bikes start locked
-        SaveDataController.SetPlayerPrefValue("Wins_Level_3", 4);
-
-        SaveDataController.saveDataPersistent = null;
-        LevelSavedProperties loaded = SaveDataController.GetGivenLevelData(3);
-        Assert.True(loaded.isLevelWon && !loaded.isLevelLocked);
-        Assert.Equal(2, loaded.StarsEarned);
-        Assert.Equal(4, Pref("Wins_Level_3"));
-    }
-
-    [Fact]
-    public void EveryShippedLevelLoadsWithItsNumberASaneClockAndTheCurvesItsFeaturesRead()
-    {
-        Fresh();
-        string[] files = Directory.GetFiles(Path.Combine(HostLoop.ResourcesFolder, "Data"), "Level_*.json");
-        Assert.Equal(26, files.Length);
-        for (int n = 1; n <= files.Length; n++)
-        {
-            LevelData d = Resources.Load("Data/Level_" + n, typeof(LevelData)) as LevelData;
-            Assert.True(d != null, "Level_" + n);
-            Assert.Equal(n, d.LevelNumber);
-            Assert.InRange(d.GamePlayTimer, 30f, 300f);
-            Assert.True(d.WaitBefore2Stars <= d.WaitBefore3Stars, "Level_" + n + " star waits");
-            Assert.All(new[] { d.difficulty, d.patternDistanceCurve, d.minDistanceBetweenCars, d.carLaneChangeAdjuster,
-                d.enviornmentSpawnner, d.speedOfCarsCurve }, c => Assert.NotNull(c));
-            LevelData_features f = d.featuresData;
-            Assert.True(f.staticPatternController != null || f.maxStaticPattern == 0 && (f.maxHeliCopters == 0 || d.isTutorial), "Level_" + n + " static");
-            Assert.True(f.drivingGirlController != null || f.maxCrazyGirlPattern == 0, "Level_" + n + " girl");
-            Assert.True(f.dogSpawnController != null || f.maxDogs == 0 && !d.tutorials.DogTutorial, "Level_" + n + " dog");
-            Assert.True(f.reverseSpawnController != null || f.maxReverseControls == 0 && !d.tutorials.ReverseTutorial, "Level_" + n + " reverse");
-        }
-    }
 
     [Theory]
     [InlineData(0, -1, 1)]  // nothing saved yet: level 1
@@ -171,35 +93,6 @@ public class RulesTests
         Assert.Equal(26, Save.selectedLevel);
         Assert.False(SaveDataController.IsGivenLevelAvail(27));
         Assert.Empty(HostLoop.Errors);
-    }
-
-    [Fact]
-    public void NearMissesChargeTheLaneClearAtFiveAndTheTransformerAtTenAndAPowerUpSpendsThem()
-    {
-        Fresh();
-        Play(2);
-        NearMissCalculator nm = NearMissCalculator.nearMissCalculator;
-        Nordatia.UIManager ui = Nordatia.UIManager.uiManager;
-        Func<string> buttons = () => (ui.ClearLaneBtn.interactable ? "L" : "-") + (ui.TransformerBtn.interactable ? "T" : "-");
-        foreach (var (n, shown) in new[] { (4, "--"), (5, "L-"), (9, "L-"), (10, "LT"), (15, "LT") })
-        {
-            nm.NearMisCacl = n;
-            nm.UpdateUI();
-            Assert.Equal(shown, buttons());
-        }
-        int used = LevelStatsCounter.levelStatsCounter.powerUpCounter;
-        nm.UpdateCtr(true);
-        Assert.Equal("--", buttons());
-        Assert.Equal(used + 1, LevelStatsCounter.levelStatsCounter.powerUpCounter);
-        nm.ReduceTransformer();
-        Assert.Equal(5, nm.NearMisCacl);
-        Assert.Equal("L-", buttons());
-        nm.UpdateCtr(false);   // the lane clear counts itself
-        Assert.Equal("--", buttons());
-        Assert.Equal(used + 1, LevelStatsCounter.levelStatsCounter.powerUpCounter);
-        nm.ReduceNEarMiss();
-        nm.ReduceTransformer();   // never below none
-        Assert.Equal(0, nm.NearMisCacl);
     }
 
     [Fact]

@@ -89,16 +89,15 @@ public static class TestHost
     }
 
     /// <summary>
-    /// Frames until done. The rider steers toward x (read each frame) and rides shielded, so traffic does not end the
-    /// run first; each frame the driver may act (throttle, buttons) before the frame runs.
+    /// Frames until done. The rider steers toward x (read each frame); each frame the driver may act (throttle,
+    /// buttons) before the frame runs.
     /// </summary>
-    public static bool RideShielded(Func<bool> done, float seconds, Func<float> x, Action driver = null)
+    public static bool RideSteeringTo(Func<bool> done, float seconds, Func<float> x, Action driver = null)
     {
         for (int i = 0; i < seconds / HostLoop.FixedStep; i++)
         {
             if (done()) return true;
             HostLoop.Tilt = Mathf.Clamp((x() - Pc.myTransform.position.x) / 1.76f, -1f, 1f);
-            Pc.shieldGOing = true;
             driver?.Invoke();
             HostLoop.Step();
         }
