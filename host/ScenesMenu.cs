@@ -61,7 +61,6 @@ namespace Host
             if (int.TryParse(Environment.GetEnvironmentVariable("NORDATIA_OUT_BY_DOG"), out int outByDog))
             {
                 SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.is_out_by_dog, outByDog);
-                SaveDataController.SaveData(save);
                 Console.WriteLine("(host: remote config " + PlayerPrefStorage.is_out_by_dog + " = " + outByDog + ")");
             }
         }
