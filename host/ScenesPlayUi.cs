@@ -91,7 +91,6 @@ namespace Host
             ui.Transformer_Sldier = Img("TransformerSlider", ui.transformUI.transform);
             ui.transformSlider = Sld("TransformSlider", ui.transformUI.transform);
             ui.shield = h.shieldBtn = Btn("ShieldBtn", pu, null).gameObject;
-            ui.RandomPowerUpButton = Btn("RandomPowerUpBtn", pu, null);
 
             // Dog and bone
             GameObject dogUi = Ui("DogUI", p);

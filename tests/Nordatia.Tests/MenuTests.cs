@@ -257,9 +257,12 @@ public class MenuTests
         Click("Level_11", 0.5f);
         Assert.True(Until(() => Lm.isGameOver(), 120f), "no throw: time runs out");
         HostLoop.Run(2.5f);
+        int coinsAfterTheLoss = Save.totalCoins;
         Click("SkipLevelBtn");
         Click("SkipYes", 2.5f);
         Assert.True(Lm.isGameWon());
+        // The run's coins were paid with the loss; the win adds its bonus and three new stars (no time is left).
+        Assert.Equal(coinsAfterTheLoss - 30000 + LevelDataLoader.levelDataLoader.myLevelData.LevelCompleteBonus + 300, Save.totalCoins);
         Assert.True(Ui.GameWon.activeInHierarchy);
         Assert.False(Lm.gameOverPanel.activeInHierarchy);
         Assert.Equal(3, SaveDataController.GetGivenLevelData(11).StarsEarned);

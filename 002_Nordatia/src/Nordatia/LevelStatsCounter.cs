@@ -38,6 +38,10 @@ namespace Nordatia
         public int currentCoinsEarned;
         public int coinsEarnedThroughStars;
         public int coinsPerNewStar = 100;
+        /// <summary>
+        /// Set once a result is saved: a skip paid after a loss then pays only what the win adds.
+        /// </summary>
+        bool isRunPaid;
         #endregion
 
         void Awake()
@@ -82,7 +86,14 @@ namespace Nordatia
             totalHighSpeed = Mathf.Floor(totalHighSpeed);
             isLevelAlreadyFinish = saved.isLevelWon;
             isLevelWonFirstTime = won && !saved.isLevelWon;
-            float coins = NearMissCounter * 5f + totalHighSpeed * 10f;
+            float coins = 0f;
+            int score = 0;
+            if (!isRunPaid)
+            {
+                coins = NearMissCounter * 5f + totalHighSpeed * 10f;
+                score = GetScoreEarned();
+            }
+            isRunPaid = true;
             starsEarned = 0;
             newStarsEarnedThisLevel = 0;
             coinsEarnedThroughStars = 0;
@@ -147,7 +158,7 @@ namespace Nordatia
             save.SetLevelProperties(level, saved);
             currentCoinsEarned = Mathf.RoundToInt(coins) + coinsEarnedThroughStars;
             save.totalCoins += currentCoinsEarned;
-            save.totalScore += GetScoreEarned();
+            save.totalScore += score;
             if (isBonesEarned)
             {
                 save.totalBones += data.LevelCompleteExtraBonusBone;
