@@ -27,6 +27,7 @@ namespace UIAddons
         System.Action callback;
         EffectEndType endAction;
         float delay;
+        bool isResizing;
         // Use this for initialization
         void Start ()
         {
@@ -59,6 +60,7 @@ namespace UIAddons
             targetHeight = rectTransform.rect.height + heightDifference;
             endAction = endEffectType;
             this.callback = callback;
+            isResizing = true;
         }
 
         // Update is called once per frame
@@ -68,17 +70,17 @@ namespace UIAddons
                 return;
             }
             if (delay > 0f) {
-                // The delay is reduced by the fixed step once per rendered frame, not by frame
-                // time.
-                delay -= Time.fixedDeltaTime;
+                delay -= Time.deltaTime;
                 return;
             }
-            // A timer of 0 means idle. The end actions run once currentTime has reached the
-            // timer.
-            if (timer == 0f || currentTime >= timer) {
-                if (timer != 0f) {
+            // Idle until StartResize is called. The end actions run once currentTime has reached
+            // the timer, so a timer of 0 resizes at once after the delay.
+            if (!isResizing || currentTime >= timer) {
+                if (isResizing) {
 
-                    // Resetting to 0 keeps later frames idle until StartResize is called again.
+                    // Cleared before the end actions, so later frames stay idle until StartResize
+                    // is called again, from the callback too.
+                    isResizing = false;
                     timer = 0f;
                     currentTime = 0f;
                     //Round target values to fix problems with unsaved pixels

@@ -82,6 +82,8 @@ namespace UIAddons
                     childs [i].anchoredPosition = new Vector2 (childs [i].anchoredPosition.x, childs [i].anchoredPosition.y + koef * increment);
                     if (callbackAtEnd != null) {
                         callbackAtEnd ();
+                        // Run once, by the first moved child, as when sliding.
+                        callbackAtEnd = null;
                     }
                 }
             }

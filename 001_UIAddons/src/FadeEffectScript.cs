@@ -135,6 +135,8 @@ namespace UIAddons
                     // Forces the exact end alpha, dropping the drift from repeated addition.
                     tempColor.a = endValue;
                     imageComponent.color = tempColor;
+                    // Cleared before the end action, so a callback may start a new fade.
+                    isFadingOut = isFadingIn = false;
                     if (endAction == EffectEndType.Deactivate) {
                         gameObject.SetActive (false);
                     } else if (endAction == EffectEndType.Destroy) {
@@ -144,9 +146,6 @@ namespace UIAddons
                             callback ();
                         }
                     }
-                    // Cleared after the end action, so a callback may start a new fade only to
-                    // have it stopped here.
-                    isFadingOut = isFadingIn = false;
                 }
             }
         }

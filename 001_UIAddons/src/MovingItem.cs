@@ -26,8 +26,7 @@ namespace UIAddons
         {
             if (isRunning) {
                 if (delay > 0f) {
-                    // The delay is reduced by the fixed step once per rendered frame.
-                    delay -= Time.fixedDeltaTime;
+                    delay -= Time.deltaTime;
                     return;
                 }
                 if (isSmooth) {
@@ -45,7 +44,8 @@ namespace UIAddons
                     if (Callback != null) {
                         Callback ();
                     }
-                    if (removeComponentOnSlideEnd) {
+                    // A move started by the callback runs this component again, so it is kept.
+                    if (removeComponentOnSlideEnd && !isRunning) {
                         // Removes only this component; the object stays.
                         Destroy (this);
                     }

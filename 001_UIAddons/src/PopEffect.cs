@@ -59,6 +59,10 @@ namespace UIAddons
                     percent = 1f;
                     transform.localScale = new Vector3 (initScale.x * percent, initScale.y * percent, transform.localScale.z);
                 }
+                // Back to idle before the end action, so a callback may start a new pop. The next
+                // start reads the scale again.
+                effectType = PopEffectType.None;
+                initScale = Vector2.zero;
                 if (endAction == EffectEndType.Deactivate) {
                     gameObject.SetActive (false);
                 } else if (endAction == EffectEndType.Destroy) {
@@ -68,9 +72,6 @@ namespace UIAddons
                         callback ();
                     }
                 }
-                // Back to idle. The next start reads the scale again.
-                effectType = PopEffectType.None;
-                initScale = Vector2.zero;
             }
         }
     }

@@ -590,9 +590,10 @@ namespace UIAddons
             if (uiElement == null)
                 return;
 
-            // A time of zero or less resizes at once. After BottomLeft anchoring, the anchors are
-            // one point and offsetMin is zero, so offsetMax equals the new width and height.
-            if (time <= 0)
+            // A time of zero or less, with no delay and no end effect, resizes at once. After
+            // BottomLeft anchoring, the anchors are one point and offsetMin is zero, so offsetMax
+            // equals the new width and height.
+            if (time <= 0 && delay <= 0 && endEffect == EffectEndType.None)
             {
                 SetElementAnchor(LocalAnchor.BottomLeft, uiElement.gameObject);
                 Vector2 lpos = uiElement.localPosition;
@@ -657,7 +658,7 @@ namespace UIAddons
                 initUIData[i].y = uiChild.localPosition.y;
             }
 
-            ResizeUIElementAbsolute(uiParent, newWidth, newHeight, delay);
+            ResizeUIElementAbsolute(uiParent, newWidth, newHeight, 0f, EffectEndType.None, null, delay);
 
             // Sizes and positions were captured before the parent changed. Re-applying them here
             // keeps each child's size and local position as it was.
@@ -671,10 +672,10 @@ namespace UIAddons
                 if (delay > 0)
                 {
                     int index = i;
-                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, delay, EffectEndType.Callback, () =>
+                    ResizeUIElementAbsolute(uiChild, (int)initUIData[i].w, (int)initUIData[i].z, 0f, EffectEndType.Callback, () =>
                     {
                         uiChild.localPosition = new Vector3(initUIData[index].x, initUIData[index].y, uiChild.localPosition.z);
-                    });
+                    }, delay);
                 }
                 else
                 {

@@ -66,6 +66,26 @@ public class UIAddonsTests
     }
 
     [Fact]
+    public void EndCallbacksCanStartTheNextEffectOnTheSameElement()
+    {
+        RectTransform panel = Add("Panel", NewCanvas(), 200, 100, typeof(Image)), badge = Add("Badge", panel, 20, 20);
+        bool faded = false, popped = false, movedBack = false;
+        UITools.StartFadeEffect(panel, FadingType.Out, 0.2f, EffectEndType.Callback, () =>
+            UITools.StartFadeEffect(panel, FadingType.In, 0.2f, EffectEndType.Callback, () => faded = true));
+        UITools.StartPopEffect(badge, 0.2f, PopEffectType.Up, EffectEndType.Callback, () =>
+            UITools.StartPopEffect(badge, 0.2f, PopEffectType.Down, EffectEndType.Callback, () => popped = true));
+        UITools.MoveUIElement(panel, new Vector2(100, 0), 0.2f, () =>
+            UITools.MoveUIElement(panel, Vector2.zero, 0.2f, () => movedBack = true, true), true);
+        HostLoop.Run(0.6f);
+        Assert.True(faded);
+        Assert.Equal(1f, panel.GetComponent<Image>().color.a);
+        Assert.True(popped);
+        Assert.False(badge.gameObject.activeSelf);
+        Assert.True(movedBack);
+        Assert.Equal(Vector2.zero, panel.anchoredPosition);
+    }
+
+    [Fact]
     public void FadeWithDestroyEndDestroysTheElement()
     {
         RectTransform panel = Add("Panel", NewCanvas(), 200, 100, typeof(Image));
@@ -237,16 +257,17 @@ public class UIAddonsTests
 
     [Theory]
     [InlineData(0f, 600, 200)]
-    [InlineData(0.5f, 400, 300)]
-    public void ResizeParentKeepsChildrenSizeAndPlace(float delay, float widthAtOnce, float heightAtOnce)
+    [InlineData(0.5f, 400, 300)] // the parent waits out the delay, then takes its size at once
+    public void ResizeParentKeepsChildrenSizeAndPlace(float delay, float widthMidDelay, float heightMidDelay)
     {
         RectTransform parent = Add("Parent", NewCanvas(), 400, 300);
         RectTransform child = Add("Child", parent, 40, 40);
         child.anchorMin = child.anchorMax = Vector2.zero; // pinned to the bottom-left corner
         child.anchoredPosition = new Vector2(20, 20);
         UITools.ResizeUIParentAbsolute(parent, 600, 200, delay);
-        Assert.Equal(new Vector2(widthAtOnce, heightAtOnce), parent.rect.size);
-        HostLoop.Run(1f);
+        HostLoop.Run(0.24f);
+        Assert.Equal(new Vector2(widthMidDelay, heightMidDelay), parent.rect.size);
+        HostLoop.Run(0.3f);
         Assert.Equal(new Vector2(600, 200), parent.rect.size);
         Assert.Equal(new Vector2(40, 40), child.rect.size);
         Assert.Equal(new Vector3(-180, -130, 0), child.localPosition);
@@ -332,6 +353,7 @@ public class UIAddonsTests
             first = Span(Add("First", list, 0, 0, typeof(Button)), 0.5f, 0.75f);
             Span(Add("Content", first, 0, 0), 0, 1).offsetMin = new Vector2(0, -100);
             second = Span(Add("Second", list, 0, 0), 0.25f, 0.5f);
+            Span(Add("Third", list, 0, 0), 0, 0.25f);
             if (withParent) list.gameObject.AddComponent<ExpandItemParent>().resizeableParent = box;
             item = first.gameObject.AddComponent<ExpandingItem>();
             item.expandButton = first.GetComponent<Button>();
@@ -375,5 +397,19 @@ public class UIAddonsTests
         Assert.True(item.isExpanded);
         Assert.Equal(200f, first.rect.height, 2);
         Assert.Equal(0f, second.anchoredPosition.y);
+    }
+
+    [Fact]
+    public void ExpandingItemWithoutSlidePushesEveryNeighbourAndRunsItsEndActionOnce()
+    {
+        var (box, first, second, item) = Accordion(true);
+        first.parent.GetComponent<ExpandItemParent>().isUsingSlide = false;
+        int expanded = 0;
+        item.onExpandEndAction = () => expanded++;
+        HostLoop.Click(first.gameObject);
+        Assert.Equal(1, expanded);
+        Assert.Equal(-100f, second.anchoredPosition.y, 2);
+        Assert.Equal(-100f, first.parent.GetChild(2).GetComponent<RectTransform>().anchoredPosition.y, 2);
+        Assert.Equal(500f, box.rect.height);
     }
 }
