@@ -163,6 +163,28 @@ public class MenuTests
     }
 
     [Fact]
+    public void InMinutesTheSlotPaysDayOneAndTheCycleRestartsUnclaimedWhenItCloses()
+    {
+        Start();
+        // The adaptor in minutes on a new reward file; the player is back 400 minutes after the last login.
+        DailyRewardAdaptor drs = DailyRewardAdaptor.dailyRewardAdaptor;
+        File.Delete(Application.persistentDataPath + drs.DRS_name);
+        drs.myDrsState = DRS_State.Minutes;
+        drs.DRS = null;
+        drs.LoadDRS().userLastLogin = DateTime.Now.AddMinutes(-400);
+        Click("Daily", 0.1f);
+        Assert.Equal("Claim!", Text("Day1Text"));
+        Click("Day1", 0.1f);
+        Assert.Equal(250, Save.totalCoins);
+        Assert.Equal("Claimed", Text("Day1Text"));
+
+        drs.DRS.userLastLogin = DateTime.Now.AddMinutes(-800);
+        HostLoop.Run(0.1f);
+        Assert.DoesNotContain(true, drs.DRS.isRewardForDayClaimed);
+        Assert.Matches(@"^\d+:\d+$", Text("Day1Text"));
+    }
+
+    [Fact]
     public void FreeBoxAndMapAdsPayWhatGiveRewardGivesAndInterstitialsShowAtTheirPoints()
     {
         StringWriter log = new StringWriter();

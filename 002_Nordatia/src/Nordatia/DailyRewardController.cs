@@ -59,6 +59,7 @@ namespace Nordatia
             else //minutes
             {
                 x.TimeSlots.Add(new TimeSlots(360, 719));
+                x.TimeSlots.Add(new TimeSlots(719, 1078));
                 x.userLastLogin = DateTime.Now;
 
 
