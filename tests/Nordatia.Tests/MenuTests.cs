@@ -217,6 +217,9 @@ public class MenuTests
             Click("BonesReward1", 0.1f);
             Assert.Equal(5600 + 2000 + 1000, Save.totalCoins);
             Assert.Equal(4 + 2, Save.totalBones);
+            // Watched before, offers 1 and 2 show what their next watch pays.
+            Assert.Equal("500c", Text("CoinsReward2Text"));
+            Assert.Equal("1", Text("BonesReward1Text"));
             Assert.Equal(Save.totalCoins.ToString(), Text("FreeBoxCoins"));
             Assert.Equal(Save.totalCoins.ToString(), Text("Coins"));
             Assert.Equal(10, log.ToString().Split('\n').Count(l => l.StartsWith("Appodeal: rewarded video shown")));

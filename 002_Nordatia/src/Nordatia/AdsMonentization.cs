@@ -701,7 +701,9 @@ namespace Nordatia
                     // names, so a reset also restarts those per-button counters.
                     SaveDataController.SetPlayerPrefValue(Bones_Reward_Holder_pref + i, 0);
                 }
-                if (SaveDataController.GetPlayPrefValue(Bones_Reward_Holder_pref + i, 0) <= 5)
+                // Offer 0 pays first_time_reward on every step of its ladder; offers 1 and 2 pay
+                // second_time_Reward once their counter is 1, so the label shows what the next watch pays.
+                if (i == 0 || SaveDataController.GetPlayPrefValue(Bones_Reward_Holder_pref + i, 0) == 0)
                 {
                     bonesRewardHolderButtons[i].rewardButton.text = bonesRewardHolderButtons[i].first_time_reward.ToString();
                 }
@@ -720,7 +722,8 @@ namespace Nordatia
                 {
                     SaveDataController.SetPlayerPrefValue(Coins_Reward_Holder_pref + i, 0);
                 }
-                if (SaveDataController.GetPlayPrefValue(Coins_Reward_Holder_pref + i, 0) <= 5)
+                // Same rule as the bone labels.
+                if (i == 0 || SaveDataController.GetPlayPrefValue(Coins_Reward_Holder_pref + i, 0) == 0)
                 {
                     coinsRewardHolderButtons[i].rewardButton.text = coinsRewardHolderButtons[i].first_time_reward.ToString()
                         + PlayerPrefStorage.CChar;
