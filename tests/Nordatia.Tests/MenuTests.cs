@@ -185,6 +185,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void AStoryPageTypesTheTextBetweenSizeMarkersInThatSizeAndSkipShowsItSized()
+    {
+        Start(before: save => Won(save, 3));
+        PlayerPrefs.SetInt("isShowStory", 1);
+        // Level 2's pages with size markers: ';' opens the bigger size and '`' closes it.
+        TypeWritingEffect story = Find("Level_2").GetComponent<LevelStarsSetter>().story;
+        story.myStory = ScriptableObject.CreateInstance<Sheet1>();
+        story.myStory.dataArray = new[] { null, new Sheet1Data { Page_1 = "Go ;fast` now", Page_2 = "A ;long page` to skip", Page_3 = "~" } };
+        Click("Level_2", 1f);
+        Assert.Equal("Go <size=24>fast</size> now", Text("StoryText"));
+        Click("StoryNext", 0.1f);
+        Click("StorySkip", 0.1f);
+        Assert.Equal("A <size=24>long page</size> to skip", Text("StoryText"));
+    }
+
+    [Fact]
     public void FreeBoxAndMapAdsPayWhatGiveRewardGivesAndInterstitialsShowAtTheirPoints()
     {
         StringWriter log = new StringWriter();

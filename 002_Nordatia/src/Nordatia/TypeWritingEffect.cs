@@ -147,12 +147,12 @@ namespace Nordatia
                     continue;
                 }
 
-                if (inColor)
+                if (inColor || inSize)
                 {
                     string tempText = txtComponenet.text;
-                    // Eight is the length of "</color>", so the character lands inside the open
-                    // highlight.
-                    tempText = tempText.Insert(txtComponenet.text.Length - 8, myString[currentSyntaxIndex][currentIndex].ToString());
+                    // Eight is the length of "</color>" and seven that of "</size>", so the character
+                    // lands inside the open highlight and size.
+                    tempText = tempText.Insert(txtComponenet.text.Length - (inColor ? 8 : 0) - (inSize ? 7 : 0), myString[currentSyntaxIndex][currentIndex].ToString());
                     txtComponenet.text = tempText.ToString();
                 }
                 else
@@ -182,6 +182,8 @@ namespace Nordatia
                 // This writes back into myString; OnEnable reloads the pages from myStory.
                 myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace(atTheRate.ToString(), "<color=#25FFADFF>");
                 myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace("_", "</color>");
+                myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace(semiColon.ToString(), "<size=24>");
+                myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace("`", "</size>");
                 myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace("~", string.Empty);
                 txtComponenet.text = myString[currentSyntaxIndex];
             }
