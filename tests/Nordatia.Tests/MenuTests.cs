@@ -471,5 +471,16 @@ public class MenuTests
         link.text = "not a link";
         Click("Download", 0.1f);
         Assert.Equal("Not working", Text("DownloadStatus"));
+
+        // A link that fails to load and a file that is not audio: no music is loaded, the track stays.
+        string notes = Path.Combine(folder, "notes.txt");
+        File.WriteAllText(notes, "no audio");
+        foreach (string failing in new[] { Path.Combine(folder, "missing.wav"), notes })
+        {
+            link.text = new Uri(failing).AbsoluteUri;
+            Click("Download", 0.1f);
+            Assert.Equal("Not working", Text("DownloadStatus"));
+            Assert.Equal(1.5f, LoadAudioFromLink.musicTrack.length);
+        }
     }
 }

@@ -18,7 +18,8 @@ namespace Nordatia
             StartCoroutine(Example());
         }
         /// <summary>
-        /// Only text containing "://" is requested; anything else shows "Not working".
+        /// Only text containing "://" is requested; anything else shows "Not working", and so do a failed request and
+        /// data that is no audio clip (the music track stays).
         /// </summary>
         IEnumerator Example()
         {
@@ -28,9 +29,18 @@ namespace Nordatia
                 WWW www = new WWW(filePath);
                 while (!www.isDone)
                     yield return 0;
-                statusTxt.text = "Loaded";
                 // false asks for a 2D clip; the static field keeps it after this object is gone.
-                musicTrack = www.GetAudioClip(false);
+                AudioClip clip = string.IsNullOrEmpty(www.error) ? www.GetAudioClip(false) : null;
+                www.Dispose();
+                if (clip != null)
+                {
+                    statusTxt.text = "Loaded";
+                    musicTrack = clip;
+                }
+                else
+                {
+                    statusTxt.text = "Not working";
+                }
                 
             }
             else
