@@ -14,15 +14,15 @@ public class FadeOut : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// alpha is 1 minus the elapsed seconds, so the overlay is fully clear after 1 s whatever the
-	/// duration. The loop ends once elapsed time is clamped to duration, making the ratio exactly
-	/// 1.
+	/// alpha is 1 minus the elapsed share of the duration, so the overlay is fully clear after
+	/// duration seconds. The loop ends once elapsed time is clamped to duration, making the ratio
+	/// exactly 1.
 	/// </summary>
 	IEnumerator FadeOutCor(){
 		while (currentTIme != 1) {
 			
 			currentTIme = elapsedTIme / duration;
-			cg.alpha = 1f - elapsedTIme;
+			cg.alpha = 1f - currentTIme;
 			
 			elapsedTIme +=  Time.deltaTime;
 			

@@ -7,7 +7,7 @@ using Xunit;
 using static TestHost;
 
 // The rules the jobs rest on, where the job tests do not reach: the level loaded and the level counted, the
-// end-of-level result, the last level, and the settings panel reading back what was stored.
+// end-of-level result, the last level, the fade-out overlay, and the settings panel reading back what was stored.
 public class RulesTests
 {
     /// <summary>The gameplay scene on the given level, ridden for a second.</summary>
@@ -93,6 +93,19 @@ public class RulesTests
         Assert.Equal(26, Save.selectedLevel);
         Assert.False(SaveDataController.IsGivenLevelAvail(27));
         Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
+    public void AFadeOutClearsTheOverlayOverItsDuration()
+    {
+        Fresh();
+        GameObject overlay = new GameObject("Overlay");
+        FadeOut fade = overlay.AddComponent<FadeOut>();
+        fade.cg = overlay.AddComponent<CanvasGroup>();
+        HostLoop.Run(2f);
+        Assert.InRange(fade.cg.alpha, 0.45f, 0.55f);
+        HostLoop.Run(2.5f);
+        Assert.Equal(0f, fade.cg.alpha);
     }
 
     [Fact]
