@@ -53,8 +53,9 @@ public class Test_CharSelection : MonoBehaviour
             speedIcnrease.value = PlayerPrefs.GetFloat("speedVarValue");
         }
 
-        // The saved code and the shown index differ: code 0 shows index 0 and code 2 shows index
-        // 1. A code with no matching branch leaves the objects and playerIndex as they were.
+        // The saved code and the shown index differ: code 0 shows index 0, code 2 shows index 1
+        // and code 4 index 2, as SetPlayer saves them. A code with no matching branch leaves the
+        // objects and playerIndex as they were.
         if (PlayerPrefs.HasKey(PlayerPrefStorage.CurrentPlayerChoosen))
         {
             if (PlayerPrefs.GetInt(PlayerPrefStorage.CurrentPlayerChoosen) == 0)
@@ -78,7 +79,7 @@ public class Test_CharSelection : MonoBehaviour
                 Players[1].enabled = true;
                 Players[2].enabled = false;
             }
-            else if (PlayerPrefs.GetInt(PlayerPrefStorage.CurrentPlayerChoosen) == 1)
+            else if (PlayerPrefs.GetInt(PlayerPrefStorage.CurrentPlayerChoosen) == 4)
             {
                 myPlayers[0].SetActive(false);
                 myPlayers[1].SetActive(false);
