@@ -163,6 +163,44 @@ public class MenuTests
     }
 
     [Fact]
+    public void InMinutesTheSlotPaysDayOneAndTheCycleRestartsUnclaimedWhenItCloses()
+    {
+        Start();
+        // The adaptor in minutes on a new reward file; the player is back 400 minutes after the last login.
+        DailyRewardAdaptor drs = DailyRewardAdaptor.dailyRewardAdaptor;
+        File.Delete(Application.persistentDataPath + drs.DRS_name);
+        drs.myDrsState = DRS_State.Minutes;
+        drs.DRS = null;
+        drs.LoadDRS().userLastLogin = DateTime.Now.AddMinutes(-400);
+        Click("Daily", 0.1f);
+        Assert.Equal("Claim!", Text("Day1Text"));
+        Click("Day1", 0.1f);
+        Assert.Equal(250, Save.totalCoins);
+        Assert.Equal("Claimed", Text("Day1Text"));
+
+        drs.DRS.userLastLogin = DateTime.Now.AddMinutes(-800);
+        HostLoop.Run(0.1f);
+        Assert.DoesNotContain(true, drs.DRS.isRewardForDayClaimed);
+        Assert.Matches(@"^\d+:\d+$", Text("Day1Text"));
+    }
+
+    [Fact]
+    public void AStoryPageTypesTheTextBetweenSizeMarkersInThatSizeAndSkipShowsItSized()
+    {
+        Start(before: save => Won(save, 3));
+        PlayerPrefs.SetInt("isShowStory", 1);
+        // Level 2's pages with size markers: ';' opens the bigger size and '`' closes it.
+        TypeWritingEffect story = Find("Level_2").GetComponent<LevelStarsSetter>().story;
+        story.myStory = ScriptableObject.CreateInstance<Sheet1>();
+        story.myStory.dataArray = new[] { null, new Sheet1Data { Page_1 = "Go ;fast` now", Page_2 = "A ;long page` to skip", Page_3 = "~" } };
+        Click("Level_2", 1f);
+        Assert.Equal("Go <size=24>fast</size> now", Text("StoryText"));
+        Click("StoryNext", 0.1f);
+        Click("StorySkip", 0.1f);
+        Assert.Equal("A <size=24>long page</size> to skip", Text("StoryText"));
+    }
+
+    [Fact]
     public void FreeBoxAndMapAdsPayWhatGiveRewardGivesAndInterstitialsShowAtTheirPoints()
     {
         StringWriter log = new StringWriter();
@@ -195,6 +233,9 @@ public class MenuTests
             Click("BonesReward1", 0.1f);
             Assert.Equal(5600 + 2000 + 1000, Save.totalCoins);
             Assert.Equal(4 + 2, Save.totalBones);
+            // Watched before, offers 1 and 2 show what their next watch pays.
+            Assert.Equal("500c", Text("CoinsReward2Text"));
+            Assert.Equal("1", Text("BonesReward1Text"));
             Assert.Equal(Save.totalCoins.ToString(), Text("FreeBoxCoins"));
             Assert.Equal(Save.totalCoins.ToString(), Text("Coins"));
             Assert.Equal(10, log.ToString().Split('\n').Count(l => l.StartsWith("Appodeal: rewarded video shown")));
@@ -430,5 +471,16 @@ public class MenuTests
         link.text = "not a link";
         Click("Download", 0.1f);
         Assert.Equal("Not working", Text("DownloadStatus"));
+
+        // A link that fails to load and a file that is not audio: no music is loaded, the track stays.
+        string notes = Path.Combine(folder, "notes.txt");
+        File.WriteAllText(notes, "no audio");
+        foreach (string failing in new[] { Path.Combine(folder, "missing.wav"), notes })
+        {
+            link.text = new Uri(failing).AbsoluteUri;
+            Click("Download", 0.1f);
+            Assert.Equal("Not working", Text("DownloadStatus"));
+            Assert.Equal(1.5f, LoadAudioFromLink.musicTrack.length);
+        }
     }
 }
