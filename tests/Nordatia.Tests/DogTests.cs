@@ -125,4 +125,25 @@ public class DogTests
         Assert.True(LevelStatsCounter.levelStatsCounter.numberOfTimesDogChased >= 3);
         Assert.Equal(0, LevelStatsCounter.levelStatsCounter.outByDog);
     }
+
+    [Fact]
+    public void ATransformerInTheBoneTimeHoldsItsClock()
+    {
+        // Seed 1: the near misses for the transformer are there when the bone button shows.
+        Fresh(1);
+        TestHost.Play(8, 0.1f);
+        Assert.True(Ride(Chasing, 30f));
+        Assert.True(Ride(() => DogUI.dogUI.boneBtn.activeInHierarchy, 9f));
+        // Two of the bone button's eight seconds pass, then the transformer flies for twelve.
+        Ride(() => false, 2f);
+        float fill = DogUI.dogUI.myEnergyBar.fillAmount;
+        Click(Ui.TransformerBtn.gameObject);
+        Assert.True(Ride(() => !Pc.isTransformerGoing, 15f));
+        Ride(() => false, 0.1f);
+        Assert.InRange(DogUI.dogUI.myEnergyBar.fillAmount, fill, fill + 0.05f);
+        // The six seconds left run after it; then the dog gives up.
+        Assert.False(Ride(() => !DogUI.dogUI.boneBtn.activeInHierarchy, 5.5f), "the bone time is cut short");
+        Assert.True(Ride(() => Dog.dc.myDogState == DogController.DogState.Disappear, 1f));
+    }
+
 }

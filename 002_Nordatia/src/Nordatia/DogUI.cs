@@ -81,7 +81,7 @@ namespace Nordatia
 					yield break;
 				}
 				// While the transformer runs, time is frozen by recording how much had elapsed
-				// when it began.
+				// and how much was left when it began.
 				while (PlayerController.playerController.isTransformerGoing)
 				{
 					if (!isBackUpTime)
@@ -97,13 +97,12 @@ namespace Nordatia
 				{
 					DogStarter.dogStarter.dc.throwDogEvent_dogStarted ();
 					isBackUpTime = false;
-					// After a pause the remaining first phase is recomputed against a fixed 5
-					// seconds, not dogBoneTimer.
-					timer = Time.time + (5 - elapsedTimeForPause);
+					// After a pause the phase resumes with the time that was left when it began.
+					timer = Time.time + backUpTime;
 					start = Time.time-elapsedTimeForPause;
 					total = timer - start;
 				}
-				if (Time.time - timer < 3)
+				if (timer - Time.time < 3)
 					TrafficRedefined.trafficRedefined.doNotSpawnBus = true;
 				myEnergyBar.fillAmount = (Time.time - start) / total;
 				yield return 0;
@@ -139,8 +138,8 @@ namespace Nordatia
 				{
 					DogStarter.dogStarter.dc.throwDogEvent_dogStarted ();
 					isBackUpTime = false;
-					timer = timer+ elapsedTimeForPause;
-					start = start+elapsedTimeForPause;
+					timer = Time.time + backUpTime;
+					start = Time.time-elapsedTimeForPause;
 					total = timer - start;
 				}
 				// Ends early once the bone button is hidden while bones remain, so a thrown bone
