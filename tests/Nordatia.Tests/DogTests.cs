@@ -146,4 +146,33 @@ public class DogTests
         Assert.True(Ride(() => Dog.dc.myDogState == DogController.DogState.Disappear, 1f));
     }
 
+    [Fact]
+    public void ABiteThatLandsOnTheTransformedBullLeavesTheNextCrashToTheBike()
+    {
+        // Seed 5, the bull: the rider lets go as the transformer is charged; as the dog bites he transforms, and the
+        // bite's crash throws the black bull.
+        Fresh(5);
+        TestHost.Play(8, 0.1f, 2);
+        Transformer t = Transformer.instance;
+        Transform bike = t.bikeObject.transform, bull = t.bikeTransformObject.transform, seat = bike.parent;
+        Assert.True(Ride(Chasing, 30f));
+        Assert.True(Ride(() => Ui.TransformerBtn.interactable, 10f));
+        Assert.True(Ride(() => Dog.dc.playerBite, 8f, false));
+        Click(Ui.TransformerBtn.gameObject);
+        Assert.True(Ride(() => Lm.IsPlayerCrash, 2f));
+        Assert.Null(bull.parent);
+        Assert.True(Ride(() => !Lm.IsPlayerCrash, 5f));
+        Assert.Equal(seat, bull.parent);
+        Assert.True(Ride(() => !Pc.isTransformerGoing, 12f));
+        // The next crash, into a car once the shield is off, throws the bike, and the respawn brings it back.
+        Assert.True(RideSteeringTo(() => !Pc.shieldGOing && Math.Abs(Pc.myTransform.position.x) < 0.2f, 3f, () => 0f));
+        TrafficRedefined.trafficRedefined.SpawnCars(1, 40f);
+        Assert.True(RideSteeringTo(() => Lm.IsPlayerCrash, 2f, () => 0f));
+        Assert.Null(bike.parent);
+        Assert.False(bike.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(seat, bull.parent);
+        Assert.True(Ride(() => !Lm.IsPlayerCrash, 5f));
+        Assert.Equal(seat, bike.parent);
+        Assert.True(bike.GetComponent<Rigidbody>().isKinematic);
+    }
 }

@@ -584,9 +584,9 @@ namespace Nordatia
 
 				int layerOfHitObject = HitObject.layer;
 
-				// Both layer tests must hold for the else branch to run, so every box-cast hit on
-				// carLayer reaches GameOverLvl here.
-				if (layerOfHitObject != 30 || layerOfHitObject != 20)
+				// A static object (30) or the dog (20) is exploded before the crash; any other hit on
+				// carLayer crashes at once.
+				if (layerOfHitObject != 30 && layerOfHitObject != 20)
 				{
 					GameOverLvl();
 				} else if (!isTransformerGoing) {
@@ -781,6 +781,7 @@ namespace Nordatia
 			if (dogOut) {
 				gotOutByDogRestart = true;
 			}
+			bool outByDog = dogOut;
 			dogOut = false;
 			
 			// && binds tighter than ||, so a throw-simulation game over alone is enough to take
@@ -836,20 +837,23 @@ namespace Nordatia
 			}
 			Nos.SetActive (false);
 			// When the bull is transformed, the rigidbody that gets launched is the black bull
-			// body instead of the normal bike.
+			// body instead of the normal bike; any other crash launches the bike again.
 			if (myBikeName == BikeName.bull & isTransformerGoing) {
 				bike = blackBull.transform;
 				bikeRIgidBOdy = blackBull;
 				GetComponent<Transformer> ().transformBikeAnimator.enabled = false;
-			} 
+			} else {
+				bike = BikesTransform;
+				bikeRIgidBOdy = BikesTransform.GetComponent<Rigidbody> ();
+			}
 			// The bike is detached and made dynamic so it can be thrown forward. The launch
 			// velocity scales with the current speed, for example 160 gives 160/1.4 ≈ 114 forward
 			// for the main bike.
 			bike.parent = null;
 			bikeRIgidBOdy.interpolation = RigidbodyInterpolation.Interpolate;
 			bikeRIgidBOdy.isKinematic = false;
-			// dogOut was cleared a few lines above, so the second velocity branch never runs here.
-			if (!dogOut) {
+			// A crash by the dog throws the bike with the second set of velocities.
+			if (!outByDog) {
 				if (myBikeName == BikeName.mainBike) {
 					bikeRIgidBOdy.velocity = new Vector3 (myRIgid.velocity.x * 2, 10, getspeed () / 1.4f);
 				} else if (myBikeName == BikeName.bull) {
