@@ -313,8 +313,7 @@ namespace Nordatia {
     					myAudioSource.Play();
     				}
     			}
-    			
-    			if (myAudioSource.isPlaying){
+    			else if (myAudioSource.isPlaying){
     				myAudioSource.Stop();
     			}
     			
@@ -351,6 +350,7 @@ namespace Nordatia {
     				if (myAnimator.speed != 1){
     					myAnimator.speed = 1;
     				}
+    				break;
     			}
     			
     			
@@ -423,12 +423,12 @@ namespace Nordatia {
     			
     			
     			if (playerBite){
-    				lookPos = targetToFollow.position;
+    				targetPos = targetToFollow.position;
     			}
     			
     			
+    			targetPos.y = myTransform.position.y;
     			myTransform.LookAt(targetPos);
-    			lookPos.y = myTransform.position.y;
     			
     			// isTriggerAttack makes the end-of-game handling run once per chase.
     			if (!isTriggerAttack){
@@ -442,6 +442,7 @@ namespace Nordatia {
     						isTriggerAttack = true;
     						myDogState = DogState.GameOver;
     						myColider.enabled = false;
+    						break;
     					}
     					
     					if (LevelManager.levelManager.isGameWon()){
