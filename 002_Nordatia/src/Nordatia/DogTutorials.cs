@@ -26,12 +26,13 @@ namespace Nordatia {
 		}
 
 		/// <summary>
-		/// This handler serves two steps. In step 2 the bone ends that step and restores normal
-		/// time; later it only hides the step 3a hint. Once step 3 is complete it does nothing.
+		/// This handler serves two steps. In step 2 the bone lets that step end once the chase
+		/// stops and restores normal time; later it only hides the step 3a hint. Once step 3 is
+		/// complete it does nothing.
 		/// </summary>
 		public void boneThrown(){
 			if (!completeStep2) {
-				completeStep2 = true;
+				isBoneThorwnSecondStep = true;
 				// previousScale holds the fixedDeltaTime saved before the slow-down, so physics
 				// steps return to normal along with timeScale.
 				Time.timeScale = 1;
@@ -49,6 +50,7 @@ namespace Nordatia {
 		void GameInput_userPressed (bool inSpeed){
 			if (inSpeed && !completeStep1) {
 				Time.timeScale = 1;
+				Time.fixedDeltaTime = previousScale;
 				DogStarter.dogStarter.dogArrow.SetActive (false);
 			}
 		}
@@ -244,13 +246,14 @@ namespace Nordatia {
 
 			// WaitForSecondsRealtime keeps this loop going while the time scale is slowed or zero.
 			// The step ends only once the bone has been thrown and the chase has stopped.
-			while (!completeStep2 || DogStarter.dogStarter.isChasing) {
+			while (!isBoneThorwnSecondStep || DogStarter.dogStarter.isChasing) {
 				if(LevelManager.levelManager.IsPlayerCrash){
 					DogTutsUI.dogTutsUI.ResetTimeScalewithoutArrow ();
 				}
 				yield return new WaitForSecondsRealtime (0.0f);
 			}
 
+			completeStep2 = true;
 			SaveAnalytics (STEP_2);
 			shownClosingIn = false;
 			StopCoroutine (DogChaseCorout);
