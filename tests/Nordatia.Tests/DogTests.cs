@@ -125,4 +125,54 @@ public class DogTests
         Assert.True(LevelStatsCounter.levelStatsCounter.numberOfTimesDogChased >= 3);
         Assert.Equal(0, LevelStatsCounter.levelStatsCounter.outByDog);
     }
+
+    [Fact]
+    public void ATransformerInTheBoneTimeHoldsItsClock()
+    {
+        // Seed 1: the near misses for the transformer are there when the bone button shows.
+        Fresh(1);
+        TestHost.Play(8, 0.1f);
+        Assert.True(Ride(Chasing, 30f));
+        Assert.True(Ride(() => DogUI.dogUI.boneBtn.activeInHierarchy, 9f));
+        // Two of the bone button's eight seconds pass, then the transformer flies for twelve.
+        Ride(() => false, 2f);
+        float fill = DogUI.dogUI.myEnergyBar.fillAmount;
+        Click(Ui.TransformerBtn.gameObject);
+        Assert.True(Ride(() => !Pc.isTransformerGoing, 15f));
+        Ride(() => false, 0.1f);
+        Assert.InRange(DogUI.dogUI.myEnergyBar.fillAmount, fill, fill + 0.05f);
+        // The six seconds left run after it; then the dog gives up.
+        Assert.False(Ride(() => !DogUI.dogUI.boneBtn.activeInHierarchy, 5.5f), "the bone time is cut short");
+        Assert.True(Ride(() => Dog.dc.myDogState == DogController.DogState.Disappear, 1f));
+    }
+
+    [Fact]
+    public void ABiteThatLandsOnTheTransformedBullLeavesTheNextCrashToTheBike()
+    {
+        // Seed 5, the bull: the rider lets go as the transformer is charged; as the dog bites he transforms, and the
+        // bite's crash throws the black bull.
+        Fresh(5);
+        TestHost.Play(8, 0.1f, 2);
+        Transformer t = Transformer.instance;
+        Transform bike = t.bikeObject.transform, bull = t.bikeTransformObject.transform, seat = bike.parent;
+        Assert.True(Ride(Chasing, 30f));
+        Assert.True(Ride(() => Ui.TransformerBtn.interactable, 10f));
+        Assert.True(Ride(() => Dog.dc.playerBite, 8f, false));
+        Click(Ui.TransformerBtn.gameObject);
+        Assert.True(Ride(() => Lm.IsPlayerCrash, 2f));
+        Assert.Null(bull.parent);
+        Assert.True(Ride(() => !Lm.IsPlayerCrash, 5f));
+        Assert.Equal(seat, bull.parent);
+        Assert.True(Ride(() => !Pc.isTransformerGoing, 12f));
+        // The next crash, into a car once the shield is off, throws the bike, and the respawn brings it back.
+        Assert.True(RideSteeringTo(() => !Pc.shieldGOing && Math.Abs(Pc.myTransform.position.x) < 0.2f, 3f, () => 0f));
+        TrafficRedefined.trafficRedefined.SpawnCars(1, 40f);
+        Assert.True(RideSteeringTo(() => Lm.IsPlayerCrash, 2f, () => 0f));
+        Assert.Null(bike.parent);
+        Assert.False(bike.GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(seat, bull.parent);
+        Assert.True(Ride(() => !Lm.IsPlayerCrash, 5f));
+        Assert.Equal(seat, bike.parent);
+        Assert.True(bike.GetComponent<Rigidbody>().isKinematic);
+    }
 }
