@@ -97,6 +97,60 @@ public class HeliTests
         Assert.Empty(HostLoop.Errors);
     }
 
+    /// <summary>
+    /// A helicopter sent away (ExitMe) while the rider rides on: its exit, a second later, runs the camera back from the
+    /// helicopter view (20 degrees, 15 high) to the rider's (12, 12).
+    /// </summary>
+    [Fact]
+    public void AHelicopterSentAwayGivesTheCameraBack()
+    {
+        Play(11);
+        HelicopterController heli = HelicopterController.Helicopter;
+        myFollowCam cam = myFollowCam.MyFollow;
+        Assert.True(RunUntil(() => heli.myState == HelicopterController.HelicopterStates.GamePlay, 40f));
+        Assert.Equal(heli.camROtationalCUrve.Evaluate(1f), cam.myTransform.eulerAngles.x, 0.001f);
+        heli.ExitMe();
+        Assert.True(RunUntil(() => heli.myState == HelicopterController.HelicopterStates.Exit, 2f));
+        RunUntil(() => false, 1.2f);
+        Assert.Equal(heli.camROtationalCUrve.Evaluate(0f), cam.myTransform.eulerAngles.x, 0.001f);
+        Assert.Equal(heli.cameraHeight.Evaluate(0f), cam.yAway, 0.001f);
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    /// <summary>
+    /// The helicopter view ("toChangeInHeli"): the follow camera leaves the helicopter's 2 s intro to the helicopter
+    /// (its camera climbs 12 to 15 evenly, 0.03 a frame), comes back to the rider's camera once the helicopter has left
+    /// (no throw: it leaves on its timer), and then lets go: the lost level's crash camera looks down at the rider.
+    /// </summary>
+    [Fact]
+    public void TheHelicopterViewWaitsOutTheIntroAndLetsTheCameraGoAfterTheHelicopter()
+    {
+        Fresh(11);
+        Assert.NotNull(Save);
+        SaveDataController.SetPlayerPrefValue(PlayerPrefStorage.toChangeInHeli, 1);
+        TestHost.Play(11, 1f);
+        HelicopterController heli = HelicopterController.Helicopter;
+        myFollowCam cam = myFollowCam.MyFollow;
+        Assert.True(RunUntil(() => heli.isHeliGoing, 40f));
+        Assert.True(RunUntil(() => cam.yAway > 12f, 0.1f));
+        for (int frame = 0; frame < 50; frame++)
+        {
+            float last = cam.yAway;
+            RunUntil(() => false, HostLoop.FixedStep);
+            Assert.Equal(last + 0.03f, cam.yAway, 0.0001f);
+        }
+        Assert.True(RunUntil(() => !heli.isHeliGoing, 30f));
+        RunUntil(() => false, 3f);
+        Assert.Equal(12f, cam.yAway, 0.1f);
+        Assert.Equal(12f, cam.myTransform.eulerAngles.x, 0.1f);
+
+        Assert.True(RunUntil(() => LevelManager.levelManager.isGameOver(), 60f));
+        RunUntil(() => false, 2f);
+        Vector3 toRider = Pc.CameraToFollowRagDoll.position - cam.myTransform.position;
+        Assert.Equal(Quaternion.LookRotation(toRider, cam.myTransform.up).eulerAngles.x, cam.myTransform.eulerAngles.x, 1f);
+        Assert.Empty(HostLoop.Errors);
+    }
+
     [Fact]
     public void AThrowOutOfTheSliderBandEndsTheLevel()
     {

@@ -406,11 +406,11 @@ public class HelicopterController : MonoBehaviour {
     {       
             if (!LevelManager.levelManager.IsPlayerCrash)
             {
-            isChangeCamWhileGOing = true;
+            isChangeCamWhileGOing = false;
             }
             else
             {
-            isChangeCamWhileGOing = false;
+            isChangeCamWhileGOing = true;
             }
             Timing.RunCoroutine(exitIt());
      

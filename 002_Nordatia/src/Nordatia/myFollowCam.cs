@@ -774,14 +774,16 @@ namespace Nordatia
 
  
 
+        CoroutineHandle heliComingCoro;
+
         public void StartHeli()
 
         {
 
-            // StopCoroutine with a fresh enumerator does not match the one already running.
-            StopCoroutine(heliCOming());
+            // heliCOming yields MEC wait times, so it runs on MEC; a run still going is killed first.
+            Timing.KillCoroutines(heliComingCoro);
 
-            StartCoroutine(heliCOming());
+            heliComingCoro = Timing.RunCoroutine(heliCOming());
 
         }
 
@@ -791,13 +793,14 @@ namespace Nordatia
 
         {
 
-            yield return Timing.WaitForSeconds(2f);
-
+            // The camera to come back to is taken before the helicopter's 2 second intro moves it.
             float tempY = yAway;
 
             float rotXa = myTransform.eulerAngles.x;
 
             Quaternion rotTemp = myTransform.rotation;
+
+            yield return Timing.WaitForSeconds(2f);
 
             // While the helicopter runs the camera rises to yAway 15 and tilts to 20 degrees, at a
             // rate of about one second.
@@ -815,7 +818,8 @@ namespace Nordatia
 
             }
 
-            while ((tempY != zAway || rotXa != myTransform.eulerAngles.x) && !PlayerController.playerController.isTransformerGoing)
+            // Ends once height and tilt are back within 0.05, as the boost pull does.
+            while ((Mathf.Abs(tempY - yAway) > 0.05f || Mathf.Abs(rotXa - myTransform.eulerAngles.x) > 0.05f) && !PlayerController.playerController.isTransformerGoing)
 
             {
 
