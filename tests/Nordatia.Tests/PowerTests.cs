@@ -131,6 +131,27 @@ public class PowerTests : IDisposable
         Assert.Empty(HostLoop.Errors);
     }
 
+    /// <summary>
+    /// The all-in-one follower's animator eases to 1 while the throttle is held and to 1.5 when it is lifted: a lift and
+    /// a new press within its 0.2 s wait leave the held speed alone in charge. The host's scenes build no such rig; it is
+    /// added here as a scene would hold it.
+    /// </summary>
+    [Fact]
+    public void AQuickLiftAndPressLeaveTheFollowersAnimatorAtTheHeldSpeed()
+    {
+        Play(14);
+        GameObject rig = new GameObject("AllInOne");
+        AllInOneFollow follow = rig.AddComponent<AllInOneFollow>();
+        follow.myAnimator = rig.AddComponent<Animator>();
+        follow.followTransform = Pc.myTransform;
+        HostLoop.Touch = false;
+        HostLoop.Step();
+        HostLoop.Touch = true;
+        HostLoop.Run(3f);
+        Assert.Equal(1f, follow.myAnimator.speed);
+        Assert.Empty(HostLoop.Errors);
+    }
+
     [Fact]
     public void TheTransformerTutorialChargesSlowsForTheButtonFliesReplaysACrashAndWins()
     {

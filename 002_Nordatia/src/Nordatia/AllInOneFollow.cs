@@ -14,6 +14,7 @@ namespace Nordatia
         Transform myTransform;
         public Animator myAnimator;
         bool keepRunning;
+        IEnumerator speedChangerRoutine;
         // Start is called before the first frame update
         void Start()
         {
@@ -24,8 +25,8 @@ namespace Nordatia
             yield return new WaitForSeconds(0.2f);
             var i = myAnimator.speed;
             keepRunning = true;
-            // An older loop exits once keepRunning is cleared during the 0.2 s wait. Each frame
-            // closes deltaTime/2 of the gap, about 0.8% at 60 fps.
+            // An older loop is stopped when the next change starts, also during its 0.2 s wait. Each
+            // frame closes deltaTime/2 of the gap, about 0.8% at 60 fps.
             while (i != passValue && keepRunning)
             {
                 i = Mathf.Lerp(i, passValue, Time.deltaTime / 2);
@@ -40,15 +41,21 @@ namespace Nordatia
 
         private void GameInput_userPressed(bool isPressed)
         {
+            if (speedChangerRoutine != null)
+            {
+                StopCoroutine(speedChangerRoutine);
+            }
             if (isPressed)
             {
                 keepRunning = false;
-                StartCoroutine(speedCHanger(1f));
+                speedChangerRoutine = speedCHanger(1f);
+                StartCoroutine(speedChangerRoutine);
             }
             else
             {
                 keepRunning = false;
-                StartCoroutine(speedCHanger(1.5f));
+                speedChangerRoutine = speedCHanger(1.5f);
+                StartCoroutine(speedChangerRoutine);
             }
         }
         void OnDisable()
