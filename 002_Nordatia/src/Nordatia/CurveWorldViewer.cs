@@ -22,15 +22,20 @@ public class CurveWorldViewer : MonoBehaviour
         // This pick is overwritten at the start of CurveCHanger, so the first bend comes from
         // provideRnd(1, 6).
         tempLast = RandomNumber.randomIntExcept(0, 6, tempLast);
-        Timing.RunCoroutine(CurveCHanger());
+        curveChangerRoutine = Timing.RunCoroutine(CurveCHanger());
     }
     CoroutineHandle checkRoutineRayCast;
+    CoroutineHandle curveChangerRoutine;
 
     private void OnDisable()
     {
-        // Only the current bend step is stopped here; the CurveCHanger loop itself is not tracked
-        // by a handle.
+        // Only the current bend step is stopped here; the CurveCHanger loop is stopped at destroy.
         Timing.KillCoroutines(checkRoutineRayCast);
+    }
+
+    private void OnDestroy()
+    {
+        Timing.KillCoroutines(curveChangerRoutine);
     }
 
     IEnumerator<float> CurveCHanger()
