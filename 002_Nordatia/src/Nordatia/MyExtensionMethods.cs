@@ -47,12 +47,13 @@ namespace Nordatia
             Vector3 torqueNormal = torque.normalized;
             Vector3 arbitraryAxis = new Vector3(1.0f, 0.0f, 0.0f);
 
-            if ((torqueNormal - arbitraryAxis).sqrMagnitude < float.Epsilon)
+            if ((torqueNormal - arbitraryAxis).sqrMagnitude < float.Epsilon || (torqueNormal + arbitraryAxis).sqrMagnitude < float.Epsilon)
             {
                 arbitraryAxis = new Vector3(0.0f, 1.0f, 0.0f);
             }
 
-            Vector3 normal = OrthoNormalize(torqueNormal, arbitraryAxis);
+            // The lever arm must be perpendicular to the torque axis.
+            Vector3 normal = OrthoNormalize(arbitraryAxis, torqueNormal);
             Vector3 impulse = Vector3.Cross(0.5f * torque, normal);
             thisRigidbody.AddForceAtPosition(impulse, position + normal);
             thisRigidbody.AddForceAtPosition(-impulse, position - normal);
