@@ -113,7 +113,7 @@ public class KTMGirlTransform : MonoBehaviour, ITransformable
     {
 
 
-        PlayerController.playerController.Nos.SetActive(true);
+        PlayerController.playerController.Nos.SetActive(false);
 
         TrafficRedefined.trafficRedefined.doNotSpawnBus = false;
         if (!isStopByCrash)
@@ -313,7 +313,7 @@ public class KTMGirlTransform : MonoBehaviour, ITransformable
 
             elapsedTime += Time.deltaTime;
 
-            if (t > 0.2f)
+            if (t > 0.2f && parentTrans.myTransState != Transformer.TransformState.inAir)
             {
                 parentTrans.myTransState = Transformer.TransformState.inAir;
                 parentTrans.transformBikeAnimator.SetTrigger(parentTrans.StartTransformAnim);

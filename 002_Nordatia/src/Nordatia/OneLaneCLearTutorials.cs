@@ -281,6 +281,7 @@ namespace Nordatia
 
                 if (nearMs != NearMissCalculator.nearMissCalculator.NearMisCacl)
                 {
+                    twoNonNearMisses = 0;
                     if (OneLaneClearTuts.oneLaneClearTuts.doNearMissNoti.activeInHierarchy)
                     {
                         OneLaneClearTuts.oneLaneClearTuts.doNearMissNoti.SetActive(false);

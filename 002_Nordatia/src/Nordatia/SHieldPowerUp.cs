@@ -7,14 +7,20 @@ namespace Nordatia
 
     public class SHieldPowerUp : MonoBehaviour
     {
+        IEnumerator shieldRoutine;
         public void ActivateSHield()
         {
-            StartCoroutine(startShield());
+            if (shieldRoutine != null)
+            {
+                StopCoroutine(shieldRoutine);
+            }
+            shieldRoutine = startShield();
+            StartCoroutine(shieldRoutine);
         }
         IEnumerator startShield()
         {
-            // Time.time follows timeScale, so a paused game stretches the ten seconds. Each call
-            // runs its own timer.
+            // Time.time follows timeScale, so a paused game stretches the ten seconds. A new pickup
+            // stops the running timer and starts ten seconds afresh.
             float timer = Time.time + 10f;
             PlayerController.playerController.activateSHield();
             while (timer > Time.time)
