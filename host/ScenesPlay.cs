@@ -281,7 +281,10 @@ namespace Host
             cc.carLayer = 1 << CarLayer;
             cc.obstkleLater = 1 << StaticLayer;
             cc.rayTrans = new Transform[3];
-            for (int i = 0; i < 3; i++) (cc.rayTrans[i] = Go("Ray" + i, root.transform).transform).localPosition = new Vector3(0, 1, -4 + 4 * i);
+            // The side-check points (a box 10 deep swept 3 to the side from each): on the root's middle line, one behind the
+            // body and two ahead of it, clear of the car's own body, which a box starting inside it would find.
+            float clear = big ? 13.5f : 9.5f;
+            for (int i = 0; i < 3; i++) (cc.rayTrans[i] = Go("Ray" + i, root.transform).transform).localPosition = new Vector3(0, 1, i == 0 ? -clear : clear + 4 * (i - 1));
             cc.indi = new[] { Go("IndicatorLeft", body.transform, 0, false), Go("IndicatorRight", body.transform, 0, false) };
             cc.arrowForNearMiss = Go("NearMissArrow", body.transform, 0, false);
             cc.arrowForNearMissAnimator = Add<Animator>(cc.arrowForNearMiss);

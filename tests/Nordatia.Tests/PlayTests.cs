@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Host;
 using Nordatia;
+using PathologicalGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -75,6 +76,47 @@ public class PlayTests
         // Passed cars went back to their pools: the live ones are ahead (or just behind).
         Assert.All(UnityEngine.Object.FindObjectsOfType<CarController>(), c => Assert.True(c.myTransform.position.z > z - 80f));
         Assert.True(cars.Count(c => !c.gameObject.activeSelf) > 0);
+    }
+
+    /// <summary>A car from that pool of the traffic (its first model), in a lane that far ahead, with a lane to go to (-1: none).</summary>
+    static CarController Car(int pool, int lane, float ahead, int target = -1)
+    {
+        SpawnPool cars = TrafficRedefined.trafficRedefined.myCarPools[pool];
+        Transform car = cars.Spawn(cars._perPrefabPoolOptions[0].prefab, Pc.myTransform.position + Vector3.forward * ahead, Quaternion.identity);
+        car.GetComponent<CarController>().TrafficManager_carLaneSet(car, lane, target);
+        return car.GetComponent<CarController>();
+    }
+
+    [Fact]
+    public void ACarKeepsItsLaneWhileTheLaneBesideItIsTakenAndAReusedCarChangesLaneBesideAClearedOne()
+    {
+        // An empty road: the cars are laid by hand. The rider keeps to the right lane.
+        Fresh(2);
+        PlayerPrefs.SetInt("isActivateTraffic", 1);
+        TestHost.Play(2, 1f, 0);
+        SteerTo(7f);
+        // A nano in the left lane bound for the middle one, where a bmw drives beside it: it stays in its lane.
+        CarController nano = Car(1, 0, 250f, 1);
+        CarController bmw = Car(2, 1, 256f);
+        Assert.True(Until(() => nano.myTransform.position.z - Pc.myTransform.position.z < 60f, 10f));
+        Assert.Equal(-7.5f, nano.myChild.localPosition.x);
+        Assert.Equal(0, nano.myLane);
+        Assert.Equal(0f, bmw.myChild.localPosition.x);
+
+        // A blue truck from the middle lane to the left one, passed and back in the pool; the rider clears the left lane
+        // and the same truck comes again, bound from the right lane to the middle one: it goes.
+        CarController truck = Car(0, 1, 250f, 0);
+        Assert.True(Until(() => !truck.gameObject.activeSelf, 20f));
+        Assert.Equal(0, truck.myLane);
+        SteerTo(-7f);
+        OneLaneClear.oneLaneClear.OneLaneC();
+        Assert.Equal(0, TrafficRedefined.trafficRedefined.clearLane);
+        Assert.Same(truck, Car(0, 2, 250f, 1));
+        Assert.True(Until(() => truck.myTransform.position.z - Pc.myTransform.position.z < 60f, 10f));
+        Assert.Equal(1, truck.myLane);
+        Assert.Equal(0f, truck.myChild.localPosition.x);
+        Assert.False(Lm.IsPlayerCrash);
+        Assert.Empty(HostLoop.Errors);
     }
 
     [Fact]

@@ -397,7 +397,7 @@ namespace Nordatia {
 					myRigid.constraints = RigidbodyConstraints.None;
 					myRigid.constraints = RigidbodyConstraints.FreezeRotationZ;
 
-					myRigid.constraints = RigidbodyConstraints.FreezeRotationX;
+					myRigid.constraints |= RigidbodyConstraints.FreezeRotationX;
 					myRigid.isKinematic = true;
 				} else {
 				 	myRigid.interpolation = RigidbodyInterpolation.Interpolate;
@@ -456,7 +456,7 @@ namespace Nordatia {
 			bool tempBOol = false;
 			Vector3 right = new Vector3(1, 0, 0);
 			while (x < 3) {
-				tempBOol = Physics.BoxCast(rayTrans[x].localPosition, new Vector3(0.5f, 5f, 5f), right * directiosn, Quaternion.identity, 3f, carLayer);
+				tempBOol = Physics.BoxCast(rayTrans[x].position, new Vector3(0.5f, 5f, 5f), right * directiosn, Quaternion.identity, 3f, carLayer);
 				if (tempBOol) {
 					canIStartBOol = false;
 					yield break;
@@ -493,7 +493,7 @@ namespace Nordatia {
 		float currentYAngle;
 		float targetYAngle;
 		float speedAtWhichToChangeLane;
-		int myNewLane;
+		int myNewLane = -1;
 		bool canGOToNewLane;
 		float distanceBetWeenLane = 0;
 		float tempAn;
@@ -542,6 +542,9 @@ namespace Nordatia {
 
 			targetLaneFromAI = RandomNumber.randomIntExcept(0, 3, myLane);
 
+            // The spawn-time routine may still be waiting for a request; it is replaced, so only one
+            // routine moves the car and resetMe can kill it.
+            Timing.KillCoroutines(goToNewLaneCoroutine);
             goToNewLaneCoroutine = Timing.RunCoroutine(goToNewLane(), Segment.LateUpdate);
         }
 
@@ -550,7 +553,7 @@ namespace Nordatia {
         /// <summary>
         /// Lane-change routine: waits for a request, waits until near the player, checks the side
         /// lane is free, then slides and yaws the child over 0.65 seconds and updates myLane. If
-        /// the side check fails, the child stays put but myLane still changes to myNewLane.
+        /// the side check fails, the child stays put and keeps its lane number.
         /// </summary>
         public IEnumerator<float> goToNewLane() {
 
@@ -747,7 +750,7 @@ namespace Nordatia {
             if (TrafficRedefined.trafficRedefined.clearLane == myLane) {
 				yield break;
 			}
-			if (myNewLane != -1) {
+			if (myNewLane != -1 && canGOToNewLane) {
 				myLane = myNewLane;
 			}
 			// Only the indicator on the side the car moved to is turned off; index 0 is used for
@@ -1195,6 +1198,7 @@ namespace Nordatia {
 			speedUpLittle = false;
 			toChangeLane = false;
 			targetLaneFromAI = -1;
+			myNewLane = -1;
 			alreadyDone = false;
 			canIStartBOol = false;
 			isReverse = false;
