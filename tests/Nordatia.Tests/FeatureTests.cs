@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using Nordatia;
 using TMPro;
@@ -149,6 +150,18 @@ public class FeatureTests
         ReverseTutsUI ui = ReverseTutsUI.reverseTutsUi;
         // Tilted right all along: the right edge with normal steering, the left edge with reversed steering.
         HostLoop.Tilt = 1f;
+        // The strike's three bolts come down on the rider: the tops (point 1) of the second and third at most 10 and 7
+        // to his side.
+        Vector3[] bolt = (Vector3[])typeof(LineRenderer).GetField("m_Positions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LightningStrike.lightningStrike.lightning);
+        List<float> sides = new List<float>();
+        bool drawn = false;
+        HostLoop.Frame += Bolt;
+        void Bolt()
+        {
+            if (bolt[1] != Vector3.zero && !drawn) sides.Add(0f);
+            drawn = bolt[1] != Vector3.zero;
+            if (drawn) sides[sides.Count - 1] = Math.Max(sides.Last(), Math.Abs(bolt[1].x - Pc.myTransform.position.x));
+        }
         Assert.True(Until(() => Pc.isReverse, 5f));
         Assert.True(ReverseControlFeature.reverseControl.isReverCOntrol);
         Assert.True(Pc.lightning.activeSelf);
@@ -160,6 +173,11 @@ public class FeatureTests
         Assert.Equal(1f, Time.timeScale);
         HostLoop.Run(1f);
         Assert.Equal(-10f, Pc.myTransform.position.x);
+        HostLoop.Run(2f);
+        HostLoop.Frame -= Bolt;
+        Assert.Equal(3, sides.Count);
+        Assert.InRange(sides[1], 0f, 10f);
+        Assert.InRange(sides[2], 0f, 7f);
 
         // Each period that ends completes a step; the hint panels' OK buttons are pressed as they come.
         int periods = 1;

@@ -80,9 +80,8 @@ namespace Nordatia
 
             secondHit.SetActive(true);
 
-            // randX already holds the player x and the top adds it again: x 3 with offset -2 gives
-            // randX 1 and a top at 4.
-            float randX = RandomNumber.provideRnd(-10f, 10f)+ PlayerController.playerController.myTransform.position.x;
+            // randX is the top's offset from the player x: x 3 with offset -2 gives a top at 1.
+            float randX = RandomNumber.provideRnd(-10f, 10f);
             // The bolt top lands 10 to 40 units ahead in z.
             float randZ = RandomNumber.provideRnd(10f, 40f);
 
@@ -114,7 +113,7 @@ namespace Nordatia
             secondHit.SetActive(true);
 
             // The third bolt uses a narrower x spread of ±7 and a z offset from 5 to 40.
-            randX = RandomNumber.provideRnd(-7f, 7f) + PlayerController.playerController.myTransform.position.x;
+            randX = RandomNumber.provideRnd(-7f, 7f);
             randZ = RandomNumber.provideRnd(5f, 40f);
             
 
