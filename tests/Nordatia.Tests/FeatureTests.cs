@@ -72,9 +72,11 @@ public class FeatureTests
         // The level's mission holds the time until the first press.
         HostLoop.Touch = true;
         SteerTo(3.7f);
-        // A wave's obstacles come together; level 6's data gives two waves.
+        // A wave's obstacles come together; level 6's data gives two waves. Passed ones go back to their pool 60 behind
+        // the rider, out of the traffic's list.
         List<float> waves = new List<float>();
         HashSet<StaticObject> shown = new HashSet<StaticObject>();
+        float behind = 0f;
         Assert.True(Until(() =>
         {
             List<StaticObject> now = Obstacles();
@@ -83,9 +85,12 @@ public class FeatureTests
                 waves.Add(Time.time);
             }
             shown = new HashSet<StaticObject>(now);
+            behind = Math.Max(behind, now.Select(so => Pc.myTransform.position.z - so.transform.position.z).DefaultIfEmpty(0f).Max());
             return Lm.isGameWon();
         }, 60f));
         Assert.Equal(2, waves.Count);
+        Assert.InRange(behind, 0f, 70f);
+        Assert.DoesNotContain(TrafficRedefined.trafficRedefined.allCars, t => t.GetComponent<StaticObject>() != null);
     }
 
     [Fact]

@@ -81,6 +81,7 @@ namespace Nordatia
             if (!isLastExploded)
                 return;
             isLastExploded = false;
+            Shadow.SetActive(true);
             for (int i = 0; i < allRIgidBodies.Length; i++)
             {
                 for (int k = 0; k < allRIgidBodies[i].myCoolider.Length; k++)
@@ -180,8 +181,8 @@ namespace Nordatia
             }
             if (PlayerController.playerController.myTransform.position.z - myTransform.position.z > 60f)
             {
-                doneDespawn = true;
                 Despawn();
+                doneDespawn = true;
             }
         }
 
