@@ -120,6 +120,27 @@ public class PlayTests
     }
 
     [Fact]
+    public void ALevelResetWhileAWaveIsLaidLaysTheNextWavesAsBefore()
+    {
+        // The reset the dog tutorial makes when the dog catches the rider, here on level 6 while a wave of obstacles is on
+        // the road and its places are still listed.
+        Play(6);
+        HostLoop.Touch = true;
+        TrafficRedefined tr = TrafficRedefined.trafficRedefined;
+        Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<StaticObject>().Length > 0 && tr.listOfAllPlaces.Count > 0, 40f));
+        Lm.ResetForDogWrong();
+        HostLoop.Step();
+        Assert.InRange(Pc.myTransform.position.z, 0f, 50f);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<CarController>());
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<StaticObject>());
+        // The waves come again, the first within seconds, as at the level's start.
+        SteerTo(3.7f);
+        Assert.True(Until(() => tr.allCars.Any(t => t.gameObject.activeSelf), 10f));
+        HostLoop.Run(10f);
+        Assert.Empty(HostLoop.Errors);
+    }
+
+    [Fact]
     public void WithTrafficSwitchedOffInTheSettingsALevelSpawnsNoCars()
     {
         Fresh(2);

@@ -237,6 +237,8 @@ namespace Nordatia
         }
 		public void DisableAfterPlayerCrash()
 		{
+			// Out of the traffic's list too, as Despawn does, or the next wave waits on it.
+			TrafficRedefined.trafficRedefined.allCars.Remove(myTransform);
 			if(myPool.IsSpawned(myTransform))
 				myPool.Despawn(myTransform);
 		}

@@ -261,8 +261,8 @@ namespace Nordatia
             getCurrentTImeDiffFromCurve = Mathf.Clamp(getCurrentTImeDiffFromCurve, -1, 2);
 			difficultyOfGame = (LevelDiff)getCurrentTImeDiffFromCurve;
 
-			// lastLevelDiff is set only here. newSpawner compares it with difficultyOfGame and
-			// pauses 0.15 s while they differ.
+			// lastLevelDiff starts here. newSpawner compares it with difficultyOfGame and pauses
+			// 0.15 s once when they differ, then takes the new difficulty.
 			lastLevelDiff = difficultyOfGame;
             
 			UIManager.uiManager.gamePlayTimerTM.text = ((int)LevelManager.levelManager.getTimeOfGamePlay()).ToString();
@@ -881,6 +881,7 @@ namespace Nordatia
                 if (lastLevelDiff != difficultyOfGame)
                 {
                     yield return Timing.WaitForSeconds(0.15f);
+                    lastLevelDiff = difficultyOfGame;
                 }
 
                 listOfAllPlaces.Add(0);
@@ -1679,12 +1680,16 @@ namespace Nordatia
 
         /// <summary>
         /// Stops both coroutines and reruns the start sequence, which reloads limits and difficulty
-        /// and restarts spawning after its 1 s wait.
+        /// and restarts spawning after its 1 s wait. The stopped wave's places are emptied, as the
+        /// end of a wave does, so the next wave starts from all nine places.
         /// </summary>
         public void Restart()
         {
             Timing.KillCoroutines(newSPawnnerCOrou);
             Timing.KillCoroutines(GamePlayTImerCOrout);
+            listOfAllPlaces.Clear();
+            listOfLaneChanging.Clear();
+            arrayOfRemoved.Clear();
             Timing.RunCoroutine(myStart());
         }
 
