@@ -53,7 +53,7 @@ namespace Nordatia
             // editor, but the pattern is still built.
             if (pos.Count != lanesToGo.Count)
             {
-                Debug.LogError("Err in list of pattern design " + pos[0] + " " + pos[1]);
+                Debug.LogError("Err in list of pattern design " + pos.Count + " " + lanesToGo.Count);
                 Debug.Break();
             }
             whichLane = WhichLane;

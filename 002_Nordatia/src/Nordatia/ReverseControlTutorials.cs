@@ -326,7 +326,6 @@ namespace Nordatia
             else
             {
                 ReverseControlFeature.reverseControl.ResetTimer();
-                isOutLastTime = false;
 
                 if (!isAlreadyCrashed)
                 {

@@ -43,10 +43,11 @@ namespace Nordatia
             mb.StartCoroutine(spawn(track, oneWay, timeSinceUserPlaying));
         }
 
-        private void spawnTraffic(int i, Transform track)
+        private void spawnTraffic(int i, Transform track, int lane = -1)
         {
-            // The lane of the previous car is passed as the excluded lane.
-            laneNo = RandomNumber.randomIntExcept(0, posX.Length, lastLaneSpawnned);
+            // A lane the caller chose is kept; otherwise the lane of the previous car is passed as
+            // the excluded lane.
+            laneNo = lane != -1 ? lane : RandomNumber.randomIntExcept(0, posX.Length, lastLaneSpawnned);
             lastLaneSpawnned = laneNo;
 
             // Cars sit 12 units apart along forward. With i = 2 and lane 3, the offset is (7, 3,
@@ -62,9 +63,9 @@ namespace Nordatia
 
         public int RandomExcept(int min, int max, int except)
         {
-            int num = UnityEngine.Random.Range(min, max);
+            int num = UnityEngine.Random.Range(min, max - 1);
             if (num >= except)
-                num = (num + 1) % max;
+                num = num + 1;
             return num;
         }
 
@@ -118,7 +119,7 @@ namespace Nordatia
                             randomNumber = UnityEngine.Random.Range(0, posX.Length);
                             yield return Yielders.FixedUpdate;
                         }
-                        spawnTraffic(i, track);
+                        spawnTraffic(i, track, randomNumber);
                         yield return Yielders.FixedUpdate;
                     }
                 }

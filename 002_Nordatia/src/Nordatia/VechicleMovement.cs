@@ -74,7 +74,7 @@ namespace Nordatia
             {
                 float rot = 0; float turn = 0;
 
-                while (transform.position.x != value)
+                while (Mathf.Abs(transform.position.x - value) > 0.01f)
                 {
                     myPos = transform.position;
                     myPos.x = value;
