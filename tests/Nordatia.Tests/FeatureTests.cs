@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using Nordatia;
 using TMPro;
@@ -71,9 +72,11 @@ public class FeatureTests
         // The level's mission holds the time until the first press.
         HostLoop.Touch = true;
         SteerTo(3.7f);
-        // A wave's obstacles come together; level 6's data gives two waves.
+        // A wave's obstacles come together; level 6's data gives two waves. Passed ones go back to their pool 60 behind
+        // the rider, out of the traffic's list.
         List<float> waves = new List<float>();
         HashSet<StaticObject> shown = new HashSet<StaticObject>();
+        float behind = 0f;
         Assert.True(Until(() =>
         {
             List<StaticObject> now = Obstacles();
@@ -82,9 +85,12 @@ public class FeatureTests
                 waves.Add(Time.time);
             }
             shown = new HashSet<StaticObject>(now);
+            behind = Math.Max(behind, now.Select(so => Pc.myTransform.position.z - so.transform.position.z).DefaultIfEmpty(0f).Max());
             return Lm.isGameWon();
         }, 60f));
         Assert.Equal(2, waves.Count);
+        Assert.InRange(behind, 0f, 70f);
+        Assert.DoesNotContain(TrafficRedefined.trafficRedefined.allCars, t => t.GetComponent<StaticObject>() != null);
     }
 
     [Fact]
@@ -149,6 +155,18 @@ public class FeatureTests
         ReverseTutsUI ui = ReverseTutsUI.reverseTutsUi;
         // Tilted right all along: the right edge with normal steering, the left edge with reversed steering.
         HostLoop.Tilt = 1f;
+        // The strike's three bolts come down on the rider: the tops (point 1) of the second and third at most 10 and 7
+        // to his side.
+        Vector3[] bolt = (Vector3[])typeof(LineRenderer).GetField("m_Positions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LightningStrike.lightningStrike.lightning);
+        List<float> sides = new List<float>();
+        bool drawn = false;
+        HostLoop.Frame += Bolt;
+        void Bolt()
+        {
+            if (bolt[1] != Vector3.zero && !drawn) sides.Add(0f);
+            drawn = bolt[1] != Vector3.zero;
+            if (drawn) sides[sides.Count - 1] = Math.Max(sides.Last(), Math.Abs(bolt[1].x - Pc.myTransform.position.x));
+        }
         Assert.True(Until(() => Pc.isReverse, 5f));
         Assert.True(ReverseControlFeature.reverseControl.isReverCOntrol);
         Assert.True(Pc.lightning.activeSelf);
@@ -160,6 +178,11 @@ public class FeatureTests
         Assert.Equal(1f, Time.timeScale);
         HostLoop.Run(1f);
         Assert.Equal(-10f, Pc.myTransform.position.x);
+        HostLoop.Run(2f);
+        HostLoop.Frame -= Bolt;
+        Assert.Equal(3, sides.Count);
+        Assert.InRange(sides[1], 0f, 10f);
+        Assert.InRange(sides[2], 0f, 7f);
 
         // Each period that ends completes a step; the hint panels' OK buttons are pressed as they come.
         int periods = 1;

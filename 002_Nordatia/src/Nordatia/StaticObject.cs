@@ -81,6 +81,7 @@ namespace Nordatia
             if (!isLastExploded)
                 return;
             isLastExploded = false;
+            Shadow.SetActive(true);
             for (int i = 0; i < allRIgidBodies.Length; i++)
             {
                 for (int k = 0; k < allRIgidBodies[i].myCoolider.Length; k++)
@@ -180,8 +181,8 @@ namespace Nordatia
             }
             if (PlayerController.playerController.myTransform.position.z - myTransform.position.z > 60f)
             {
-                doneDespawn = true;
                 Despawn();
+                doneDespawn = true;
             }
         }
 
@@ -236,6 +237,8 @@ namespace Nordatia
         }
 		public void DisableAfterPlayerCrash()
 		{
+			// Out of the traffic's list too, as Despawn does, or the next wave waits on it.
+			TrafficRedefined.trafficRedefined.allCars.Remove(myTransform);
 			if(myPool.IsSpawned(myTransform))
 				myPool.Despawn(myTransform);
 		}
