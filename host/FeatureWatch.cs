@@ -34,7 +34,7 @@ namespace Host
             {
                 // What stands just ahead of the rider in his lane.
                 string hit = FindObjectsOfType<Collider>()
-                    .Where(c => c.enabled && (c.gameObject.layer == ScenesPlay.CarLayer || c.gameObject.layer == ScenesPlay.StaticLayer)
+                    .Where(c => (c.gameObject.layer == ScenesPlay.CarLayer || c.gameObject.layer == ScenesPlay.StaticLayer)
                         && Mathf.Abs(c.transform.position.x - at.x) < 3f && c.transform.position.z - at.z > -3f && c.transform.position.z - at.z < 12f)
                     .Select(c => c.GetComponentInParent<StaticObject>() is StaticObject so ? "obstacle " + so.objName + " in lane " + Lane(so)
                         : c.GetComponentInParent<CarController>() is CarController car ? "car " + car.carName : null)
