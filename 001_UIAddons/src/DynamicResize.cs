@@ -99,12 +99,12 @@ namespace UIAddons
             } else {
                 currentTime += Time.deltaTime;
 
-                // Linear progress. With timer 0.5, currentTime 0.125 and widthDifference 40, xx is
+                // Linear progress. With timer 0.5, currentTime 0.125 and widthDifference 40, widthChange is
                 // 10.
-                float xx = (currentTime / timer) * widthDifference;
-                float yy = (currentTime / timer) * heightDifference;
+                float widthChange = (currentTime / timer) * widthDifference;
+                float heightChange = (currentTime / timer) * heightDifference;
 
-                UITools.ResizeUIElementAbsolute (rectTransform, (int)(originalWidth + xx), (int)(originalHeight + yy), 0, EffectEndType.None);
+                UITools.ResizeUIElementAbsolute (rectTransform, (int)(originalWidth + widthChange), (int)(originalHeight + heightChange), 0, EffectEndType.None);
             }
 
         }

@@ -32,11 +32,11 @@ namespace UIAddons
         public void StartPulseEffect (float delay = 0f)
         {
             initialLocalScale = transform.localScale;
-            Vector2 pulseScaleDifference = initialLocalScale * scaleFactor;
+            Vector2 maxPulseScale = initialLocalScale * scaleFactor;
             // The y growth is applied equally to x and y. Scale 1, factor 1.5, switch time 1 and
             // fixedDeltaTime 0.02 give 0.01 per step, so scale goes from 1 to 1.5 in one second
             // and back.
-            pulseStep = (pulseScaleDifference.y - initialLocalScale.y) * Time.fixedDeltaTime / switchScaleDirectionTime;
+            pulseStep = (maxPulseScale.y - initialLocalScale.y) * Time.fixedDeltaTime / switchScaleDirectionTime;
             timeCounter = 0f;
             this.delay = delay;
             isPulsing = true;
