@@ -442,7 +442,7 @@ namespace Nordatia
         /// Extra distance added to every spawn. It is 225 (changedDistance) normally and 150 while
         /// the player is in crash wait. It is reset to 225 at the end of each wave.
         /// </summary>
-        float changedDistanceSpawned = 225;
+        float changedDistanceSpawned = changedDistance;
 
         public SpawnPool[] myCarPools = new SpawnPool[3];
 
