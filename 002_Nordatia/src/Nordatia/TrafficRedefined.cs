@@ -553,8 +553,7 @@ namespace Nordatia
         }
         Transform spawnStaticReturn(int whichPref, float xPos, float zPoz)
         {
-            Vector3 spawnee = new Vector3(xPos, 0, PlayerController.playerController.myTransform.position.z + zPoz);
-            return StaticObjects.Spawn(StaticObjects._perPrefabPoolOptions[whichPref].prefab, spawnee, Quaternion.identity);
+            return StaticObjects.Spawn(StaticObjects._perPrefabPoolOptions[whichPref].prefab, new Vector3(xPos, 0, PlayerController.playerController.myTransform.position.z + zPoz), Quaternion.identity);
         }
 
         /// <summary>
@@ -690,8 +689,7 @@ namespace Nordatia
                         {
                             // Static objects in the first row go at minDist. The later rows use
                             // minDist*5 and minDist*10 so statics spread out more than cars do.
-                            Transform staticP = SpawnStaticObjects(-7.5f, minDist);
-                            allCars.Add(staticP);
+                            allCars.Add(SpawnStaticObjects(-7.5f, minDist));
                         }
                         else if (value == 1)
                         {
@@ -908,8 +906,7 @@ namespace Nordatia
                     {
                         for (int i = 0; i < allCars.Count; i++)
                         {
-                            float pPositions = allCars[i].position.z - player.position.z;
-                            if (pPositions > lastPatternDistance-15)
+                            if (allCars[i].position.z - player.position.z > lastPatternDistance-15)
                             {
                                 canExitCOunter = false;
                                 yield return 0;
