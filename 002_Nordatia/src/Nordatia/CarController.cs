@@ -453,11 +453,9 @@ namespace Nordatia {
 		/// </summary>
 		IEnumerator<float> checkIfIcanBeTrue(float directiosn, float range) {
 			int x = 0;
-			bool tempBOol = false;
 			Vector3 right = new Vector3(1, 0, 0);
 			while (x < 3) {
-				tempBOol = Physics.BoxCast(rayTrans[x].position, new Vector3(0.5f, 5f, 5f), right * directiosn, Quaternion.identity, 3f, carLayer);
-				if (tempBOol) {
+				if (Physics.BoxCast(rayTrans[x].position, new Vector3(0.5f, 5f, 5f), right * directiosn, Quaternion.identity, 3f, carLayer)) {
 					canIStartBOol = false;
 					yield break;
 				}
@@ -520,9 +518,7 @@ namespace Nordatia {
 		/// </summary>
 		IEnumerator<float> checkingIfSOmeOneIsAhead() {
 			while (isVisibleBool) {
-				bool allLanesCol = Physics.BoxCast(myChild.position + Vector3.forward* 3, new Vector3(3, 5f, 3), transform.forward, Quaternion.identity, 7f, obstkleLater);
-
-				if (allLanesCol) {
+				if (Physics.BoxCast(myChild.position + Vector3.forward* 3, new Vector3(3, 5f, 3), transform.forward, Quaternion.identity, 7f, obstkleLater)) {
 					if (carName != CarName.DrivingGirl) {
 						Timing.KillCoroutines(onFIxedUpdateCoroutine);
 					}
