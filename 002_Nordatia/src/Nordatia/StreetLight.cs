@@ -58,21 +58,21 @@ namespace Nordatia{
         // and is not registered.
         if (StreetLightManager.streetLightManager.isActive() || isTutsWithMarker)
         {
-            int a = Random.Range(0, 2);
+            int side = Random.Range(0, 2);
             if (isTutsWithMarker)
             {
-                a = 0;
+                side = 0;
             }
             else if (StreetLightManager.streetLightManager.currentIndexOfTus() % 2 == 0)
-                a = 0;
+                side = 0;
             else
-                a = 1;
+                side = 1;
 
-            // a == 0 puts the light on the right at x 13.7, facing 180. a == 1 puts it on the left
+            // side == 0 puts the light on the right at x 13.7, facing 180. side == 1 puts it on the left
             // at x -13.7. The tutorial light always goes right. Otherwise the parity of
             // currentIndexOfTus decides.
-            myTransform.localPosition = a == 0 ? rightPosition : leftPosition;
-            myTransform.localRotation = a == 0 ? Quaternion.Euler(rightRot) : Quaternion.Euler(leftRot);
+            myTransform.localPosition = side == 0 ? rightPosition : leftPosition;
+            myTransform.localRotation = side == 0 ? Quaternion.Euler(rightRot) : Quaternion.Euler(leftRot);
 
 
             StreetLightManager.streetLightManager.allActiveStreetLights.Add(this);
