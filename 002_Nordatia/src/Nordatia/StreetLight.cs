@@ -139,21 +139,21 @@ namespace Nordatia{
         isExploded = true;
         myRigid.isKinematic = false;
         myRigid.interpolation = RigidbodyInterpolation.Interpolate;
-        float xx = myTransform.localPosition.x;
+        float localX = myTransform.localPosition.x;
         // A light at x 0 gets a random sideways push instead of none.
-        if (xx == 0)
+        if (localX == 0)
         {
-            xx = RandomNumber.provideRnd(-2.0f,2.0f);
+            localX = RandomNumber.provideRnd(-2.0f,2.0f);
         }
         
         // Sideways speed is four times the local x, so a light at 13.7 flies out at 54.8. It also
         // rises at 30 and moves forward at 2.2 times the rider's top speed.
-        myRigid.velocity = new Vector3(xx*4,30, PlayerController.playerController.mSpeedMax * 2.2f);
+        myRigid.velocity = new Vector3(localX*4,30, PlayerController.playerController.mSpeedMax * 2.2f);
         myRigid.constraints = RigidbodyConstraints.None;
-        int x1 = RandomNumber.provideRnd(100, 360);
-        int x2 = RandomNumber.provideRnd(100, 360);
-        int x3 = RandomNumber.provideRnd(100, 360);
-        myRigid.AddTorque(  new Vector3(x1, x2, x3));
+        int torqueX = RandomNumber.provideRnd(100, 360);
+        int torqueY = RandomNumber.provideRnd(100, 360);
+        int torqueZ = RandomNumber.provideRnd(100, 360);
+        myRigid.AddTorque(  new Vector3(torqueX, torqueY, torqueZ));
     }
 
   
