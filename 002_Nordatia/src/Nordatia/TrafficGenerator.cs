@@ -109,17 +109,17 @@ namespace Nordatia
 
                     for (int i = 0; trafficLength > i; i++)
                     {
-                        int randomNumber = i;
-                        if (randomNumber >= posX.Length)
-                            randomNumber = UnityEngine.Random.Range(0, posX.Length);
+                        int lane = i;
+                        if (lane >= posX.Length)
+                            lane = UnityEngine.Random.Range(0, posX.Length);
                         // Re-rolls until the lane differs from laneToIgnore, waiting one fixed
                         // step per try.
-                        while (randomNumber == laneToIgnore)
+                        while (lane == laneToIgnore)
                         {
-                            randomNumber = UnityEngine.Random.Range(0, posX.Length);
+                            lane = UnityEngine.Random.Range(0, posX.Length);
                             yield return Yielders.FixedUpdate;
                         }
-                        spawnTraffic(i, track, randomNumber);
+                        spawnTraffic(i, track, lane);
                         yield return Yielders.FixedUpdate;
                     }
                 }
