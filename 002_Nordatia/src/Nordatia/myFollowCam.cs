@@ -808,7 +808,7 @@ namespace Nordatia
 
             {
 
-                yAway = Matfx.Lerp(yAway, 15f, Time.deltaTime);
+                yAway = Mathf.Lerp(yAway, 15f, Time.deltaTime);
 
                 Quaternion roa = Quaternion.Euler(20, 0, 0);
 
@@ -823,7 +823,7 @@ namespace Nordatia
 
             {
 
-                yAway = Matfx.Lerp(yAway, tempY, Time.deltaTime * 3);
+                yAway = Mathf.Lerp(yAway, tempY, Time.deltaTime * 3);
 
                 myTransform.rotation = Quaternion.Slerp(myTransform.rotation, rotTemp, Time.deltaTime * 3);
 
