@@ -810,9 +810,7 @@ namespace Nordatia
 
                 yAway = Mathf.Lerp(yAway, 15f, Time.deltaTime);
 
-                Quaternion roa = Quaternion.Euler(20, 0, 0);
-
-                myTransform.rotation = Quaternion.Slerp(myTransform.rotation, roa, Time.deltaTime);
+                myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.Euler(20, 0, 0), Time.deltaTime);
 
                 yield return 0f;
 

@@ -241,8 +241,7 @@ namespace Nordatia
 			calibrationQuaternion = Quaternion.Inverse (rotateQuaternion);
 		}
 		Vector3 FixAcceleration(Vector3 acceleration){
-			Vector3 fixedAcceleration = calibrationQuaternion * acceleration;
-			return fixedAcceleration;
+			return calibrationQuaternion * acceleration;
 		}
 		bool isEditor;
 		void Awake()
