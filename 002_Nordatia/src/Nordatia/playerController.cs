@@ -254,12 +254,12 @@ namespace Nordatia
 			myRIgid = GetComponent<Rigidbody> ();
 			Input.gyro.enabled = true;
 		}
-		void AssigningMaterials(Material a, Material b)
+		void AssigningMaterials(Material dayMaterial, Material nightMaterial)
 		{
 			if (!LevelManager.levelManager.isNightMode) {
-				myPlayerRenderer.material = a;
+				myPlayerRenderer.material = dayMaterial;
 			} else {
-				myPlayerRenderer.material = b;
+				myPlayerRenderer.material = nightMaterial;
 			}
 		}
 
@@ -358,28 +358,28 @@ namespace Nordatia
 		IEnumerator Game321()
 		{
 			Nordatia.UIManager.uiManager.gameResumeTimerTM.enabled = true;
-			var dela=Time.fixedDeltaTime;
+			var savedFixedDeltaTime=Time.fixedDeltaTime;
 			Time.timeScale = 0f;
 			// fixedDeltaTime is scaled to zero along with timeScale and restored from the saved
 			// value on "GO".
 			Time.fixedDeltaTime = Time.timeScale * Time.fixedDeltaTime;
-			var ti = Time.realtimeSinceStartup + 4;
-			int cou=0;
-			while (ti > Time.realtimeSinceStartup)
+			var endTime = Time.realtimeSinceStartup + 4;
+			int ticks=0;
+			while (endTime > Time.realtimeSinceStartup)
 			{
 				// The loop runs about four real seconds, one tick per second. The first three
 				// ticks show the remaining count and the fourth resumes play.
-				cou++;
-				if (cou > 3)
+				ticks++;
+				if (ticks > 3)
 				{
 					Nordatia.UIManager.uiManager.gameResumeTimerTM.text = "GO";
 					Time.timeScale = 1;
-					Time.fixedDeltaTime = dela;
+					Time.fixedDeltaTime = savedFixedDeltaTime;
 				}
 				else
 				{
 					Nordatia.UIManager.uiManager.gameResumeTimerTM.text = string.Empty+
-						(Mathf.Round(ti - Time.realtimeSinceStartup) - 1);
+						(Mathf.Round(endTime - Time.realtimeSinceStartup) - 1);
 				}
 				yield return new WaitForSecondsRealtime(1);
 			}
@@ -604,13 +604,13 @@ namespace Nordatia
 
 			}
 
-			RaycastHit hit1;
+			RaycastHit shieldHit;
 			if (shieldGOing && Physics.BoxCast (lastPlayerPosition + Vector3.forward * 1f + Vector3.up * 2f, 
-				new Vector3(2.2f, 6, 1), myTransform.forward, out hit1, Quaternion.identity, 7, carLayer))
+				new Vector3(2.2f, 6, 1), myTransform.forward, out shieldHit, Quaternion.identity, 7, carLayer))
 			{
-				IExplosion riksaOrOtherCar = hit1.transform.GetComponentInParent<IExplosion>();
+				IExplosion riksaOrOtherCar = shieldHit.transform.GetComponentInParent<IExplosion>();
 
-				CarController car =  hit1.transform.GetComponentInParent<CarController>();
+				CarController car =  shieldHit.transform.GetComponentInParent<CarController>();
 				if (car != null &&isTransformerGoing) {
 					if (myBikeName == BikeName.bull) {
 						if(car.carName==CarName.bmw) {
@@ -651,13 +651,13 @@ namespace Nordatia
 			// The transform is moved directly rather than through the rigidbody, so collisions
 			// come only from the casts and trigger callbacks.
 			myTransform.position = position;
-			float definev = turnCutv.Evaluate (xposition);
+			float turnCurveValue = turnCutv.Evaluate (xposition);
 
 			// The curve output drives both yaw (×4) and roll (×-3×sensitivity). Reverse mode flips
 			// both signs to match the inverted steering.
-			Quaternion rot = Quaternion.Euler (0, definev * 4, definev * -3 * senstativityOfRotation);
+			Quaternion rot = Quaternion.Euler (0, turnCurveValue * 4, turnCurveValue * -3 * senstativityOfRotation);
 			if (isReverse) {
-				rot = Quaternion.Euler (0, definev * 4 * -1, definev * -3 * -1 * senstativityOfRotation);
+				rot = Quaternion.Euler (0, turnCurveValue * 4 * -1, turnCurveValue * -3 * -1 * senstativityOfRotation);
 			}
 
 
