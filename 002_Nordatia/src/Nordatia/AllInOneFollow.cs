@@ -20,17 +20,17 @@ namespace Nordatia
         {
             myTransform = GetComponent<Transform>();
         }
-        IEnumerator speedCHanger(float passValue)
+        IEnumerator speedCHanger(float targetSpeed)
         {
             yield return new WaitForSeconds(0.2f);
-            var i = myAnimator.speed;
+            var speed = myAnimator.speed;
             keepRunning = true;
             // An older loop is stopped when the next change starts, also during its 0.2 s wait. Each
             // frame closes deltaTime/2 of the gap, about 0.8% at 60 fps.
-            while (i != passValue && keepRunning)
+            while (speed != targetSpeed && keepRunning)
             {
-                i = Mathf.Lerp(i, passValue, Time.deltaTime / 2);
-                myAnimator.speed = i;
+                speed = Mathf.Lerp(speed, targetSpeed, Time.deltaTime / 2);
+                myAnimator.speed = speed;
                 yield return 0;
             }
         }
