@@ -24,13 +24,13 @@ public class CurveWorldViewer : MonoBehaviour
         tempLast = RandomNumber.randomIntExcept(0, 6, tempLast);
         curveChangerRoutine = Timing.RunCoroutine(CurveCHanger());
     }
-    CoroutineHandle checkRoutineRayCast;
+    CoroutineHandle bendStepRoutine;
     CoroutineHandle curveChangerRoutine;
 
     private void OnDisable()
     {
         // Only the current bend step is stopped here; the CurveCHanger loop is stopped at destroy.
-        Timing.KillCoroutines(checkRoutineRayCast);
+        Timing.KillCoroutines(bendStepRoutine);
     }
 
     private void OnDestroy()
@@ -49,28 +49,28 @@ public class CurveWorldViewer : MonoBehaviour
             {
                 
                 case 0:
-                    checkRoutineRayCast = Timing.RunCoroutine(StraightCurve(0, 0f));
-                    yield return Timing.WaitUntilDone(checkRoutineRayCast);
+                    bendStepRoutine = Timing.RunCoroutine(StraightCurve(0, 0f));
+                    yield return Timing.WaitUntilDone(bendStepRoutine);
                     break;
                 case 1:
-                    checkRoutineRayCast = Timing.RunCoroutine(StraightCurve(-0.4f, 0f));
-                    yield return Timing.WaitUntilDone(checkRoutineRayCast);
+                    bendStepRoutine = Timing.RunCoroutine(StraightCurve(-0.4f, 0f));
+                    yield return Timing.WaitUntilDone(bendStepRoutine);
                     break;
                 case 2:
-                    checkRoutineRayCast = Timing.RunCoroutine(StraightCurve(0, 0.38f));
-                    yield return Timing.WaitUntilDone(checkRoutineRayCast);
+                    bendStepRoutine = Timing.RunCoroutine(StraightCurve(0, 0.38f));
+                    yield return Timing.WaitUntilDone(bendStepRoutine);
                     break;
                 case 3:
-                    checkRoutineRayCast = Timing.RunCoroutine(StraightCurve(-0.34f, 0.6f));
-                    yield return Timing.WaitUntilDone(checkRoutineRayCast);
+                    bendStepRoutine = Timing.RunCoroutine(StraightCurve(-0.34f, 0.6f));
+                    yield return Timing.WaitUntilDone(bendStepRoutine);
                     break;
                 case 4:
-                    checkRoutineRayCast = Timing.RunCoroutine(StraightCurve(0, -0.38f));
-                    yield return Timing.WaitUntilDone(checkRoutineRayCast);
+                    bendStepRoutine = Timing.RunCoroutine(StraightCurve(0, -0.38f));
+                    yield return Timing.WaitUntilDone(bendStepRoutine);
                     break;
                 case 5:
-                    checkRoutineRayCast = Timing.RunCoroutine(StraightCurve(-0.34f, -0.6f));
-                    yield return Timing.WaitUntilDone(checkRoutineRayCast);
+                    bendStepRoutine = Timing.RunCoroutine(StraightCurve(-0.34f, -0.6f));
+                    yield return Timing.WaitUntilDone(bendStepRoutine);
                     break;
             }
 
