@@ -808,11 +808,9 @@ namespace Nordatia
 
             {
 
-                yAway = Matfx.Lerp(yAway, 15f, Time.deltaTime);
+                yAway = Mathf.Lerp(yAway, 15f, Time.deltaTime);
 
-                Quaternion roa = Quaternion.Euler(20, 0, 0);
-
-                myTransform.rotation = Quaternion.Slerp(myTransform.rotation, roa, Time.deltaTime);
+                myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.Euler(20, 0, 0), Time.deltaTime);
 
                 yield return 0f;
 
@@ -823,7 +821,7 @@ namespace Nordatia
 
             {
 
-                yAway = Matfx.Lerp(yAway, tempY, Time.deltaTime * 3);
+                yAway = Mathf.Lerp(yAway, tempY, Time.deltaTime * 3);
 
                 myTransform.rotation = Quaternion.Slerp(myTransform.rotation, rotTemp, Time.deltaTime * 3);
 
