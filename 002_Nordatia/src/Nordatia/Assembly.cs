@@ -619,9 +619,9 @@ namespace Nordatia
 
     }
 
-    void GameInput_userPressed(bool obj)
+    void GameInput_userPressed(bool isPressed)
     {
-      if (obj)
+      if (isPressed)
       {
         userClickFinger = true;
       }
