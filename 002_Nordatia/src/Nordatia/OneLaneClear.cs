@@ -147,7 +147,7 @@ namespace Nordatia
             LevelStatsCounter.levelStatsCounter.laneClearUsedCtr++;
             // Saved so the button can be put back as it was at the end; it stays disabled while
             // the clear runs.
-            bool enableTransformer = (bool)UIManager.uiManager.TransformerBtn.interactable;
+            bool enableTransformer = UIManager.uiManager.TransformerBtn.interactable;
             if (UIManager.uiManager.TransformerBtn.interactable)
                 UIManager.uiManager.TransformerBtn.interactable = false;
             // The clear lasts 5 seconds, or 15 when the tutorial flag is set.
