@@ -372,8 +372,7 @@ namespace Nordatia {
 		IEnumerator ThrowTraffic() {
 			while(!isStep4Complete){
 				// The result of provideRnd(0, 3) is passed to SpawnCars as the car choice.
-				int randomNumber = RandomNumber.provideRnd (0, 3);
-				Transform car = TrafficRedefined.trafficRedefined.SpawnCars (randomNumber, 285.0f, false);
+				Transform car = TrafficRedefined.trafficRedefined.SpawnCars (RandomNumber.provideRnd (0, 3), 285.0f, false);
 				while(car.position.z - PlayerController.playerController.myTransform.position.z > 50.0f){
 					yield return 0;
 				}

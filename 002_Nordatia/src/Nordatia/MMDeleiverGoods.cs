@@ -7,9 +7,7 @@ namespace Nordatia
 
         public bool isCompleted()
         {
-            bool temp = false;
-            temp = true;
-            return temp;
+            return true;
         }
         public void isDeactive()
         {

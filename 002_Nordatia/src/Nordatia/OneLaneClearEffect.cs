@@ -28,8 +28,7 @@ public class OneLaneClearEffect : MonoBehaviour
                 Vector3 pos = PlayerController.playerController.myTransform.position;
                 // The lead grows from 25 to 400. At 0.3 seconds cTime is 0.5, so the lead is
                 // 212.5.
-                float tw = Mathf.Lerp(25, 400, cTime);
-                pos.z += tw;
+                pos.z += Mathf.Lerp(25, 400, cTime);
                 // X and y stay at the values captured at the start. Only z follows the rider.
                 pos.x = currPos.x;
                 pos.y = currPos.y + 2;
