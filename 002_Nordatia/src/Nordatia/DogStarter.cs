@@ -380,22 +380,22 @@ namespace Nordatia
             isExploded = true;
             myRigid.isKinematic = false;
             myRigid.interpolation = RigidbodyInterpolation.Interpolate;
-            var xx = myTransform.localPosition.x;
+            var localX = myTransform.localPosition.x;
             // At local x 0 a random -2..2 is used so the dog does not fly straight up the lane; x
             // velocity is 4 times the offset.
-            if (xx == 0)
+            if (localX == 0)
             {
-                xx = RandomNumber.provideRnd(-2f, 2f);
+                localX = RandomNumber.provideRnd(-2f, 2f);
             }
-            myRigid.velocity = new Vector3(xx * 4, 30, 
+            myRigid.velocity = new Vector3(localX * 4, 30, 
                 PlayerController.playerController.mSpeedMax * 2.2f);
             myRigid.constraints = RigidbodyConstraints.None;
-            var x1 = RandomNumber.provideRnd(100, 360);
-            var x2 = RandomNumber.provideRnd(100, 360);
-            var x3 = RandomNumber.provideRnd(100, 360);
+            var torqueX = RandomNumber.provideRnd(100, 360);
+            var torqueY = RandomNumber.provideRnd(100, 360);
+            var torqueZ = RandomNumber.provideRnd(100, 360);
 
 
-            myRigid.AddTorque(new Vector3(x1, x2, x3));
+            myRigid.AddTorque(new Vector3(torqueX, torqueY, torqueZ));
             Invoke("Despawn", 3);
         }
         void Despawn()
