@@ -291,16 +291,16 @@ namespace Nordatia
             // the car speed curve for level progress.
             if (!isOnTruck && !isStandingOnRoad)
             {
-                float s = PlayerController.playerController.mSpeed;
+                float runSpeed = PlayerController.playerController.mSpeed;
                 if (isTUtorial)
                 {
-                    s *= 0.7f;                    
+                    runSpeed *= 0.7f;                    
                 }                   
                 else
                 {
-                    s *= LevelDataLoader.levelDataLoader.myLevelData.speedOfCarsCurve.Evaluate(LevelManager.levelManager.PercentageOfGamePlayCOmpleted());
+                    runSpeed *= LevelDataLoader.levelDataLoader.myLevelData.speedOfCarsCurve.Evaluate(LevelManager.levelManager.PercentageOfGamePlayCOmpleted());
                 }
-                tempPos.z = s;
+                tempPos.z = runSpeed;
                 // When a car is within 12 units ahead, the dog sidesteps at 10 units per second
                 // toward the middle; from the middle it checks a short box to the left to pick a
                 // side.
@@ -323,9 +323,9 @@ namespace Nordatia
                         }
                         else
                         {
-                            // s is not read after this point, so these changes do not affect
+                            // runSpeed is not read after this point, so these changes do not affect
                             // movement.
-                            s -= 0.05f;
+                            runSpeed -= 0.05f;
                         }
                     }
                     else
@@ -336,7 +336,7 @@ namespace Nordatia
                         }
                         else
                         {
-                            s -= 0.05f;
+                            runSpeed -= 0.05f;
                         }
                     }
                 }
