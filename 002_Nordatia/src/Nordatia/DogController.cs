@@ -56,7 +56,7 @@ namespace Nordatia {
 
     	float dynamicZValue;
     	
-    	int chaseBool = Animator.StringToHash("chase");
+    	int chaseTrigger = Animator.StringToHash("chase");
     	int attackTrigger = Animator.StringToHash("Attack");
     	int idleTrigger = Animator.StringToHash("idle");
     	int attackTriggerWithoutContinuous = Animator.StringToHash("trig_conti");
@@ -163,12 +163,12 @@ namespace Nordatia {
     		
     		
     		if (!doNotWait){
-    			myAnimator.SetTrigger(chaseBool);
+    			myAnimator.SetTrigger(chaseTrigger);
     		}
     		else{
     			// Under doNotWait the chase trigger is set 0.1 s later.
     			this.Invoke(()=>{
-    				myAnimator.SetTrigger(chaseBool);
+    				myAnimator.SetTrigger(chaseTrigger);
     			},0.1f);
     		}
     			
@@ -246,7 +246,7 @@ namespace Nordatia {
     	}
     	
     	public int chaseTrig(){
-    		return chaseBool;
+    		return chaseTrigger;
     	}
     	void Start () {
     		if (!LevelManager.levelManager.isNightMode){
