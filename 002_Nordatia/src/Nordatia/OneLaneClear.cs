@@ -41,7 +41,6 @@ namespace Nordatia
         /// a last marker at z 500 with zValue 100 puts the next one at z 600.
         /// </summary>
         public void InstantiateClearLane(float zValue) {
-            int clearLane = TrafficRedefined.trafficRedefined.clearLane;
             Vector3 position = lastPosition;
             position.z += zValue;
             lastPosition = position;
@@ -147,7 +146,7 @@ namespace Nordatia
             LevelStatsCounter.levelStatsCounter.laneClearUsedCtr++;
             // Saved so the button can be put back as it was at the end; it stays disabled while
             // the clear runs.
-            bool enableTransformer = (bool)UIManager.uiManager.TransformerBtn.interactable;
+            bool enableTransformer = UIManager.uiManager.TransformerBtn.interactable;
             if (UIManager.uiManager.TransformerBtn.interactable)
                 UIManager.uiManager.TransformerBtn.interactable = false;
             // The clear lasts 5 seconds, or 15 when the tutorial flag is set.

@@ -20,8 +20,6 @@ public class OneLaneClearEffect : MonoBehaviour
         float elapsTIme = 0;
         float cTime = 0;
         Vector3 currPos = PlayerController.playerController.myTransform.position;
-        float z = PlayerController.playerController.myTransform.position.z + 1000;
-        float Oldz = 400;
         // The loop ends once the clamp below makes cTime exactly 1. That last frame places the
         // effect the full 400 ahead.
         while (cTime != 1)
@@ -30,8 +28,7 @@ public class OneLaneClearEffect : MonoBehaviour
                 Vector3 pos = PlayerController.playerController.myTransform.position;
                 // The lead grows from 25 to 400. At 0.3 seconds cTime is 0.5, so the lead is
                 // 212.5.
-                float tw = Mathf.Lerp(25, 400, cTime);
-                pos.z += tw;
+                pos.z += Mathf.Lerp(25, 400, cTime);
                 // X and y stay at the values captured at the start. Only z follows the rider.
                 pos.x = currPos.x;
                 pos.y = currPos.y + 2;
