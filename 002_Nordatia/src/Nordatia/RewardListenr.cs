@@ -149,9 +149,7 @@ namespace Nordatia
 
                     TimeSpan t = TimeSpan.FromHours(time);
 
-                    string answer = ((int)t.TotalHours).ToString("00") + ":" + String.Format("{0}:{1}",t.Minutes,t.Seconds);
-
-                    myText.text = answer;
+                    myText.text = ((int)t.TotalHours).ToString("00") + ":" + String.Format("{0}:{1}",t.Minutes,t.Seconds);
 
 
 
@@ -166,9 +164,7 @@ namespace Nordatia
 
                     TimeSpan t = TimeSpan.FromMinutes(time);
 
-                    string answer = ((int)t.TotalMinutes).ToString("00") + ":" + t.Seconds;
-
-                    myText.text = answer;
+                    myText.text = ((int)t.TotalMinutes).ToString("00") + ":" + t.Seconds;
 
 
 
