@@ -60,7 +60,6 @@ namespace Nordatia
             // follows.
             if(isLockImage)
             {
-                EventTrigger trigger1 = GetComponent<EventTrigger>();
                 EventTrigger.Entry entry1 = new EventTrigger.Entry();
                 entry1.eventID = EventTriggerType.PointerUp;
                 entry1.callback.AddListener((data) => { OnPointerUpx((PointerEventData)data); });
