@@ -60,10 +60,10 @@ namespace Nordatia
             // follows.
             if(isLockImage)
             {
-                EventTrigger.Entry entry1 = new EventTrigger.Entry();
-                entry1.eventID = EventTriggerType.PointerUp;
-                entry1.callback.AddListener((data) => { OnPointerUpx((PointerEventData)data); });
-                trigger.triggers.Add(entry1);
+                EventTrigger.Entry pointerUpEntry = new EventTrigger.Entry();
+                pointerUpEntry.eventID = EventTriggerType.PointerUp;
+                pointerUpEntry.callback.AddListener((data) => { OnPointerUpx((PointerEventData)data); });
+                trigger.triggers.Add(pointerUpEntry);
             }
 
             
