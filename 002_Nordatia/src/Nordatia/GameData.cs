@@ -22,7 +22,7 @@ namespace Nordatia
         /// <summary>
         /// The casts assume JSON numbers arrive boxed as double for floats and long for ints. A
         /// missing key or an int-typed float value throws, and a missing traffiAIJson object makes
-        /// dict1 null.
+        /// trafficAIDict null.
         /// </summary>
         public GameData(Dictionary<string,object>dict)
         {
@@ -37,12 +37,12 @@ namespace Nordatia
             carLaneChanging = (float)(double)dict["carLaneChanging"];
             carLaneWithBreak = (float)(double)dict["carLaneWithBreak"];
             traffiAIJson = new trafficAILogicJS();
-            Dictionary<string, object> dict1 = dict["traffiAIJson"]as Dictionary<string,object>;
-            traffiAIJson.lastCarPosition =(float)(double)dict1["lastCarPosition"];
-            traffiAIJson.distanceBetweenCars = (float)(double)dict1["distanceBetweenCars"];
-            traffiAIJson.repetations =(int) (long)dict1["repetations"];
-            traffiAIJson.trafficDificultyMin = (int)(long)dict1["trafficDificultyMin"];
-            traffiAIJson.trafficDificultyMax = (int)(long)dict1["trafficDificultyMax"];
+            Dictionary<string, object> trafficAIDict = dict["traffiAIJson"]as Dictionary<string,object>;
+            traffiAIJson.lastCarPosition =(float)(double)trafficAIDict["lastCarPosition"];
+            traffiAIJson.distanceBetweenCars = (float)(double)trafficAIDict["distanceBetweenCars"];
+            traffiAIJson.repetations =(int) (long)trafficAIDict["repetations"];
+            traffiAIJson.trafficDificultyMin = (int)(long)trafficAIDict["trafficDificultyMin"];
+            traffiAIJson.trafficDificultyMax = (int)(long)trafficAIDict["trafficDificultyMax"];
         }
         /// <summary>
         /// Parameter order differs from field order (max speed before min); callers must follow
