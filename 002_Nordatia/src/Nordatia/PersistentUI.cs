@@ -191,7 +191,7 @@ namespace Nordatia
         /// SAVES GAMEDATA ON IT SELF      
         /// ENABLE INSTNAT BONE DAMIN
         /// </summary>
-        private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+        private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
         {
             // Tips that are already showing get hidden once level 14 is complete. Otherwise
             // FirstTimeLoginInto chooses between the login reward button and the tips.
@@ -223,7 +223,7 @@ namespace Nordatia
             }
             // The tips and login state above update on every load. The steps below run only for
             // the scene at build index 1.
-            if (arg0.buildIndex != 1)
+            if (scene.buildIndex != 1)
             {
                 return;
             }
