@@ -44,36 +44,36 @@ namespace Nordatia
 
             FileStream mFs = File.Open(Application.persistentDataPath + getDRS_Name(), FileMode.OpenOrCreate);
             BinaryFormatter mBf = new BinaryFormatter();
-            DailyRewardSystem x = new DailyRewardSystem();
+            DailyRewardSystem newDRS = new DailyRewardSystem();
 
             if (myDrsState == DRS_State.Hours)
             {
-                x.TimeSlots.Add(new TimeSlots(24, 48));
-                x.TimeSlots.Add(new TimeSlots(48, 72));
-                x.TimeSlots.Add(new TimeSlots(72, 96));
-                x.TimeSlots.Add(new TimeSlots(96, 120));
-                x.TimeSlots.Add(new TimeSlots(120, 144));
-                x.TimeSlots.Add(new TimeSlots(144, 168));
-                x.userLastLogin = DateTime.Today;
+                newDRS.TimeSlots.Add(new TimeSlots(24, 48));
+                newDRS.TimeSlots.Add(new TimeSlots(48, 72));
+                newDRS.TimeSlots.Add(new TimeSlots(72, 96));
+                newDRS.TimeSlots.Add(new TimeSlots(96, 120));
+                newDRS.TimeSlots.Add(new TimeSlots(120, 144));
+                newDRS.TimeSlots.Add(new TimeSlots(144, 168));
+                newDRS.userLastLogin = DateTime.Today;
             }
             else //minutes
             {
-                x.TimeSlots.Add(new TimeSlots(360, 719));
-                x.TimeSlots.Add(new TimeSlots(719, 1078));
-                x.userLastLogin = DateTime.Now;
+                newDRS.TimeSlots.Add(new TimeSlots(360, 719));
+                newDRS.TimeSlots.Add(new TimeSlots(719, 1078));
+                newDRS.userLastLogin = DateTime.Now;
 
 
             }
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
 
-            mBf.Serialize(mFs, x);
+            mBf.Serialize(mFs, newDRS);
             mFs.Close();
-            DRS = x;
+            DRS = newDRS;
         }
 
 
