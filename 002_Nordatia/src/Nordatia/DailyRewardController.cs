@@ -112,12 +112,12 @@ namespace Nordatia
 
         DRS_Messanger CreateMessage(DRS_State state, bool status, int dayno)
         {
-            DRS_Messanger bs = new DRS_Messanger();
-            bs.Day_number = dayno;
-            bs.status = status;
-            bs.state = state;
+            DRS_Messanger message = new DRS_Messanger();
+            message.Day_number = dayno;
+            message.status = status;
+            message.state = state;
 
-            return bs;
+            return message;
         }
         public void CheckStatusInHours()
         {
@@ -132,8 +132,8 @@ namespace Nordatia
                 {
                     //now its safe to update day reward
                     //IT MEANS EVERTHING IS OKIIII !
-                    DRS_Messanger obj = CreateMessage(DRS_State.Hours, true, LoadDRS().CurrentRewardSlotIndex);
-                    DailyRewardOccured(obj);
+                    DRS_Messanger message = CreateMessage(DRS_State.Hours, true, LoadDRS().CurrentRewardSlotIndex);
+                    DailyRewardOccured(message);
                     if (LoadDRS().CurrentRewardSlotIndex == LoadDRS().TimeSlots.Count - 1)
                     {
                         LoadDRS().userLastLogin = DateTime.Today;
@@ -162,16 +162,16 @@ namespace Nordatia
                 double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalHours;
                 TimeSpan result1 = TimeSpan.FromHours(time3);
                 string str = result1.Hours + ":" + result1.Minutes + ":" + result1.Seconds;
-                DRS_Messanger obj = CreateMessage(DRS_State.Hours, false, LoadDRS().CurrentRewardSlotIndex);
-                obj.timeRemain = newTime;
-                DailyRewardOccured(obj);
+                DRS_Messanger message = CreateMessage(DRS_State.Hours, false, LoadDRS().CurrentRewardSlotIndex);
+                message.timeRemain = newTime;
+                DailyRewardOccured(message);
 
 
             }
             else if (newTime.TotalHours > LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                DRS_Messanger obj = CreateMessage(DRS_State.Hours, false, -1);
-                DailyRewardOccured(obj);
+                DRS_Messanger message = CreateMessage(DRS_State.Hours, false, -1);
+                DailyRewardOccured(message);
                 //RESET IF USER OUT OF REACH 
                 LoadDRS().userLastLogin = DateTime.Today;
                 LoadDRS().CurrentRewardSlotIndex = 0;
@@ -195,8 +195,8 @@ namespace Nordatia
                 {
                     //now its safe to update day reward
                     //IT MEANS EVERTHING IS OKIIII !
-                    DRS_Messanger obj = CreateMessage(DRS_State.Minutes, true, LoadDRS().CurrentRewardSlotIndex);
-                    DailyRewardOccured(obj);
+                    DRS_Messanger message = CreateMessage(DRS_State.Minutes, true, LoadDRS().CurrentRewardSlotIndex);
+                    DailyRewardOccured(message);
                     if (LoadDRS().CurrentRewardSlotIndex == LoadDRS().TimeSlots.Count - 1)
                     {
                         LoadDRS().userLastLogin = DateTime.Now;
@@ -225,16 +225,16 @@ namespace Nordatia
                 double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalMinutes;
                 TimeSpan result1 = TimeSpan.FromMinutes(time3);
                 string str = result1.Minutes + ":" + result1.Seconds;
-                DRS_Messanger obj = CreateMessage(DRS_State.Minutes, false, LoadDRS().CurrentRewardSlotIndex);
-                obj.timeRemain = newTime;
-                DailyRewardOccured(obj);
+                DRS_Messanger message = CreateMessage(DRS_State.Minutes, false, LoadDRS().CurrentRewardSlotIndex);
+                message.timeRemain = newTime;
+                DailyRewardOccured(message);
 
 
             }
             else if (newTime.TotalMinutes > LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                DRS_Messanger obj = CreateMessage(DRS_State.Minutes, false, -1);
-                DailyRewardOccured(obj);
+                DRS_Messanger message = CreateMessage(DRS_State.Minutes, false, -1);
+                DailyRewardOccured(message);
                 //RESET IF USER OUT OF REACH 
                 LoadDRS().userLastLogin = DateTime.Now;
                 LoadDRS().CurrentRewardSlotIndex = 0;
