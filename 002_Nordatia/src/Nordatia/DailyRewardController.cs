@@ -159,9 +159,9 @@ namespace Nordatia
             }
             else if (newTime.TotalHours < LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalHours;
-                TimeSpan result1 = TimeSpan.FromHours(time3);
-                string str = result1.Hours + ":" + result1.Minutes + ":" + result1.Seconds;
+                double remaining = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalHours;
+                TimeSpan remainingTime = TimeSpan.FromHours(remaining);
+                string remainingText = remainingTime.Hours + ":" + remainingTime.Minutes + ":" + remainingTime.Seconds;
                 DRS_Messanger message = CreateMessage(DRS_State.Hours, false, LoadDRS().CurrentRewardSlotIndex);
                 message.timeRemain = newTime;
                 DailyRewardOccured(message);
@@ -222,9 +222,9 @@ namespace Nordatia
             }
             else if (newTime.TotalMinutes <= LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalMinutes;
-                TimeSpan result1 = TimeSpan.FromMinutes(time3);
-                string str = result1.Minutes + ":" + result1.Seconds;
+                double remaining = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalMinutes;
+                TimeSpan remainingTime = TimeSpan.FromMinutes(remaining);
+                string remainingText = remainingTime.Minutes + ":" + remainingTime.Seconds;
                 DRS_Messanger message = CreateMessage(DRS_State.Minutes, false, LoadDRS().CurrentRewardSlotIndex);
                 message.timeRemain = newTime;
                 DailyRewardOccured(message);
