@@ -44,36 +44,36 @@ namespace Nordatia
 
             FileStream mFs = File.Open(Application.persistentDataPath + getDRS_Name(), FileMode.OpenOrCreate);
             BinaryFormatter mBf = new BinaryFormatter();
-            DailyRewardSystem x = new DailyRewardSystem();
+            DailyRewardSystem newDRS = new DailyRewardSystem();
 
             if (myDrsState == DRS_State.Hours)
             {
-                x.TimeSlots.Add(new TimeSlots(24, 48));
-                x.TimeSlots.Add(new TimeSlots(48, 72));
-                x.TimeSlots.Add(new TimeSlots(72, 96));
-                x.TimeSlots.Add(new TimeSlots(96, 120));
-                x.TimeSlots.Add(new TimeSlots(120, 144));
-                x.TimeSlots.Add(new TimeSlots(144, 168));
-                x.userLastLogin = DateTime.Today;
+                newDRS.TimeSlots.Add(new TimeSlots(24, 48));
+                newDRS.TimeSlots.Add(new TimeSlots(48, 72));
+                newDRS.TimeSlots.Add(new TimeSlots(72, 96));
+                newDRS.TimeSlots.Add(new TimeSlots(96, 120));
+                newDRS.TimeSlots.Add(new TimeSlots(120, 144));
+                newDRS.TimeSlots.Add(new TimeSlots(144, 168));
+                newDRS.userLastLogin = DateTime.Today;
             }
             else //minutes
             {
-                x.TimeSlots.Add(new TimeSlots(360, 719));
-                x.TimeSlots.Add(new TimeSlots(719, 1078));
-                x.userLastLogin = DateTime.Now;
+                newDRS.TimeSlots.Add(new TimeSlots(360, 719));
+                newDRS.TimeSlots.Add(new TimeSlots(719, 1078));
+                newDRS.userLastLogin = DateTime.Now;
 
 
             }
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
-            x.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
+            newDRS.isRewardForDayClaimed.Add(false);
 
-            mBf.Serialize(mFs, x);
+            mBf.Serialize(mFs, newDRS);
             mFs.Close();
-            DRS = x;
+            DRS = newDRS;
         }
 
 
@@ -112,12 +112,12 @@ namespace Nordatia
 
         DRS_Messanger CreateMessage(DRS_State state, bool status, int dayno)
         {
-            DRS_Messanger bs = new DRS_Messanger();
-            bs.Day_number = dayno;
-            bs.status = status;
-            bs.state = state;
+            DRS_Messanger message = new DRS_Messanger();
+            message.Day_number = dayno;
+            message.status = status;
+            message.state = state;
 
-            return bs;
+            return message;
         }
         public void CheckStatusInHours()
         {
@@ -132,8 +132,8 @@ namespace Nordatia
                 {
                     //now its safe to update day reward
                     //IT MEANS EVERTHING IS OKIIII !
-                    DRS_Messanger obj = CreateMessage(DRS_State.Hours, true, LoadDRS().CurrentRewardSlotIndex);
-                    DailyRewardOccured(obj);
+                    DRS_Messanger message = CreateMessage(DRS_State.Hours, true, LoadDRS().CurrentRewardSlotIndex);
+                    DailyRewardOccured(message);
                     if (LoadDRS().CurrentRewardSlotIndex == LoadDRS().TimeSlots.Count - 1)
                     {
                         LoadDRS().userLastLogin = DateTime.Today;
@@ -159,19 +159,19 @@ namespace Nordatia
             }
             else if (newTime.TotalHours < LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalHours;
-                TimeSpan result1 = TimeSpan.FromHours(time3);
-                string str = result1.Hours + ":" + result1.Minutes + ":" + result1.Seconds;
-                DRS_Messanger obj = CreateMessage(DRS_State.Hours, false, LoadDRS().CurrentRewardSlotIndex);
-                obj.timeRemain = newTime;
-                DailyRewardOccured(obj);
+                double remaining = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalHours;
+                TimeSpan remainingTime = TimeSpan.FromHours(remaining);
+                string remainingText = remainingTime.Hours + ":" + remainingTime.Minutes + ":" + remainingTime.Seconds;
+                DRS_Messanger message = CreateMessage(DRS_State.Hours, false, LoadDRS().CurrentRewardSlotIndex);
+                message.timeRemain = newTime;
+                DailyRewardOccured(message);
 
 
             }
             else if (newTime.TotalHours > LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                DRS_Messanger obj = CreateMessage(DRS_State.Hours, false, -1);
-                DailyRewardOccured(obj);
+                DRS_Messanger message = CreateMessage(DRS_State.Hours, false, -1);
+                DailyRewardOccured(message);
                 //RESET IF USER OUT OF REACH 
                 LoadDRS().userLastLogin = DateTime.Today;
                 LoadDRS().CurrentRewardSlotIndex = 0;
@@ -195,8 +195,8 @@ namespace Nordatia
                 {
                     //now its safe to update day reward
                     //IT MEANS EVERTHING IS OKIIII !
-                    DRS_Messanger obj = CreateMessage(DRS_State.Minutes, true, LoadDRS().CurrentRewardSlotIndex);
-                    DailyRewardOccured(obj);
+                    DRS_Messanger message = CreateMessage(DRS_State.Minutes, true, LoadDRS().CurrentRewardSlotIndex);
+                    DailyRewardOccured(message);
                     if (LoadDRS().CurrentRewardSlotIndex == LoadDRS().TimeSlots.Count - 1)
                     {
                         LoadDRS().userLastLogin = DateTime.Now;
@@ -222,19 +222,19 @@ namespace Nordatia
             }
             else if (newTime.TotalMinutes <= LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                double time3 = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalMinutes;
-                TimeSpan result1 = TimeSpan.FromMinutes(time3);
-                string str = result1.Minutes + ":" + result1.Seconds;
-                DRS_Messanger obj = CreateMessage(DRS_State.Minutes, false, LoadDRS().CurrentRewardSlotIndex);
-                obj.timeRemain = newTime;
-                DailyRewardOccured(obj);
+                double remaining = LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours - newTime.TotalMinutes;
+                TimeSpan remainingTime = TimeSpan.FromMinutes(remaining);
+                string remainingText = remainingTime.Minutes + ":" + remainingTime.Seconds;
+                DRS_Messanger message = CreateMessage(DRS_State.Minutes, false, LoadDRS().CurrentRewardSlotIndex);
+                message.timeRemain = newTime;
+                DailyRewardOccured(message);
 
 
             }
             else if (newTime.TotalMinutes > LoadDRS().TimeSlots[DRS.CurrentRewardSlotIndex].currentMinSlotInHours)
             {
-                DRS_Messanger obj = CreateMessage(DRS_State.Minutes, false, -1);
-                DailyRewardOccured(obj);
+                DRS_Messanger message = CreateMessage(DRS_State.Minutes, false, -1);
+                DailyRewardOccured(message);
                 //RESET IF USER OUT OF REACH 
                 LoadDRS().userLastLogin = DateTime.Now;
                 LoadDRS().CurrentRewardSlotIndex = 0;
