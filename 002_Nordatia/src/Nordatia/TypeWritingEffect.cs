@@ -153,7 +153,7 @@ namespace Nordatia
                     // Eight is the length of "</color>" and seven that of "</size>", so the character
                     // lands inside the open highlight and size.
                     tempText = tempText.Insert(txtComponenet.text.Length - (inColor ? 8 : 0) - (inSize ? 7 : 0), myString[currentSyntaxIndex][currentIndex].ToString());
-                    txtComponenet.text = tempText.ToString();
+                    txtComponenet.text = tempText;
                 }
                 else
                 {
