@@ -29,8 +29,8 @@ namespace Nordatia
         public LevelStarsSetter levelToPlay;
         private bool isTyping;
         private bool isErrorStringFound;
-        private char isErrorString = '~';
-        private char atTheRate = '}';
+        private char storyEndChar = '~';
+        private char highlightStartChar = '}';
         private char semiColon = ';';
 
         private void Awake()
@@ -111,12 +111,12 @@ namespace Nordatia
             myAudioSOurce.Play();
             while (currentIndex < myString[currentSyntaxIndex].Length && !isCancel)
             {
-                if (myString[currentSyntaxIndex][currentIndex].Equals(isErrorString))
+                if (myString[currentSyntaxIndex][currentIndex].Equals(storyEndChar))
                 {
                     isErrorStringFound = true;
                     break;
                 }
-                if (myString[currentSyntaxIndex][currentIndex].Equals(atTheRate))
+                if (myString[currentSyntaxIndex][currentIndex].Equals(highlightStartChar))
                 {
                     inColor = true;
                     // Characters go in before the closing tag, so the markup stays balanced while
@@ -167,7 +167,7 @@ namespace Nordatia
             // The story also ends here when the next page starts with '~'.
             if (myString.Length - 1 != currentSyntaxIndex)
             {
-                if (myString[currentSyntaxIndex + 1][0].Equals(isErrorString))
+                if (myString[currentSyntaxIndex + 1][0].Equals(storyEndChar))
                 {
                     isErrorStringFound = true;
                 }
@@ -180,7 +180,7 @@ namespace Nordatia
             if (isCancel)
             {
                 // This writes back into myString; OnEnable reloads the pages from myStory.
-                myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace(atTheRate.ToString(), "<color=#25FFADFF>");
+                myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace(highlightStartChar.ToString(), "<color=#25FFADFF>");
                 myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace("_", "</color>");
                 myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace(semiColon.ToString(), "<size=24>");
                 myString[currentSyntaxIndex] = myString[currentSyntaxIndex].Replace("`", "</size>");
