@@ -20,9 +20,9 @@ namespace Nordatia
         {
             // selectedLevel is 1-based, so level 1 shows index 0; a level of 0 or beyond the list
             // throws.
-            int count = SaveDataController.GetSaveData().selectedLevel - 1;
-            renderImage.sprite = allRenderImages[count];
-            RenderImageSelected.renderImageSelected.selectedRenderSprite = allRenderImages[count];
+            int levelIndex = SaveDataController.GetSaveData().selectedLevel - 1;
+            renderImage.sprite = allRenderImages[levelIndex];
+            RenderImageSelected.renderImageSelected.selectedRenderSprite = allRenderImages[levelIndex];
         }
     }
 }
