@@ -15,13 +15,13 @@ namespace Nordatia
         public void DOwnloadMusic()
         {
             statusTxt.text = "Downloading";
-            StartCoroutine(Example());
+            StartCoroutine(DownloadMusicClip());
         }
         /// <summary>
         /// Only text containing "://" is requested; anything else shows "Not working", and so do a failed request and
         /// data that is no audio clip (the music track stays).
         /// </summary>
-        IEnumerator Example()
+        IEnumerator DownloadMusicClip()
         {
             filePath = getLinkText.text;
             if (filePath.Contains("://"))
