@@ -5,7 +5,7 @@ using MovementEffects;
 
 public class TestingMEC : MonoBehaviour
 {
-    private CoroutineHandle dis;
+    private CoroutineHandle innerRun;
     private CoroutineHandle first;
     void Start()
     {
@@ -17,17 +17,17 @@ public class TestingMEC : MonoBehaviour
     private void OnDisable()
     {
         Debug.Log("here");
-        // dis runs as its own coroutine, so it is stopped separately.
+        // innerRun runs as its own coroutine, so it is stopped separately.
         Timing.KillCoroutines(first);
-        Timing.KillCoroutines(dis);
+        Timing.KillCoroutines(innerRun);
     }
 
     IEnumerator<float> firstRUng()
     {
         while(true)
         {
-            dis = Timing.RunCoroutine(runFromHoldUntil());
-            yield return Timing.WaitUntilDone(dis);
+            innerRun = Timing.RunCoroutine(runFromHoldUntil());
+            yield return Timing.WaitUntilDone(innerRun);
             Debug.Log("this");
             yield return Timing.WaitForSeconds(1f);
         }
