@@ -262,6 +262,9 @@ namespace Nordatia
 				DogStarter.dogStarter.dc.beforeChase.enabled = true;
 				DogStarter.dogStarter.dc.whileChase.enabled = false;
 				durationOfDog = Time.time+5f;
+				bool isWaitTran = false;
+				float changedGap = 0;
+				float startTime = Time.time;
 				// The dog object deactivating marks the end of this encounter; checked once a
 				// second.
 				while (dog.active)

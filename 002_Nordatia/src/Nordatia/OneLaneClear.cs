@@ -41,6 +41,7 @@ namespace Nordatia
         /// a last marker at z 500 with zValue 100 puts the next one at z 600.
         /// </summary>
         public void InstantiateClearLane(float zValue) {
+            int clearLane = TrafficRedefined.trafficRedefined.clearLane;
             Vector3 position = lastPosition;
             position.z += zValue;
             lastPosition = position;

@@ -20,6 +20,8 @@ public class OneLaneClearEffect : MonoBehaviour
         float elapsTIme = 0;
         float cTime = 0;
         Vector3 currPos = PlayerController.playerController.myTransform.position;
+        float z = PlayerController.playerController.myTransform.position.z + 1000;
+        float Oldz = 400;
         // The loop ends once the clamp below makes cTime exactly 1. That last frame places the
         // effect the full 400 ahead.
         while (cTime != 1)
