@@ -60,6 +60,7 @@ namespace Nordatia
             // follows.
             if(isLockImage)
             {
+                EventTrigger trigger1 = GetComponent<EventTrigger>();
                 EventTrigger.Entry pointerUpEntry = new EventTrigger.Entry();
                 pointerUpEntry.eventID = EventTriggerType.PointerUp;
                 pointerUpEntry.callback.AddListener((data) => { OnPointerUpx((PointerEventData)data); });
